@@ -1,0 +1,7 @@
+using LitJson;
+
+public class matchStartCommentary
+{
+	public int npcId;
+	public string content;
+}

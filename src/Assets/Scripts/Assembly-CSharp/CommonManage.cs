@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class workProgress
+{
+	public workType work;
+	
+	float workTime;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class StaffTypeConfig
+{
+	public string typeNameId;
+	
+	public float workTime;
+}

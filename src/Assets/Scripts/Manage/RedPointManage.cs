@@ -1,0 +1,9 @@
+using UnityEngine;
+using LitJson;
+using System;
+
+[Serializable]
+public class redPoint {
+	public redPointType type;
+	public int newId;
+}

@@ -1,0 +1,10 @@
+using LitJson;
+using System;
+using UnityEngine;
+
+[Serializable]
+public class tactic_info
+{
+    public int id;
+    public int percent;
+}
