@@ -679,7 +679,7 @@ public class ClubController : MonoBehaviour {
         foreach (var role in playerList)
         {
             GameObject roleobject = null;
-            if (role.gender == attributeGender.boy){roleobject = manSpine;}
+            if (role.gender == RoleGender.man){roleobject = manSpine;}
             else{roleobject = womanSpine;}
 
             GameObject newrole = GameObject.Instantiate(roleobject,trainPosList[role.trainPosId].transform.position,Quaternion.identity);
@@ -698,7 +698,7 @@ public class ClubController : MonoBehaviour {
         foreach (var role in staffList)
         {
             GameObject roleobject = null;
-            if (role.gender == attributeGender.boy) { roleobject = manSpine; }
+            if (role.gender == RoleGender.man) { roleobject = manSpine; }
             else { roleobject = womanSpine; }
 
             GameObject newrole = GameObject.Instantiate(roleobject,officePosList[role.trainPosId].transform.position,Quaternion.identity);

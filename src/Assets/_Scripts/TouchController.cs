@@ -236,7 +236,7 @@ public class TouchController : MonoBehaviour
 
                 }
             }
-            if (staffTarget && staffTarget.roleInfo.attribute.type == (int)RoleAnimation.RoleType.player && staffTarget.isLazying)
+            if (staffTarget && staffTarget.roleInfo.attribute.type == RoleType.player && staffTarget.isLazying)
             {
                 stopSlide();
                 AudioCenter.playSound("tap3");
@@ -245,12 +245,12 @@ public class TouchController : MonoBehaviour
             else if (target)
             {
                 stopSlide();
-                if (target.roleInfo.attribute.type == (int)RoleAnimation.RoleType.player && target.isLazying)
+                if (target.roleInfo.attribute.type == RoleType.player && target.isLazying)
                 {
                     AudioCenter.playSound("tap3");
                     target.endDesert();
                 }
-                else if (target.roleInfo.attribute.type == (int)RoleAnimation.RoleType.player)
+                else if (target.roleInfo.attribute.type == RoleType.player)
                 {
                     GameObject g = uiController.showNode(UI_NODE.UI_Role);
                     g.GetComponent<UI_Role>().showPlayerList();

@@ -195,7 +195,7 @@ public class UI_SpecialTraining : UI_Base {
                 if (roleAttribute.specialTrainingCrit)
                 {
                     attributeValue *= ClubController.burstMultiple;
-                    staff.showBurstEffect();
+                    staff.showBurstEffect(true);
                 }
 
                 float workAddCo = SkillManage.getSkillValue(121, roleAttribute);

@@ -394,7 +394,7 @@ public static class CommonManage
 			return "IDstr Is Empty";
 		}
 		string result = ConfigManage.getLanguageByID ( IDstr, language_sheet );
-		if ( ArchiveController.globalData.language != ( int ) languageName.Cn_Ch && result.Contains ( " " ) )
+		if ( ArchiveController.globalData.language != ( int ) LanguageType.Cn_Ch && result.Contains ( " " ) )
 		{
 			result = result.Replace ( " ", no_breaking_space );
 		}

@@ -387,7 +387,7 @@ public class BattleHero : BattlePlayer
         if (deadCount == 5) {
             battleManage.showCommentarySentence (7, null, null, BattleManage.getEnemyTeamType(team_type), team_type);
             battleManage.showSystemSentence(11, fromPlayer, null, teamType.neutral, teamType.neutral );
-            battleManage.ui_battle.addBattleEvent(2, 0, fromPlayer);
+            battleManage.ui_battle.addBattleEvent(2, 0, fromPlayer, null);
         }
     }
 

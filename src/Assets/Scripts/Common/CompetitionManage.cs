@@ -270,7 +270,7 @@ public static class CompetitionManage
 		return t;
 	}
 
-	public static matchInformation getSignUpLeagueMatch(int teamId)
+	public static matchInformation getSignUpLeagueMatch(int teamId = 0)
 	{
 		for (int i = 0; i < matchList.Count; i++) {
 			matchInformation match = matchList[i];
@@ -284,7 +284,7 @@ public static class CompetitionManage
 
 
 
-	public static matchInformation getSignUpCupMatch(int teamId)
+	public static matchInformation getSignUpCupMatch(int teamId = 0)
 	{
 		for (int i = matchList.Count-1; i >=  0; i--) {
 			matchInformation match = matchList[i];

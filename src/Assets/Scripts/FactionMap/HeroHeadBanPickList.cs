@@ -119,7 +119,7 @@ public class HeroHeadBanPickList : MonoBehaviour
 
 	void selectHero(HeroHeadBanPick hero)
 	{
-		if (ui_MatchSelectHero.currentAction == banPickAction.ban) {
+		if (ui_MatchSelectHero.currentAction == BanPickAction.Ban) {
 			if (currentHeroHeadBanPick != null) {
 				currentHeroHeadBanPick.showNormalEffect ();
 			}
@@ -163,7 +163,7 @@ public class HeroHeadBanPickList : MonoBehaviour
 			return;
 		}
 
-		if (ui_MatchSelectHero.currentAction == banPickAction.ban) {
+		if (ui_MatchSelectHero.currentAction == BanPickAction.Ban) {
 			AudioCenter.playSound ("HeroBan");
 			heroBanList[i].showBanHero (currentSelectHero);
 			i++;
@@ -186,7 +186,7 @@ public class HeroHeadBanPickList : MonoBehaviour
 
 	public void updateHeroList()
 	{
-		if (ui_MatchSelectHero.currentAction == banPickAction.ban) {
+		if (ui_MatchSelectHero.currentAction == BanPickAction.Ban) {
 			foreach (HeroHeadBanPick hero in headList) {
 				hero.showNormalEffect ();
 				if (HeroManage.blueBanPickInfo.banHeroList.Contains (hero.hero)) {

@@ -48,7 +48,7 @@ public class HeroPool : MonoBehaviour {
 		int mod = Mathf.CeilToInt(i/2f);
 		BG.sizeDelta = new Vector2(BG.sizeDelta.x, bgHeight + (mod * bgHeightOne));
 
-		if (lr == LeftOrRight.LEFT) {
+		if (lr == LeftOrRight.left) {
 			contentTransform.localPosition = new Vector3(-60, contentTransform.localPosition.y,0);
 			heroTransform.localPosition = new Vector3(-20, heroTransform.localPosition.y, 0);
 			heroTransform.DOBlendableLocalMoveBy(new Vector3(-20, 0, 0), 0.2f).SetUpdate(true);

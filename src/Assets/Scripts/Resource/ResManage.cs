@@ -70,7 +70,7 @@ public static class ResManage  {
     } 
 
 	public static GameObject getSpineByGender(RoleGender gender) {
-		if(gender == RoleGender.Man) {
+		if(gender == RoleGender.man) {
 			return manSpine;
 		} else {
 			return womanSpine;

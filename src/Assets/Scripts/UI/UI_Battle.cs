@@ -424,7 +424,7 @@ public class UI_Battle : UI_Base
 
             CompetitionManage.enemyTeamLose(clubController.matchInfo.teamId);
 
-            UnlockManage.addUnlockValue((int)UnlockType.unlock_friLeagueCup, clubController.matchInfo.id);
+            UnlockManage.addUnlockValue((int)unlockType.unlock_friLeagueCup, clubController.matchInfo.id);
         }
         else
         {

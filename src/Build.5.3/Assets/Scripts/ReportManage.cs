@@ -150,13 +150,13 @@ public static class ReportManage {
 
             if (time == 17 && match.teamId == 1) {
                 if (CompetitionManage.getMatchResult(match, 0) == 1) {
-                    TipsManage.addUnlockLetter(unlockType.Match);
+                    TipsManage.addUnlockLetter(unlockType.Match, 5);
                 }
             }
         }
 
         if (ClubController.singleton.Day == 1 && time == 20) {
-            TipsManage.addUnlockLetter(unlockType.DirectorateEmail);
+            TipsManage.addUnlockLetter(unlockType.DirectorateEmail, 1);
         }
 
         if (time == 23) {

@@ -254,7 +254,7 @@ public class dayWorkButton : UI_Base
     public bool setButtonStatus(workType work, int button_num)
     {
         bool result = true;
-        Unit unit = clubController.getStaffByWorkType(work);
+        RoleAnimation unit = clubController.getStaffByWorkType(work);
         if(unit != null)
         {
             result = false;

@@ -29,7 +29,7 @@ public class list_LifeGuidance : UI_Base
         nameText.text = attribute.getShowName();
         descText.text = HabitManage.getHabitDesc(habit);
 
-        Unit staff = clubController.getWillWorkStaff();
+        RoleAnimation staff = clubController.getWillWorkStaff();
         float skillValue = SkillManage.getSkillValue(112, staff.roleInfo.attribute) + SkillManage.getSkillValue(24, null);
         int consumePower = Mathf.RoundToInt(attribute.consume_manage_count * Mathf.Pow(roleAttribute.level, 0.6f) * (1 + skillValue));
 

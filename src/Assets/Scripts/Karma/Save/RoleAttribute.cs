@@ -581,7 +581,7 @@ public class RoleAttribute
 			level += 1;
 			if (reason == addExpReason.Item || reason == addExpReason.Free)
 			{
-				TipsManage.showNotice(NoticeType.LevelUp,nickname,level.ToString());
+				TipsManage.showNotice((int)NoticeType.LevelUp,nickname,level.ToString());
 			}
 						
 			if (level == ClubController.playerLevelMax)

@@ -181,7 +181,7 @@ public class UI_RoleCard : UI_Base
         // 如果是选手,刷新红点
         if( attribute.roleid == RoleManage.getSecondPlayerId() )
         {
-            RedPointManage.addNewRedPoint(redPointType.NewUnlockUpgradeTalent);
+            RedPointManage.addNewRedPoint(redPointType.NewUnlockUpgradeTalent, attribute.roleid);
         }
     }
 

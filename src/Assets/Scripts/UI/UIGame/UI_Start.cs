@@ -271,7 +271,7 @@ public class UI_Start : MonoBehaviour
         switch (checkTeamResult)
         {
             case 1:
-                TipsManage.showDisappearTips(29, "", "", formatColor: true, lastTime: 1.5f);
+                TipsManage.showDisappearTips(29, "", "", isError: true, showTime: 1.5f);
                 break;
             case 2://输入非法字符
                 TipsManage.showDisappearTips(CommonManage.getLanguageByID("UI_words_488"), 1.5f);
@@ -279,7 +279,7 @@ public class UI_Start : MonoBehaviour
             case 0:
                 if (teamName == "")
                 {
-                    TipsManage.showDisappearTips(40, "", "", formatColor: true, lastTime: 1.5f);
+                    TipsManage.showDisappearTips(40, "", "", isError: true, showTime: 1.5f);
                     return;
                 }
                 start3.SetActive(false);

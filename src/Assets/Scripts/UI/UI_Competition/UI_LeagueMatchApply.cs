@@ -152,7 +152,7 @@ public class UI_LeagueMatchApply : UI_Base {
 
             ClubController.singleton.leagueMatchLevel++;
 
-            UnlockManage.addUnlockValue(UnlockCondition.unLockMatch, ClubController.singleton.leagueMatchLevel);
+            UnlockManage.addUnlockValue((int)UnlockCondition.unLockMatch, ClubController.singleton.leagueMatchLevel);
 
 
             TipsManage.showEvent(42, leagueMatchId, null, 0);

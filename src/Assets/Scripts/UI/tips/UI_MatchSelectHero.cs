@@ -95,7 +95,7 @@ public class UI_MatchSelectHero:UI_Base
 		myTeamLogo.initWithTeamId(0);
 		enemyTeamLogo.initWithTeamId(enemyTeamId);
 		//玩家
-		List<RoleAttribute> tempPlayerList = clubController.getMatchPlayerList();//赛前调整完后的列表
+		List<RoleAttribute> tempPlayerList = clubController.getMatchPlayerList(true);//赛前调整完后的列表
 		int heroInfoTempInt = 0;
 		foreach(RoleAttribute attribute in tempPlayerList)
 		{
@@ -117,7 +117,7 @@ public class UI_MatchSelectHero:UI_Base
 			EventTriggerListener.Get(bluePlayerHeroInfo.gameObject).onClick = onClickShowTexing;
 		}
 		
-		JSONNode list = CompetitionManage.getNpcPlayerConfigListByTeamId(enemyTeamId,5);
+		List<JSONNode> list = CompetitionManage.getNpcPlayerConfigListByTeamId(enemyTeamId,5);
 		heroInfoTempInt = 0;
 		foreach(JSONNode n in list)
 		{

@@ -64,7 +64,7 @@ public class UI_EveningPlan : UI_Base
         //all club roles
         foreach(RoleAnimation role in clubController.roleList)
         { 
-            if(role.roleInfo.attribute.type != roleEnum.Role) continue;
+            if(role.roleInfo.attribute.type != RoleType.player) continue;
             GameObject player = GameObject.Instantiate(player_prefab);
 
             //set the prefab's direction

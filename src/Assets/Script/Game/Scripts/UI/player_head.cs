@@ -20,7 +20,7 @@ public class player_head : MonoBehaviour {
     public void initWithData(RoleAttribute _attribute) {
         attribute = _attribute;
         if (headObject == null) {
-		    if (attribute.gender==Gender.man) {
+		    if (attribute.gender==RoleGender.man) {
                 headObject = Instantiate(man_ui);
             }
             else {
@@ -41,7 +41,7 @@ public class player_head : MonoBehaviour {
     public void initCardWithData(RoleAttribute _attribute) {
         attribute = _attribute;
         if (headObject == null) {
-            if (attribute.gender == Gender.man) {
+            if (attribute.gender == RoleGender.man) {
                 headObject = Instantiate(man_ui);
             } else {
                 headObject = Instantiate(woman_ui);
@@ -56,7 +56,7 @@ public class player_head : MonoBehaviour {
     public void initBattleWithData(RoleAttribute _attribute) {
         attribute = _attribute;
         if (headObject == null) {
-            if (attribute.gender == Gender.man) {
+            if (attribute.gender == RoleGender.man) {
                 headObject = Instantiate(man_ui);
             } else {
                 headObject = Instantiate(woman_ui);

@@ -345,7 +345,7 @@ public class cup_route : UI_Base {
             ui_Game.showStaffSkillPage();
         }
         else {
-            ui_Game.showSelectPlayer();
+            ui_Game.showSelectPlayer(null, null);
         }
     }
 }

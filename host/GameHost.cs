@@ -1,0 +1,320 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace Host
+{
+    // The screen stand-in: runs the frame loop and takes a person's (or a test's) typed input.
+    // It builds the scenes (Scenes.cs) and fires the animation events the game's flow waits for (AnimationEvents.cs);
+    // it holds no game logic.
+    public partial class GameHost
+    {
+        VersionServerStandIn.VersionServer versionServer;
+
+        public void Boot()
+        {
+            Engine.Reset();
+            // The code names a fixed address for its version server; a setting points it at the stand-in on this machine.
+            string url = Environment.GetEnvironmentVariable("ESPORTS_VERSION_URL");
+            if (string.IsNullOrEmpty(url))
+            {
+                versionServer = new VersionServerStandIn.VersionServer(VersionServerKey());
+                url = versionServer.Start();
+            }
+            VersionManage.serverGetUrl = url;
+            VersionManage.serverUrl = string.Empty;
+            SceneManager.sceneBuilder = BuildScene;
+            Engine.onUpdate += FireAnimationEvents;
+            SceneManager.LoadScene("Start");
+            Engine.Step();
+        }
+
+        public void Stop()
+        {
+            if (versionServer != null)
+            {
+                versionServer.Stop();
+            }
+        }
+
+        // The key the version server shares with the game to sign its answers.
+        static string VersionServerKey()
+        {
+            FieldInfo key = typeof(VersionManage).GetField("md5Key", BindingFlags.NonPublic | BindingFlags.Static);
+            return (string)key.GetValue(null);
+        }
+
+        public string Execute(string line)
+        {
+            line = line.Trim();
+            if (line.Length == 0)
+            {
+                return "";
+            }
+            int space = line.IndexOf(' ');
+            string command = space < 0 ? line : line.Substring(0, space);
+            string rest = space < 0 ? "" : line.Substring(space + 1).Trim();
+            try
+            {
+                switch (command)
+                {
+                    case "show":
+                        return Show(rest);
+                    case "click":
+                        return Click(rest);
+                    case "type":
+                        int cut = rest.IndexOf(' ');
+                        return cut < 0 ? Type(rest, "") : Type(rest.Substring(0, cut), rest.Substring(cut + 1));
+                    case "wait":
+                        Wait(float.Parse(rest, CultureInfo.InvariantCulture));
+                        return "";
+                    default:
+                        return "unknown command: " + command + " (show [path], click <path>, type <path> <text>, wait <seconds>, quit)\n";
+                }
+            }
+            catch (Exception e)
+            {
+                return "error: " + e.Message + "\n";
+            }
+        }
+
+        public void Wait(float seconds)
+        {
+            Engine.Run(seconds);
+        }
+
+        // The active UI tree under a path, with what each Text, InputField, Toggle and Slider shows.
+        public string Show(string path)
+        {
+            StringBuilder sb = new StringBuilder();
+            if (path.Length == 0)
+            {
+                foreach (GameObject root in Engine.roots)
+                {
+                    if (root && root.activeSelf)
+                    {
+                        Print(root.transform, 0, sb);
+                    }
+                }
+            }
+            else
+            {
+                GameObject go = FindPath(path);
+                if (go == null)
+                {
+                    return "not found: " + path + "\n";
+                }
+                Print(go.transform, 0, sb);
+            }
+            return sb.ToString();
+        }
+
+        static void Print(Transform t, int depth, StringBuilder sb)
+        {
+            sb.Append(' ', depth * 2).Append(t.name);
+            // Components are read as they are: asking a placeholder for one it lacks would grow it.
+            foreach (Component c in t.GetComponents<Component>())
+            {
+                if (c is Text && !string.IsNullOrEmpty(((Text)c).text))
+                {
+                    sb.Append(" \"").Append(((Text)c).text.Replace("\n", "\\n")).Append('"');
+                }
+                else if (c is InputField)
+                {
+                    sb.Append(" [input \"").Append(((InputField)c).text).Append("\"]");
+                }
+                else if (c is Toggle)
+                {
+                    sb.Append(((Toggle)c).isOn ? " [on]" : " [off]");
+                }
+                else if (c is Slider)
+                {
+                    sb.Append(" [slider ").Append(((Slider)c).value.ToString("0.##", CultureInfo.InvariantCulture)).Append(']');
+                }
+            }
+            if (IsClickable(t.gameObject))
+            {
+                sb.Append(" [click]");
+            }
+            sb.Append('\n');
+            for (int i = 0; i < t.childCount; i++)
+            {
+                Transform child = t.GetChild(i);
+                if (child.gameObject.activeSelf)
+                {
+                    Print(child, depth + 1, sb);
+                }
+            }
+        }
+
+        static bool IsClickable(GameObject go)
+        {
+            foreach (Component c in go.GetComponents<Component>())
+            {
+                if (c is Button || c is Toggle || c is IPointerClickHandler)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        // Clicks the object at a path as a mouse would: enter, down, up, click. A last segment `method(args)`
+        // presses the button that the prefab wires in its inspector to that public method of the object above.
+        public string Click(string path)
+        {
+            GameObject go = FindPath(path);
+            if (go == null)
+            {
+                int cut = path.LastIndexOf('/');
+                GameObject owner = cut < 0 ? null : FindPath(path.Substring(0, cut));
+                string call = cut < 0 ? path : path.Substring(cut + 1);
+                if (owner == null || !owner.activeInHierarchy || !InvokeInspectorButton(owner, call))
+                {
+                    return "not found: " + path + "\n";
+                }
+                Engine.Step();
+                return "";
+            }
+            if (!go.activeInHierarchy)
+            {
+                return "not active: " + path + "\n";
+            }
+            PointerEventData pointer = new PointerEventData(EventSystem.current);
+            pointer.button = PointerEventData.InputButton.Left;
+            bool clicked = false;
+            foreach (Component c in go.GetComponents<Component>())
+            {
+                if (c is IPointerEnterHandler)
+                {
+                    ((IPointerEnterHandler)c).OnPointerEnter(pointer);
+                }
+            }
+            foreach (Component c in go.GetComponents<Component>())
+            {
+                if (c is IPointerDownHandler)
+                {
+                    ((IPointerDownHandler)c).OnPointerDown(pointer);
+                }
+                if (c is IPointerUpHandler)
+                {
+                    ((IPointerUpHandler)c).OnPointerUp(pointer);
+                }
+            }
+            foreach (Component c in go.GetComponents<Component>())
+            {
+                if (c is Button)
+                {
+                    Button button = (Button)c;
+                    if (button.interactable)
+                    {
+                        button.onClick.Invoke();
+                        clicked = true;
+                    }
+                }
+                else if (c is Toggle)
+                {
+                    Toggle toggle = (Toggle)c;
+                    toggle.isOn = !toggle.isOn;
+                    clicked = true;
+                }
+                else if (c is IPointerClickHandler)
+                {
+                    ((IPointerClickHandler)c).OnPointerClick(pointer);
+                    clicked = true;
+                }
+            }
+            Engine.Step();
+            return clicked ? "" : "nothing to click at " + path + "\n";
+        }
+
+        static bool InvokeInspectorButton(GameObject owner, string call)
+        {
+            string name = call;
+            string[] args = new string[0];
+            int open = call.IndexOf('(');
+            if (open >= 0 && call.EndsWith(")"))
+            {
+                name = call.Substring(0, open);
+                string inner = call.Substring(open + 1, call.Length - open - 2).Trim();
+                args = inner.Length == 0 ? new string[0] : inner.Split(',');
+            }
+            foreach (MonoBehaviour behaviour in owner.GetComponents<MonoBehaviour>())
+            {
+                foreach (MethodInfo method in behaviour.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance))
+                {
+                    ParameterInfo[] parameters = method.GetParameters();
+                    if (method.Name != name || parameters.Length != args.Length)
+                    {
+                        continue;
+                    }
+                    object[] values = new object[args.Length];
+                    for (int i = 0; i < args.Length; i++)
+                    {
+                        Type type = parameters[i].ParameterType;
+                        values[i] = type.IsEnum ? Enum.Parse(type, args[i].Trim()) : Convert.ChangeType(args[i].Trim(), type, CultureInfo.InvariantCulture);
+                    }
+                    Button button = new GameObject(call).AddComponent<Button>();
+                    button.onClick.AddListener(delegate { method.Invoke(behaviour, values); });
+                    button.onClick.Invoke();
+                    UnityEngine.Object.Destroy(button.gameObject);
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        // Sets an InputField's text as typing would, then ends the edit.
+        public string Type(string path, string text)
+        {
+            GameObject go = FindPath(path);
+            InputField input = null;
+            foreach (Component c in go == null ? new Component[0] : go.GetComponents<Component>())
+            {
+                input = c as InputField ?? input;
+            }
+            if (input == null)
+            {
+                return "no input field at " + path + "\n";
+            }
+            input.text = text;
+            input.onEndEdit.Invoke(text);
+            Engine.Step();
+            return "";
+        }
+
+        // Finds an object by names joined with '/', from a scene root; an active object is preferred to an inactive one of the same name.
+        public static GameObject FindPath(string path)
+        {
+            string[] names = path.Trim('/').Split('/');
+            Transform current = null;
+            foreach (GameObject root in Engine.roots)
+            {
+                if (root && root.name == names[0] && (current == null || (!current.gameObject.activeSelf && root.activeSelf)))
+                {
+                    current = root.transform;
+                }
+            }
+            for (int i = 1; current != null && i < names.Length; i++)
+            {
+                Transform found = null;
+                for (int c = 0; c < current.childCount; c++)
+                {
+                    Transform child = current.GetChild(c);
+                    if (child.name == names[i] && (found == null || (!found.gameObject.activeSelf && child.gameObject.activeSelf)))
+                    {
+                        found = child;
+                    }
+                }
+                current = found;
+            }
+            return current == null ? null : current.gameObject;
+        }
+    }
+}

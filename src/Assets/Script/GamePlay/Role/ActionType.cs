@@ -1,0 +1,41 @@
+/// <summary>
+/// 角色动作，名字即spine动画名（changeAnimation直接用ToString，部分用Enum.Parse拼名字）
+/// </summary>
+public enum ActionType
+{
+    none,
+    idle,
+    walk,
+    run,
+    pushdoor,
+    sitdown,
+    sit_work,
+    sit_train,
+    sit_phone,
+    sit_talk,
+    sit_research,
+    sit_play,
+    sit_random1,
+    sit_random2,
+    sit_random3,
+    lazy1,
+    lazy2,
+    lazy2_click,
+    sleep,
+    coach_teach2,
+    snooker,
+    dumbbells,
+    darts,
+    boxing,
+    finish_win1,
+    finish_win2,
+    finish_win3,
+    finish_win4,
+    finish_win5,
+    finish_win6,
+    finish_lose1,
+    finish_lose2,
+    finish_lose3,
+    finish_lose4,
+    finish_lose5
+}

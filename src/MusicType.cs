@@ -1,0 +1,11 @@
+/// <summary>
+/// 背景音乐（UIController.playMusic）
+/// </summary>
+public enum MusicType
+{
+	Start,
+	Home,
+	Battle,
+	BattleReady,
+	Comic
+}

@@ -1,0 +1,101 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+using System.Threading;
+using Xunit;
+
+// One run of the program (host/), fed typed commands as a player would type them, with its own save folder.
+public sealed class HostSession : IDisposable
+{
+    readonly Process process;
+    readonly StringBuilder output = new StringBuilder();
+    readonly AutoResetEvent arrived = new AutoResetEvent(false);
+    public readonly string DataDir;
+    public readonly string Screen;
+
+    public HostSession(string dataDir = null)
+    {
+        DataDir = dataDir ?? Directory.CreateTempSubdirectory("esports-legend-").FullName;
+        ProcessStartInfo start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Host.dll"));
+        start.RedirectStandardInput = true;
+        start.RedirectStandardOutput = true;
+        start.RedirectStandardError = true;
+        start.UseShellExecute = false;
+        start.Environment["ESPORTS_DATA_DIR"] = DataDir;
+        process = Process.Start(start);
+        process.ErrorDataReceived += delegate { };
+        process.BeginErrorReadLine();
+        Thread reader = new Thread(Read);
+        reader.IsBackground = true;
+        reader.Start();
+        Screen = Next();
+    }
+
+    void Read()
+    {
+        Stream stream = process.StandardOutput.BaseStream;
+        Decoder decoder = Encoding.UTF8.GetDecoder();
+        byte[] bytes = new byte[4096];
+        char[] chars = new char[4096];
+        int n;
+        while ((n = stream.Read(bytes, 0, bytes.Length)) > 0)
+        {
+            int count = decoder.GetChars(bytes, 0, n, chars, 0);
+            lock (output)
+            {
+                output.Append(chars, 0, count);
+            }
+            arrived.Set();
+        }
+        arrived.Set();
+    }
+
+    // What the program printed up to its next prompt.
+    string Next()
+    {
+        DateTime end = DateTime.Now.AddSeconds(120);
+        while (true)
+        {
+            lock (output)
+            {
+                string text = output.ToString();
+                if (text == "> " || text.EndsWith("\n> "))
+                {
+                    output.Clear();
+                    return text.Substring(0, text.Length - 2);
+                }
+            }
+            Assert.False(process.HasExited && !arrived.WaitOne(0), "the program ended: " + Tail());
+            Assert.True(DateTime.Now < end, "no prompt after: " + Tail());
+            arrived.WaitOne(200);
+        }
+    }
+
+    string Tail()
+    {
+        lock (output)
+        {
+            return output.ToString(Math.Max(0, output.Length - 600), Math.Min(600, output.Length));
+        }
+    }
+
+    public string Do(string command)
+    {
+        process.StandardInput.WriteLine(command);
+        process.StandardInput.Flush();
+        return Next();
+    }
+
+    public void Dispose()
+    {
+        if (!process.HasExited)
+        {
+            process.StandardInput.WriteLine("quit");
+            if (!process.WaitForExit(10000))
+            {
+                process.Kill();
+            }
+        }
+    }
+}
