@@ -30,6 +30,7 @@ namespace Host
             VersionManage.serverGetUrl = url;
             VersionManage.serverUrl = string.Empty;
             SceneManager.sceneBuilder = BuildScene;
+            Resources.prefabMade = PrefabMade;
             Engine.onUpdate += FireAnimationEvents;
             SceneManager.LoadScene("Start");
             Engine.Step();
@@ -123,7 +124,8 @@ namespace Host
             {
                 if (c is Text && !string.IsNullOrEmpty(((Text)c).text))
                 {
-                    sb.Append(" \"").Append(((Text)c).text.Replace("\n", "\\n")).Append('"');
+                    // The game writes no-break spaces between words of non-Chinese texts; on screen they are spaces.
+                    sb.Append(" \"").Append(((Text)c).text.Replace("\n", "\\n").Replace('\u00A0', ' ')).Append('"');
                 }
                 else if (c is InputField)
                 {

@@ -192,7 +192,7 @@ namespace Host
             return go;
         }
 
-        // A prefab the repository lacks: a blank placeholder carrying the component that its scripts name.
+        // A prefab the repository lacks (see Prefabs.cs), carrying the given script.
         static GameObject Prefab(string path, Type component)
         {
             GameObject prefab = Resources.Load<GameObject>(path);

@@ -87,6 +87,23 @@ public sealed class HostSession : IDisposable
         return Next();
     }
 
+    // Behind the version check (which refuses play): from the archive list, a new game in slot 1 with this team name,
+    // through the story to day 1 in the club.
+    public string NewGame(string teamName = "Falcons")
+    {
+        Do("wait 13");
+        Do("click Canvas/UI_Start/intoArchiveList()");
+        Do("wait 1");
+        Do("click Canvas/UI_Start/start2/archive1/createNewArchive()");
+        Do("type Canvas/UI_Start/teamNameInput " + teamName);
+        Do("click Canvas/UI_Start/submitCreateNewTeamName()");
+        Do("wait 1");
+        Do("click Canvas/UI_TeamLogo(Clone)/submitCreateNewArchive()");
+        Do("wait 4");
+        Do("click Canvas/story");
+        return Do("wait 4");
+    }
+
     public void Dispose()
     {
         if (!process.HasExited)

@@ -358,7 +358,7 @@ public static class RoomManage
         {
             //更新数据
             AimsManage.tryDoneAims(29); 
-            ClubController.singleton.addMoney(money);
+            ClubController.singleton.addMoney(-money);
             RoomConfig room = getRoomConfig(room_id);
             room.upIng = true;
             room.upTime = 0;

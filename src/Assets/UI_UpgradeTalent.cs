@@ -489,9 +489,9 @@ public class UI_UpgradeTalent : UI_Base {
 			return;
 		}
 
-		clubController.addGuideAbility(startNeedConsume.wp2);
-		clubController.addManageAbility(startNeedConsume.wp3);
-		clubController.addMoney(startNeedConsume.money);
+		clubController.addGuideAbility(-startNeedConsume.wp2);
+		clubController.addManageAbility(-startNeedConsume.wp3);
+		clubController.addMoney(-startNeedConsume.money);
 
 		RoleAnimation willWorkStaff = clubController.getWillWorkStaff();
 		willWorkStaff.gotoWork(workType.UpgradeTalent);

@@ -472,7 +472,7 @@ public class UI_BaseConstruction : UI_Base
             TipsManage.showDisappearTips(2);
             return;
         }
-        clubController.addMoney((int)upUseMoney);
+        clubController.addMoney(-(int)upUseMoney);
 
         DestroyUI();
 

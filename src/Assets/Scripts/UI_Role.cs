@@ -636,7 +636,7 @@ public class UI_Role : UI_Base
     {
         if (this.clubController.recruitRole(recruit_attribute))
         {
-            this.clubController.addMoney(recruit_attribute.signingPrice);
+            this.clubController.addMoney(-recruit_attribute.signingPrice);
             NegotiateManage.removeMarketPlayer(recruit_attribute.roleid);
             TipsManage.showNotice(39, recruit_attribute.nickname, string.Empty);
             if (isShowEvent)

@@ -433,7 +433,7 @@ public class UI_Staff : UI_Base
     #region 払いと解雇のセットデータ
     public void finalRecruitRole(RoleAttribute recruit_attribute)
     {
-        clubController.addMoney(recruit_attribute.signingPrice);
+        clubController.addMoney(-recruit_attribute.signingPrice);
 
         TipsManage.showNotice(43, recruit_attribute.staffName);
         RoomManage.setRoomScenery();

@@ -43,6 +43,10 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
 
+        /// <summary>Not a Unity API: called with the path and the blank placeholder when a missing prefab is first loaded,
+        /// so that the host can give it what the prefab would hold (its scripts and their inspector values).</summary>
+        public static Action<string, GameObject> prefabMade;
+
         /// <summary>Where the Resources folder is read from: &lt;AppContext.BaseDirectory&gt;/Assets/Resources.</summary>
         public static string root { get { return Path.Combine(AppContext.BaseDirectory, "Assets", "Resources"); } }
 
@@ -76,7 +80,12 @@ namespace UnityEngine
                 string file = FindFile(path);
                 return file == null ? null : new TextAsset(last, File.ReadAllBytes(file));
             }
-            if (t == typeof(GameObject)) return Prefab(last);
+            if (t == typeof(GameObject))
+            {
+                GameObject prefab = Prefab(last);
+                if (prefabMade != null) prefabMade(path, prefab);
+                return prefab;
+            }
             if (typeof(Component).IsAssignableFrom(t))
             {
                 GameObject prefab = (GameObject)Load(path, typeof(GameObject));

@@ -215,7 +215,7 @@ public static class NightWorkManage {
 
 	public static void recoverActivityEquipmentEndurance(int activityId) {
 		int money = getEquipmentServiceMoney (activityId);
-		ClubController.singleton.addMoney (money);
+		ClubController.singleton.addMoney (-money);
 		activityEquipmentList [activityId - 1] = 100;
 	}
 

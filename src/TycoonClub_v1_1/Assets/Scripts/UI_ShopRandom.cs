@@ -153,7 +153,7 @@ public class UI_ShopRandom : UI_Base
         currentItem.isSold = true;
 
         //钱和物品处理
-        clubController.addMoney(currentItem.totalPrice);
+        clubController.addMoney(-currentItem.totalPrice);
         ItemManage.addItem(currentItem.id, currentItem.type, currentItem.count);
         if (ItemManage.isWorkPoint(currentItem.id))
         {

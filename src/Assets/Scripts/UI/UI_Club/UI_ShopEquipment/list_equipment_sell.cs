@@ -60,7 +60,7 @@ public class list_equipment_sell : UI_Base
         {
             if (clubController.Money >= price)
             {
-                clubController.addMoney(price);
+                clubController.addMoney(-price);
                 ItemManage.addItem(equipmentId, itemType.equipment, 1);
 
 

@@ -47,7 +47,7 @@ public class list_cup_match : UI_Base {
 			// 金钱不足
 			TipsManage.showDisappearTips(2,string.Empty,string.Empty,true,1.5f);
 		}else {
-			clubController.addMoney(cost);
+			clubController.addMoney(-cost);
 			CompetitionManage.signupCupMatch( node["match_id"].AsInt,0);
 			AimsManage.tryDoneAims (11, 1);
 			ui_CompetitionManagement.DestroyUI ();

@@ -110,7 +110,7 @@ public class match_signup_detail : UI_Base{
 			// 金钱不足
 			TipsManage.showDisappearTips(2,string.Empty,string.Empty,true,1.5f);
 		}else {
-			clubController.addMoney(cost);
+			clubController.addMoney(-cost);
 			int matchId = node ["match_id"].AsInt;
 			//先做报名,后续有赛程详情再修改
 			if(node ["match_type"].AsInt == 1){
