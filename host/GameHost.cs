@@ -139,6 +139,11 @@ namespace Host
                 {
                     sb.Append(" [slider ").Append(((Slider)c).value.ToString("0.##", CultureInfo.InvariantCulture)).Append(']');
                 }
+                else if (c is AudioSource && ((AudioSource)c).isPlaying)
+                {
+                    // The sound a source plays (the last one it was given) and its volume.
+                    sb.Append(" [sound ").Append(((AudioSource)c).clip.name).Append(' ').Append(((AudioSource)c).volume.ToString("0.##", CultureInfo.InvariantCulture)).Append(']');
+                }
             }
             if (IsClickable(t.gameObject))
             {
@@ -232,8 +237,30 @@ namespace Host
                     clicked = true;
                 }
             }
+            if (!clicked)
+            {
+                clicked = ClickInWorld(go);
+            }
             Engine.Step();
             return clicked ? "" : "nothing to click at " + path + "\n";
+        }
+
+        // A world object that TouchController handles (a role in the club, a construction) has no UI handler: the mouse
+        // is pressed over it and released a frame later, as on the screen; a role is pointed at on its body, above its feet.
+        static bool ClickInWorld(GameObject go)
+        {
+            foreach (Component c in go.GetComponents<Component>())
+            {
+                if (c is RoleAnimation || c is construction)
+                {
+                    Vector3 screen = Camera.main.WorldToScreenPoint(go.transform.position) + (c is RoleAnimation ? new Vector3(0f, 50f, 0f) : Vector3.zero);
+                    Input.SimulateMouseDown(screen);
+                    Engine.Step();
+                    Input.SimulateMouseUp(screen);
+                    return true;
+                }
+            }
+            return false;
         }
 
         static bool InvokeInspectorButton(GameObject owner, string call)
@@ -306,12 +333,19 @@ namespace Host
             for (int i = 1; current != null && i < names.Length; i++)
             {
                 Transform found = null;
+                // `name#N` picks the N-th child of that name (the rows of a list are clones of one name).
+                int hash = names[i].LastIndexOf('#'), nth = 0;
+                string name = hash > 0 && int.TryParse(names[i].Substring(hash + 1), out nth) ? names[i].Substring(0, hash) : names[i];
                 for (int c = 0; c < current.childCount; c++)
                 {
                     Transform child = current.GetChild(c);
-                    if (child.name == names[i] && (found == null || (!found.gameObject.activeSelf && child.gameObject.activeSelf)))
+                    if (child.name == name && (nth > 0 ? --nth == 0 : found == null || (!found.gameObject.activeSelf && child.gameObject.activeSelf)))
                     {
                         found = child;
+                        if (name != names[i])
+                        {
+                            break;
+                        }
                     }
                 }
                 current = found;

@@ -106,6 +106,9 @@ namespace Host
             top.OrganizationAbilityLable.text = "0";
             top.GuideAbilityLable.text = "0";
             top.ManageAbilityLable.text = "0";
+            // The clock reads "hh:m0": updateTimeShow writes digits 0, 1 and 3; the colon and the last zero are the labels' own text.
+            top.TimeList[2].text = ":";
+            top.TimeList[4].text = "0";
         }
     }
 }

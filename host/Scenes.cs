@@ -162,6 +162,7 @@ namespace Host
                     field.SetValue(ui, Prefab("Prefabs/UI/" + field.Name, game.GetType(field.Name)));
                 }
             }
+            ui.itemSprites = new Sprite[34]; // one icon per item id 1..34 (ResManage.getItemSprite)
             Placeholder.Wire(ui);
             ui.clickBlockMask.SetActive(false);
             ui.fingerObject.SetActive(false);

@@ -14,6 +14,6 @@ public enum unlockType
     Match_unlockMatchJJS = 11,  //晋级赛：打进第二联赛的联赛id
     unlock_friLeagueCup = 15,   //赢过的比赛id
     Match_unlockMatchWin = 19,  //获得冠军的联赛id
-    Match_cup = 20,             //获得冠军的杯赛id
+    Match_cup = 44,             //获得冠军的杯赛id（20是BaseRole.recruitStaff记下的职员id）
     Match_unlockTeamLose = 21   //战胜过的队伍id
 }

@@ -154,7 +154,7 @@ public class UI_BaseConstruction : UI_Base
                 Animator Rooanimator = roomLevelText.GetComponent<Animator>();
                 Rooanimator.enabled = true;
                 Rooanimator.Play("Text1");
-                roomLevelText.text = CommonManage.getLevelString(RoomManage.getRoomLevel(roomId));
+                roomLevelText.text = CommonManage.getLevelString(RoomManage.getRoomLevel(roomId) + 1);
                 StartCoroutine(CommonManage.DelayToInvokeDoUnscaleTime(() =>
                 {
                     MaintenanceFundAnimator.Play("Text2");

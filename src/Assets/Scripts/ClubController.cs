@@ -676,7 +676,7 @@ public class ClubController : MonoBehaviour {
         roleList = new List<RoleAnimation>();
 
         int index = 0;
-        foreach (var role in playerList)
+        foreach (var role in playerList.ToList())
         {
             GameObject roleobject = null;
             if (role.gender == RoleGender.man){roleobject = manSpine;}
@@ -695,7 +695,7 @@ public class ClubController : MonoBehaviour {
         }
 
         index = 0;
-        foreach (var role in staffList)
+        foreach (var role in staffList.ToList())
         {
             GameObject roleobject = null;
             if (role.gender == RoleGender.man) { roleobject = manSpine; }

@@ -26,7 +26,7 @@ namespace UnityEngine.Events
             foreach (Delegate d in listeners.ToArray())
             {
                 try { call(d); }
-                catch (Exception e) { Debug.LogException(e); }
+                catch (Exception e) { Debug.LogException(e is System.Reflection.TargetInvocationException && e.InnerException != null ? e.InnerException : e); }
             }
         }
     }

@@ -385,9 +385,9 @@ public static class RoleManage
 
 	public static bool isDispatchWorking(RoleAnimation role){
 		if (role.currentWork == workType.Free || role.currentWork == workType.SpecialTraining || role.currentWork == workType.LifeGuidance || role.currentWork == workType.UpgradeTalent){
-			return true;
+			return false;
 		}
-		return false;
+		return true;
 	}
 
 	public static bool isDispatchWorking(int playerId){

@@ -1,0 +1,154 @@
+using System;
+using UnityEngine;
+
+namespace Host
+{
+    // The roster's prefabs (team information, players, staff, market, webcasts, heroes): the inspector values the code needs.
+    public partial class GameHost
+    {
+        // An inspector array as the prefab holds it: its first `count` elements (the blank extras are removed).
+        static T[] KeepFirst<T>(T[] array, int count) where T : UnityEngine.Object
+        {
+            for (int i = count; i < array.Length; i++)
+            {
+                UnityEngine.Object.DestroyImmediate(array[i] is Component ? ((Component)(object)array[i]).gameObject : array[i]);
+            }
+            Array.Resize(ref array, count);
+            return array;
+        }
+
+        // A code-set reference (HeroInfo.setSimulator) is not part of the prefab: the blank part is removed.
+        static void DropSimulator(HeroInfo info)
+        {
+            UnityEngine.Object.DestroyImmediate(info.simulator.gameObject);
+            info.simulator = null;
+        }
+
+        // UI_Role: 3 equipment slots, 4 battle attributes, 3 bad + 3 good habit labels; the tip icons are named by
+        // their tip number (read back by int.Parse); 2 info tabs.
+        static void Prefab_UI_Role(GameObject prefab)
+        {
+            UI_Role role = prefab.GetComponent<UI_Role>();
+            role.equipmentImageList = KeepFirst(role.equipmentImageList, 3);
+            role.battleAttributeList = KeepFirst(role.battleAttributeList, 4);
+            role.habitsList = KeepFirst(role.habitsList, 6);
+            role.iconImageList = KeepFirst(role.iconImageList, 2);
+            role.tipsImageList = KeepFirst(role.tipsImageList, 2);
+            for (int i = 0; i < role.iconImageList.Length; i++)
+            {
+                role.iconImageList[i].name = (i + 1).ToString();
+            }
+            role.infoTabButtonList = KeepFirst(role.infoTabButtonList, 2);
+            role.infoTabContentList = KeepFirst(role.infoTabContentList, 2);
+            DropSimulator(role.heroInfo);
+            // The player list scrolls inside its own panel, which showSingleRole hides (a player clicked in the club).
+            GameObject listPanel = new GameObject("playerListPanel");
+            listPanel.transform.SetParent(prefab.transform, false);
+            role.playerListScrollView.transform.SetParent(listPanel.transform, false);
+        }
+
+        // UI_Equipment: each row of the list is the list_equipment widget.
+        static void Prefab_UI_Equipment(GameObject prefab)
+        {
+            prefab.GetComponent<UI_Equipment>().equipmentWidget = Resources.Load<GameObject>("Prefabs/UI/widget/list_equipment");
+        }
+
+        // list_equipment: an equipment shows up to 3 attributes.
+        static void Prefab_list_equipment(GameObject prefab)
+        {
+            list_equipment row = prefab.GetComponent<list_equipment>();
+            row.attributeIconList = KeepFirst(row.attributeIconList, 3);
+            row.attributeTextList = KeepFirst(row.attributeTextList, 3);
+        }
+
+        // UI_RoleCard: 4 battle attributes, habits up to 2; its hero icons get no simulator.
+        static void Prefab_UI_RoleCard(GameObject prefab)
+        {
+            UI_RoleCard card = prefab.GetComponent<UI_RoleCard>();
+            card.battleAttributeList = KeepFirst(card.battleAttributeList, 4);
+            card.habitList = KeepFirst(card.habitList, 2);
+            DropSimulator(card.heroPrefab);
+            DropSimulator(card.heroInfoTips);
+        }
+
+        // UI_Menu: the letter icon is hidden until a letter comes (receiveNewLetter shows it and makes it clickable);
+        // so are the news, random-event and random-shop icons (receiveNewReport, receiveNewRandomEvent, receiveEvent).
+        static void Prefab_UI_Menu(GameObject prefab)
+        {
+            UI_Menu menu = prefab.GetComponent<UI_Menu>();
+            menu.iconLetter.gameObject.SetActive(false);
+            menu.iconReport.gameObject.SetActive(false);
+            menu.iconRandomEvent.gameObject.SetActive(false);
+            menu.iconRandomShop.gameObject.SetActive(false);
+        }
+
+        // A prefab asset the code instantiates, kept in a GameObject field: it carries its script with its parts wired
+        // (a HeroInfo's simulator is set by code, so it has none).
+        static T WiredTemplate<T>(GameObject template) where T : Component
+        {
+            T script = template.GetComponent<T>();
+            WirePrefabParts(script, 1);
+            foreach (HeroInfo info in template.GetComponentsInChildren<HeroInfo>(true))
+            {
+                if (info.simulator)
+                {
+                    DropSimulator(info);
+                }
+            }
+            return script;
+        }
+
+        // UI_Hero: the filter buttons are named Button_<filter> (getButton), the tab buttons Button_<tab> and the tabs <tab>
+        // (showTab); the radar has 5 axes; the lineup simulator and this week's hero update report are tabs of the panel, reached by no field.
+        static void Prefab_UI_Hero(GameObject prefab)
+        {
+            UI_Hero hero = prefab.GetComponent<UI_Hero>();
+            string[] filters = { "ALL", "Strengthen", "Weaken", "TOP", "JUN", "MID", "ADC", "SUP" };
+            hero.buttonList = KeepFirst(hero.buttonList, filters.Length);
+            for (int i = 0; i < filters.Length; i++)
+            {
+                hero.buttonList[i].name = "Button_" + filters[i];
+            }
+            string[] tabs = { "Hero", "LineUp", "Simulator", "Report" };
+            hero.tabButtonList = KeepFirst(hero.tabButtonList, tabs.Length);
+            hero.tabList = KeepFirst(hero.tabList, tabs.Length);
+            for (int i = 0; i < tabs.Length; i++)
+            {
+                hero.tabButtonList[i].name = "Button_" + tabs[i];
+                hero.tabList[i].name = tabs[i];
+                hero.tabList[i].SetActive(i == 0);
+            }
+            WiredTemplate<HeroInfo>(hero.heroInfoPrefab);
+            WiredTemplate<HeroLineUp>(hero.lineUpPrefab);
+            LineupSimulator simulator = hero.tabList[2].AddComponent<LineupSimulator>();
+            WirePrefabParts(simulator, 0);
+            simulator.heroRadar.attributeImageList = KeepFirst(simulator.heroRadar.attributeImageList, 5);
+            simulator.heroRadar.attributeTextList = KeepFirst(simulator.heroRadar.attributeTextList, 5);
+            simulator.heroRadar.radar.maxPoints = KeepFirst(simulator.heroRadar.radar.maxPoints, 5);
+            simulator.playerInfo.attributeImages = KeepFirst(simulator.playerInfo.attributeImages, 4);
+            simulator.selectHeroGo.SetActive(false);
+            WiredTemplate<HeroPlayer>(simulator.heroPlayerPrefab);
+            WiredTemplate<HeroInfo>(simulator.heroInfoVerticalPrefab);
+            WiredTemplate<HeroLineUpEffectNode>(simulator.heroLineUpEffectPrefab);
+            HeroUpdateReport report = hero.tabList[3].AddComponent<HeroUpdateReport>();
+            WirePrefabParts(report, 0);
+            DropSimulator(report.newHeroInfo);
+            DropSimulator(report.heroInfoPrefab);
+        }
+
+
+        // UI_HeroPool: a hero's route has 16 nodes (big ones at 1, 6, 11, 16) joined by 15 lines; a small node offers 2 options.
+        static void Prefab_UI_HeroPool(GameObject prefab)
+        {
+            UI_HeroPool pool = prefab.GetComponent<UI_HeroPool>();
+            pool.nodeList = KeepFirst(pool.nodeList, 16);
+            pool.lineList = KeepFirst(pool.lineList, 15);
+            pool.toggleList = KeepFirst(pool.toggleList, 2);
+            pool.toggleImageList = KeepFirst(pool.toggleImageList, 2);
+            pool.toggleIconBGList = KeepFirst(pool.toggleIconBGList, 2);
+            pool.toggleIconList = KeepFirst(pool.toggleIconList, 2);
+            pool.toggleTextList = KeepFirst(pool.toggleTextList, 2);
+            pool.bigOrSmallInfoList = KeepFirst(pool.bigOrSmallInfoList, 2);
+        }
+    }
+}

@@ -1,0 +1,155 @@
+using Xunit;
+
+// Match day (issue 10): a signed-up league match, the bus, the VS screen and commentary, the five starters, ban/pick, the battle.
+public class BattleTests
+{
+    const string Game = "Canvas/UI_Game/UI_Game(Clone)";
+    const string BanPick = Game + "/ui_MatchSelectHero";
+
+    // Behind the day-one guide (closed): signs up for City League in the competition screen, passes the days to the match
+    // day (the night is passed behind), sends the team by bus, clicks through the VS screen and the commentary to the hall.
+    static string ToMatchHall(HostSession game)
+    {
+        game.NewGame("Falcons");
+        foreach (string command in new string[] { "wait 10",
+            "click Canvas/UI_GuideDialogue/UI_GuideDialogue(Clone)/DestroyUI()",
+            "click Canvas/UI_Menu/UI_Menu(Clone)/clickMatch()", "wait 1",
+            "click Canvas/UI_CompetitionMap/UI_CompetitionMap(Clone)/ui_CompetitionManagement/clickSignUpCD()", "wait 1",
+            "click Canvas/UI_LeagueMatchApply/UI_LeagueMatchApply(Clone)/clickApply()", "wait 1",
+            "click Canvas/UI_CompetitionMap/UI_CompetitionMap(Clone)/ui_CompetitionManagement/clickSignUpMatch(1)",
+            "click Canvas/UI_CompetitionMap/UI_CompetitionMap(Clone)/ui_CompetitionManagement/signUpDtailPanel/clickSignUp()", "wait 1",
+            "click Canvas/UI_Event/UI_Event(Clone)", "wait 1", "click Canvas/UI_Event/UI_Event(Clone)", "wait 1",
+            "click Canvas/UI_CompetitionMap/UI_CompetitionMap(Clone)/DestroyUI()", "wait 1",
+            "click Canvas/UI_GuideDialogue/UI_GuideDialogue(Clone)/DestroyUI()",
+            "click Controller/passDay()", "wait 6", "click Canvas/UI_GuideDialogue/UI_GuideDialogue(Clone)/DestroyUI()",
+            "click Controller/passDay()", "wait 6", "click Controller/passDay()", "wait 6",
+            "click Canvas/UI_Event/UI_Event(Clone)", "wait 15" })
+        {
+            game.Do(command);
+        }
+        string vs = game.Do("show " + Game);
+        game.Do("click " + Game + "/node_battle_show");
+        game.Do("wait 1");
+        game.Do("click Canvas/UI_GuideDialogue/UI_GuideDialogue(Clone)");
+        for (int i = 0; i < 10; i++)
+        {
+            game.Do("wait 1.1");
+            game.Do("click " + Game + "/node_MatchDialogue");
+        }
+        game.Do("wait 3");
+        return vs;
+    }
+
+    // From the hall: the starters page (its guide points at the details), then the ban/pick page.
+    static void ToBanPick(HostSession game)
+    {
+        game.Do("click " + Game + "/node_hall");
+        game.Do("wait 1");
+        game.Do("click Canvas/UI_GuideDialogue/UI_GuideDialogue(Clone)");
+        game.Do("wait 1");
+        game.Do("click " + Game + "/showHeroSelect()");
+        game.Do("wait 1");
+    }
+
+    [Fact]
+    public void OnTheMatchDayTheBusBringsTheTeamToTheHallWhereItsFiveStartersTakeTheirLanes()
+    {
+        using (HostSession game = new HostSession())
+        {
+            string vs = ToMatchHall(game);
+            Assert.Contains("vsTeamNameText1 \"Falcons\"", vs);
+            Assert.Contains("vsTeamNameText2 \"RKS\"", vs);
+            string hall = game.Do("show " + Game);
+            Assert.Contains("node_hall [click]", hall);
+            Assert.Contains("titleText \"City LeagueRegular season\"", hall);
+            Assert.Contains("teamNameText2 \"RKS\"", hall);
+            game.Do("click " + Game + "/node_hall");
+            game.Do("wait 1");
+            Assert.Equal(5, Count(game.Do("show " + Game + "/playerList1"), "list_player_5(Clone)"));
+            game.Do("click Canvas/UI_GuideDialogue/UI_GuideDialogue(Clone)");
+            game.Do("wait 1");
+            game.Do("click " + Game + "/showHeroSelect()");
+            game.Do("wait 1");
+            string lanes = game.Do("show " + BanPick);
+            foreach (string lane in new string[] { "Top", "Jungle", "Mid", "ADC", "Support" })
+            {
+                // one of ours and one of theirs on each lane
+                Assert.Equal(2, Count(lanes, "TextPos \"" + lane + "\""));
+            }
+        }
+    }
+
+    [Fact]
+    public void BansAndPicksAlternateUntilEachPlayerHasAHeroOfHisLane()
+    {
+        using (HostSession game = new HostSession())
+        {
+            ToMatchHall(game);
+            ToBanPick(game);
+            Assert.Contains("actionTitleText \"Blue side bans\"", game.Do("show " + BanPick));
+            game.Do("click " + BanPick + "/banPickList/headListGrid/heroHeadBanPickPrefab(Clone)");
+            game.Do("click " + BanPick + "/banPickList/submitHero()");
+            game.Do("wait 0.1");
+            Assert.Contains("actionTitleText \"Red side bans\"", game.Do("show " + BanPick));
+            Assert.Contains("headImage", game.Do("show " + BanPick + "/banPickList/BAN/Blue1"));
+            // the coach finishes the draft; the enemy bans and picks by its own code meanwhile
+            game.Do("wait 3");
+            game.Do("click " + BanPick + "/onClickAutoBanPickButton()");
+            game.Do("wait 30");
+            Assert.Contains("actionTitleText \"Ban/pick finished\"", game.Do("show " + BanPick));
+            Assert.Equal(6, Count(game.Do("show " + BanPick + "/banPickList/BAN"), "headImage"));
+            game.Do("click " + Game + "/showConfirmPlayer()");
+            game.Do("wait 2");
+            Assert.Equal(10, Count(game.Do("show " + Game + "/node_confirmPlayer"), "heroNameText \""));
+        }
+    }
+
+    [Fact]
+    public void ABanWithNoHeroChosenIsRefused()
+    {
+        using (HostSession game = new HostSession())
+        {
+            ToMatchHall(game);
+            ToBanPick(game);
+            game.Do("click " + BanPick + "/banPickList/submitHero()");
+            Assert.Contains("Please choose a hero first.", game.Do("show Canvas"));
+            Assert.Contains("actionTitleText \"Blue side bans\"", game.Do("show " + BanPick));
+            Assert.DoesNotContain("headImage", game.Do("show " + BanPick + "/banPickList/BAN/Blue1"));
+        }
+    }
+
+    [Fact]
+    public void TheBattleRunsOnTheClockWithMinionWavesDragonsAndBothTeamsEarning()
+    {
+        using (HostSession game = new HostSession())
+        {
+            ToMatchHall(game);
+            ToBanPick(game);
+            game.Do("click " + BanPick + "/onClickAutoBanPickButton()");
+            game.Do("wait 30");
+            game.Do("click " + Game + "/showConfirmPlayer()");
+            game.Do("wait 2");
+            game.Do("click " + Game + "/startMatch()");
+            game.Do("wait 2");
+            string start = game.Do("show Canvas/UI_Battle");
+            Assert.Contains("TeamNameText1 \"Falcons\"", start);
+            Assert.Contains("TeamNameText2 \"RKS\"", start);
+            Assert.Contains("\"The battle begins!\"", start);
+            game.Do("wait 40");
+            string later = game.Do("show Canvas/UI_Battle");
+            Assert.Contains("\"The Tyrant has appeared\"", later);
+            Assert.DoesNotContain("MoneyText1 \"2.5K\"", later);
+            Assert.DoesNotContain("MoneyText2 \"2.5K\"", later);
+        }
+    }
+
+    static int Count(string text, string part)
+    {
+        int count = 0;
+        for (int at = text.IndexOf(part); at >= 0; at = text.IndexOf(part, at + part.Length))
+        {
+            count++;
+        }
+        return count;
+    }
+}

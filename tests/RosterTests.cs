@@ -1,0 +1,213 @@
+using System.Text.RegularExpressions;
+using Xunit;
+
+// The roster: team information, a player's and a staff member's screens, the market, webcasts, the champion pool, hero data.
+public class RosterTests
+{
+    const string Menu = "click Canvas/UI_Menu/UI_Menu(Clone)/";
+    const string Info = "click Canvas/UI_TeamInformation/UI_TeamInformation(Clone)/";
+    const string Role = "Canvas/UI_Role/UI_Role(Clone)/";
+    const string Staff = "Canvas/UI_Staff/UI_Staff(Clone)/";
+    const string Pool = "Canvas/UI_HeroPool/UI_HeroPool(Clone)/";
+
+    // Past the secretary's welcome and the players' cards to the next guide line, so the club clock runs.
+    static void PastTheWelcome(HostSession game)
+    {
+        game.Do("wait 10");
+        game.Do("click Canvas/UI_GuideDialogue/UI_GuideDialogue(Clone)/GuideDialogue(Clone)/SkipButton");
+        game.Do("wait 1");
+        for (int i = 0; i < 5; i++)
+        {
+            game.Do("click Canvas/UI_RoleCard/UI_RoleCard(Clone)/clickNext()");
+            game.Do("wait 1");
+        }
+        game.Do("click Canvas/UI_GuideDialogue/UI_GuideDialogue(Clone)/GuideDialogue(Clone)/SkipButton");
+        game.Do("wait 1");
+    }
+
+    [Fact]
+    public void TeamInformationShowsTheRosterWithEachPlayersAttributesAndTheirHelp()
+    {
+        using (HostSession game = new HostSession())
+        {
+            game.NewGame();
+            game.Do(Menu + "clickTeamInformation()");
+            string info = game.Do("show Canvas/UI_TeamInformation");
+            Assert.Contains("playerCountText \"5\"", info);
+            Assert.Contains("staffCountText \"3\"", info);
+            game.Do(Info + "showMyPlayerList()");
+            game.Do("wait 1");
+            string players = game.Do("show " + Role);
+            Assert.Contains("titleText \"My Players\"", players);
+            Assert.Contains("playerPeopleText \"5/6\"", players);
+            Assert.Equal(5, Regex.Matches(players, "playerListWidget\\(Clone\\)").Count);
+            Assert.Matches("battleAttributeList3\\n *Text \"\\d+\"", players);
+            game.Do("click " + Role + "showAttributeHelp()");
+            Assert.Contains("UI_AttributeHelp(Clone)", game.Do("show Canvas/UI_AttributeHelp"));
+        }
+    }
+
+    [Fact]
+    public void APlayerIsRenamedGivenANightPlanAndTakesTheFreeMouse()
+    {
+        using (HostSession game = new HostSession())
+        {
+            game.NewGame();
+            game.Do(Menu + "clickTeamInformation()");
+            game.Do(Info + "showMyPlayerList()");
+            game.Do("wait 1");
+            game.Do("click " + Role + "showChangeNameInput()");
+            game.Do("type " + Role + "playerNameInput Zed");
+            game.Do("click " + Role + "submitChangeNameInput()");
+            Assert.Contains("\"Zed\"", game.Do("show " + Role + "nicknameText"));
+            game.Do("click " + Role + "clickSetEveningPlan(1)");
+            Assert.Contains("\"Night training\"", game.Do("show " + Role + "eveingPlanText"));
+            game.Do("click " + Role + "onClickEquipment(1)");
+            Assert.Contains("\"Basic Mouse\"", game.Do("show Canvas/UI_Equipment/UI_Equipment(Clone)/listContent/list_equipment(Clone)#5"));
+            game.Do("click Canvas/UI_Equipment/UI_Equipment(Clone)/listContent/list_equipment(Clone)#5/onClick()");
+            game.Do("wait 1");
+            game.Do("click " + Role + "onClickEquipment(1)");
+            Assert.Contains("\"Basic Mouse\"", game.Do("show Canvas/UI_Equipment/UI_Equipment(Clone)/list_equipment(Clone)/nameText"));
+        }
+    }
+
+    [Fact]
+    public void AStaffMembersScreenShowsHisDetailsAndSkills()
+    {
+        using (HostSession game = new HostSession())
+        {
+            game.NewGame();
+            game.Do(Menu + "clickTeamInformation()");
+            game.Do(Info + "showMyStaffList()");
+            game.Do("wait 1");
+            game.Do("click " + Staff + "staffListScrollView/staffrListWidget(Clone)#2/onClick()");
+            string gus = game.Do("show " + Staff);
+            Assert.Contains("nicknameText \"Gus\"", gus);
+            Assert.Contains("staffTypeText \"Coach\"", gus);
+            Assert.Contains("salaryText \"30K\"", gus);
+            Assert.Matches("staffSkillIconList0 \\[click\\]\\n *consumePointText \"\\d+\"", gus);
+        }
+    }
+
+    [Fact]
+    public void DismissalRefusesTheOnlyCoachAndTheOnlyPlayerOfAPosition()
+    {
+        using (HostSession game = new HostSession())
+        {
+            game.NewGame();
+            game.Do(Menu + "clickTeamInformation()");
+            game.Do(Info + "showMyStaffList()");
+            game.Do("wait 1");
+            game.Do("click " + Staff + "staffListScrollView/staffrListWidget(Clone)#2/onClick()");
+            game.Do("click " + Staff + "clickSell()");
+            game.Do("click Canvas/UI_Tip1(Clone)/Image_submit");
+            Assert.Contains("The team needs at least one Coach.", game.Do("show Canvas"));
+            Assert.Contains("staffCountText \"3\"", game.Do(Menu + "clickTeamInformation()") + game.Do("wait 1") + game.Do("show Canvas/UI_TeamInformation"));
+            game.Do(Info + "showMyPlayerList()");
+            game.Do("wait 1");
+            game.Do("click " + Role + "clickSell()");
+            game.Do("click Canvas/UI_Tip1(Clone)/Image_submit");
+            Assert.Matches("The team needs at least one [A-Z]+ player\\.", game.Do("show Canvas"));
+        }
+    }
+
+    [Fact]
+    public void TheMarketsOfDayOneHaveNoPlayersAndNoStaff()
+    {
+        using (HostSession game = new HostSession())
+        {
+            game.NewGame();
+            game.Do(Menu + "clickTeamInformation()");
+            game.Do(Info + "showPlayerMarket()");
+            Assert.Contains("No players on the transfer market right now.", game.Do("show Canvas"));
+            game.Do(Info + "showStaffMarket()");
+            string screen = game.Do("show Canvas");
+            Assert.Contains("No staff looking for a job right now.", screen);
+            Assert.DoesNotContain("UI_Role(Clone)", screen);
+            Assert.DoesNotContain("UI_Staff(Clone)", screen);
+        }
+    }
+
+    [Fact]
+    public void TheWebcastScreenListsThePlayersAndKeepsTheFirstContractLockedUntilItsFans()
+    {
+        using (HostSession game = new HostSession())
+        {
+            game.NewGame();
+            game.Do(Menu + "clickWebcast()");
+            string webcast = game.Do("show Canvas/UI_WebCast");
+            Assert.Equal(5, Regex.Matches(webcast, "playerPrefab\\(Clone\\)").Count);
+            Assert.Contains("nameText \"Hometown TV\"", webcast);
+            Assert.Contains("lockText \"Unlocks at 1000 fans\"", webcast);
+            game.Do("click Canvas/UI_WebCast/UI_WebCast(Clone)/ui_seq1/webcastPrefab(Clone)/onClick()");
+            Assert.Contains("webcastPrefab(Clone)", game.Do("show Canvas/UI_WebCast/UI_WebCast(Clone)/ui_seq1"));
+        }
+    }
+
+    [Fact]
+    public void HeroTrainingSpendsManagePointsAndRaisesTheHerosProficiency()
+    {
+        using (HostSession game = new HostSession())
+        {
+            game.NewGame();
+            PastTheWelcome(game);
+            game.Do(Menu + "clickHeroPool()");
+            game.Do("wait 1");
+            Assert.Contains("\"Proficiency: 2-1\"", game.Do("show " + Pool + "nodeInfoTitleText"));
+            game.Do("click " + Pool + "toggleList0");
+            game.Do("click " + Pool + "onToggleValueChanged()");
+            game.Do("click " + Pool + "onClickStartTrainHero()");
+            Assert.Contains("ManageAbilityLable \"6\"", game.Do("wait 0.5") + game.Do("show Canvas/UI_Top"));
+            game.Do("click " + Pool + "DestroyUI()");
+            game.Do("wait 60");
+            game.Do(Menu + "clickHeroPool()");
+            game.Do("wait 1");
+            Assert.Contains("\"Proficiency: 2-2\"", game.Do("show " + Pool + "nodeInfoTitleText"));
+        }
+    }
+
+    [Fact]
+    public void HeroTrainingRefusesWithoutAnOptionOrEnoughManagePoints()
+    {
+        using (HostSession game = new HostSession())
+        {
+            game.NewGame();
+            game.Do(Menu + "clickHeroPool()");
+            game.Do("wait 1");
+            game.Do("click " + Pool + "onClickStartTrainHero()");
+            Assert.Contains("Please choose an option.", game.Do("show Canvas"));
+            game.Do("click " + Pool + "toggleList0");
+            game.Do("click " + Pool + "onToggleValueChanged()");
+            game.Do("click " + Pool + "onClickStartTrainHero()");
+            game.Do("click " + Pool + "playerListScrollView/playerListWidget(Clone)#2/onClick()");
+            game.Do("click " + Pool + "toggleList0");
+            game.Do("click " + Pool + "onToggleValueChanged()");
+            game.Do("click " + Pool + "onClickStartTrainHero()");
+            string screen = game.Do("show Canvas");
+            Assert.Contains("Not enough management points.", screen);
+            Assert.Contains("ManageAbilityLable \"6\"", screen);
+        }
+    }
+
+    [Fact]
+    public void HeroDataListsHeroesAndLineupsAndTheSimulatorAddsAPickToTheRadar()
+    {
+        using (HostSession game = new HostSession())
+        {
+            game.NewGame();
+            game.Do(Menu + "clickHero()");
+            game.Do("wait 1");
+            string heroes = game.Do("show Canvas/UI_Hero");
+            Assert.Contains("heroNameText \"Iron Warden\"", heroes);
+            Assert.Contains("titleText \"Assassinate line-up\"", heroes);
+            string simulator = "Canvas/UI_Hero/UI_Hero(Clone)/Simulator/";
+            game.Do("click Canvas/UI_Hero/UI_Hero(Clone)/showTab(Simulator)");
+            game.Do("wait 1");
+            game.Do("click " + simulator + "heroPlayerListNode/heroPlayerPrefab(Clone)#3/onClickSelect()");
+            Assert.Contains("\"Mid heroes\"", game.Do("show " + simulator + "battlePosSelectText"));
+            game.Do("click " + simulator + "heroInfoVerticalListNode/heroInfoVerticalPrefab(Clone)#2/onClick()");
+            Assert.Contains("heroNameText \"Void Walker\"", game.Do("show " + simulator + "heroPlayerListNode/heroPlayerPrefab(Clone)#3"));
+            Assert.Matches("attributeTextList0 \" *2\"\\n *attributeTextList1 \" *1\"", game.Do("show " + simulator + "heroRadar"));
+        }
+    }
+}
