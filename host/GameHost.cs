@@ -29,6 +29,12 @@ namespace Host
             }
             VersionManage.serverGetUrl = url;
             VersionManage.serverUrl = string.Empty;
+            // A setting that makes a run repeat itself: the seed of UnityEngine.Random.
+            string seed = Environment.GetEnvironmentVariable("ESPORTS_SEED");
+            if (!string.IsNullOrEmpty(seed))
+            {
+                UnityEngine.Random.InitState(int.Parse(seed));
+            }
             SceneManager.sceneBuilder = BuildScene;
             Resources.prefabMade = PrefabMade;
             Engine.onUpdate += FireAnimationEvents;

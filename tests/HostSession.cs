@@ -23,6 +23,7 @@ public sealed class HostSession : IDisposable
         start.RedirectStandardError = true;
         start.UseShellExecute = false;
         start.Environment["ESPORTS_DATA_DIR"] = DataDir;
+        start.Environment["ESPORTS_SEED"] = "7";
         process = Process.Start(start);
         process.ErrorDataReceived += delegate { };
         process.BeginErrorReadLine();

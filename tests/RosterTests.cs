@@ -205,9 +205,13 @@ public class RosterTests
             game.Do("wait 1");
             game.Do("click " + simulator + "heroPlayerListNode/heroPlayerPrefab(Clone)#3/onClickSelect()");
             Assert.Contains("\"Mid heroes\"", game.Do("show " + simulator + "battlePosSelectText"));
+            string hero = game.Do("show " + simulator + "heroInfoVerticalListNode/heroInfoVerticalPrefab(Clone)#2");
+            string name = Regex.Match(hero, "heroNameText \"[^\"]*\"").Value;
+            Match values = Regex.Match(hero, "attributeTypeTextList0 \"(\\d+)\"\\n *attributeTypeTextList1 \"(\\d+)\"");
             game.Do("click " + simulator + "heroInfoVerticalListNode/heroInfoVerticalPrefab(Clone)#2/onClick()");
-            Assert.Contains("heroNameText \"Void Walker\"", game.Do("show " + simulator + "heroPlayerListNode/heroPlayerPrefab(Clone)#3"));
-            Assert.Matches("attributeTextList0 \" *2\"\\n *attributeTextList1 \" *1\"", game.Do("show " + simulator + "heroRadar"));
+            Assert.Contains(name, game.Do("show " + simulator + "heroPlayerListNode/heroPlayerPrefab(Clone)#3"));
+            // The radar adds up the picked heroes' attributes: here the one pick's.
+            Assert.Matches("attributeTextList0 \" *" + values.Groups[1].Value + "\"\\n *attributeTextList1 \" *" + values.Groups[2].Value + "\"", game.Do("show " + simulator + "heroRadar"));
         }
     }
 }
