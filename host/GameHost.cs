@@ -78,17 +78,42 @@ namespace Host
                     case "type":
                         int cut = rest.IndexOf(' ');
                         return cut < 0 ? Type(rest, "") : Type(rest.Substring(0, cut), rest.Substring(cut + 1));
+                    case "drag":
+                        string[] points = rest.Split(' ');
+                        return Drag(new Vector2(Number(points[0]), Number(points[1])), new Vector2(Number(points[2]), Number(points[3])));
                     case "wait":
                         Wait(float.Parse(rest, CultureInfo.InvariantCulture));
                         return "";
                     default:
-                        return "unknown command: " + command + " (show [path], click <path>, type <path> <text>, wait <seconds>, quit)\n";
+                        return "unknown command: " + command + " (show [path], click <path>, type <path> <text>, drag <x1> <y1> <x2> <y2>, wait <seconds>, quit)\n";
                 }
             }
             catch (Exception e)
             {
                 return "error: " + e.Message + "\n";
             }
+        }
+
+        static float Number(string text)
+        {
+            return float.Parse(text, CultureInfo.InvariantCulture);
+        }
+
+        // A finger pressed at one screen point, moved to another over a few frames and lifted, as a touch screen
+        // reports it (TouchController drags the club's camera with it).
+        public string Drag(Vector2 from, Vector2 to)
+        {
+            const int frames = 10;
+            for (int i = 0; i <= frames + 1; i++)
+            {
+                Touch touch = new Touch();
+                touch.position = (Vector3)from + (Vector3)(to - from) * (Mathf.Min(i, frames) / (float)frames);
+                touch.phase = i == 0 ? TouchPhase.Began : i > frames ? TouchPhase.Ended : TouchPhase.Moved;
+                Input.SimulateTouch(touch);
+                Input.SimulateMouseMove(new Vector3(touch.position.x, touch.position.y, 0f));
+                Engine.Step();
+            }
+            return "";
         }
 
         public void Wait(float seconds)
@@ -144,6 +169,11 @@ namespace Host
                 else if (c is Slider)
                 {
                     sb.Append(" [slider ").Append(((Slider)c).value.ToString("0.##", CultureInfo.InvariantCulture)).Append(']');
+                }
+                else if (c is Camera)
+                {
+                    // Where the camera looks: what a drag of the club's view moves.
+                    sb.Append(" [camera ").Append(t.position.x.ToString("0.##", CultureInfo.InvariantCulture)).Append(' ').Append(t.position.y.ToString("0.##", CultureInfo.InvariantCulture)).Append(']');
                 }
                 else if (c is AudioSource && ((AudioSource)c).isPlaying)
                 {

@@ -79,10 +79,13 @@ public class DayLoopTests
     }
 
     [Fact]
-    public void ClickingAPlayerInTheClubWakesHimWhenHeSlacksElseOpensHisCard()
+    public void DraggingMovesTheViewAndClickingAPlayerWakesHimWhenHeSlacksElseOpensHisCard()
     {
         using (HostSession game = Day1())
         {
+            string view = game.Do("show CameraPos");
+            game.Do("drag 900 500 500 500");
+            Assert.NotEqual(view, game.Do("show CameraPos"));
             LiveUntil(game, Top + "DayOfWeekLable", "Tuesday");
             game.Do("wait 3");
             game.Do("click " + Player + "/startDesert()");
