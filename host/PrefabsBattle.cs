@@ -70,8 +70,8 @@ namespace Host
 
         static Transform Nest(Transform part, string group)
         {
-            Transform slot = new GameObject(group).transform;
-            slot.SetParent(part.parent, false);
+            // A blank part (Find grows it), so what the code looks for around the part grows there too.
+            Transform slot = part.parent.Find(group);
             part.SetParent(slot, false);
             return slot;
         }
@@ -113,6 +113,21 @@ namespace Host
             StripParts(battle);
             Object.DestroyImmediate(battle.HeroPrefab);
             Object.DestroyImmediate(battle.SoldierPrefab);
+            // The battle's tip words (BattleEffect.showTipsEffect) run to index 14.
+            foreach (Sprite[] words in new Sprite[][] { battle.TipsWordSprites, battle.TipsWordSpritesEnglish })
+            {
+                for (int i = 0; i < words.Length; i++)
+                {
+                    words[i].name = "tips" + i;
+                }
+            }
+            System.Array.Resize(ref battle.TipsWordSprites, 15);
+            System.Array.Resize(ref battle.TipsWordSpritesEnglish, 15);
+            for (int i = 12; i < 15; i++)
+            {
+                battle.TipsWordSprites[i] = Resources.Load<Sprite>("tips" + i);
+                battle.TipsWordSpritesEnglish[i] = Resources.Load<Sprite>("tips" + i);
+            }
             battle.HeroPrefab = Resources.Load<GameObject>("BattleHero");
             battle.SoldierPrefab = Resources.Load<GameObject>("BattleMinion");
             // Lanes run along x from the blue base (x<0) to the red one (x>0): top at z=1.5, mid at z=0, bot at z=-1.5.
@@ -174,7 +189,12 @@ namespace Host
             {
                 sentences.systemSentencePrefab.transform.SetParent(sentences.listTransform, false);
             }
-            // The result banner and the help pages open later (endBattle, showHelpNode).
+            // The towers-destroyed counters start at "0" (distoryTower adds one to the number shown).
+            ui.DamageTowerText1.text = "0";
+            ui.DamageTowerText2.text = "0";
+            // The result banner shows the win or the lose picture; it and the help pages open later (endBattle, showHelpNode).
+            ui.winObject.transform.SetParent(ui.resultObject.transform, false);
+            ui.loseObject.transform.SetParent(ui.resultObject.transform, false);
             foreach (GameObject page in new GameObject[] { ui.resultObject, ui.winObject, ui.loseObject, ui.helpNode, ui.styleHelpNode, ui.debugToolsNode })
             {
                 page.SetActive(false);
@@ -217,6 +237,28 @@ namespace Host
             {
                 WirePrefabParts(prefab.transform.Find(head).GetComponent<BattleEventHead>(), 0);
             }
+        }
+
+        // The match statistics: ten heroes (five a side), each name in its own card (the hero picture is found beside it).
+        static void Prefab_UI_BattleStatistics(GameObject prefab)
+        {
+            UI_BattleStatistics statistics = prefab.GetComponent<UI_BattleStatistics>();
+            System.Array.Resize(ref statistics.heroAttackDamageList, 10);
+            System.Array.Resize(ref statistics.heroDamagePercentList, 10);
+            System.Array.Resize(ref statistics.heroNameList, 10);
+            foreach (Text name in statistics.heroNameList)
+            {
+                Nest(name.transform, name.name + "Card");
+            }
+            foreach (BattleData data in statistics.battleDataList)
+            {
+                StripParts(data);
+            }
+            // The league table is UI_Game's, not this page's; the MVP page is a prefab asset (showSimulationMvp).
+            Refer(statistics, "ui_MatchLeagueResult", null);
+            Object.DestroyImmediate(statistics.ui_MatchMvpPrefab.gameObject);
+            statistics.ui_MatchMvpPrefab = Resources.Load<GameObject>("UI_MatchMvp").GetComponent<UI_MatchMvp>();
+            statistics.nextGO.SetActive(false);
         }
 
         static BattleStructure AddStructure(GameObject root, int team, structureType type, playerType kind, wayType way, float x, float z)

@@ -13,21 +13,17 @@ public class BaseTests
     const string Warehouse = "Canvas/UI_Warehouse/UI_Warehouse(Clone)/";
     const string Money = "show Canvas/UI_Top/UI_Top(Clone)/MoneyLable";
 
-    // Day 1 in the club: the first guide's dialogue and the players' cards clicked through, so that the clock runs.
-    static HostSession Club(string dataDir = null)
+    // Day 1 in the club of a new game.
+    static HostSession Club()
     {
-        HostSession game = new HostSession(dataDir);
-        if (dataDir == null)
-        {
-            game.NewGame("Falcons");
-        }
-        else
-        {
-            game.Do("wait 13");
-            game.Do("click Canvas/UI_Start/intoArchiveList()");
-            game.Do("wait 1");
-            game.Do("click Canvas/UI_Start/start2/archive1/selectOldArchive()");
-        }
+        HostSession game = new HostSession();
+        game.NewGame("Falcons");
+        return PastTheTalks(game);
+    }
+
+    // The first guide's dialogue and the players' cards clicked through, so that the clock runs.
+    static HostSession PastTheTalks(HostSession game)
+    {
         game.Do("wait 10");
         for (int i = 0; i < 30; i++)
         {
@@ -52,17 +48,7 @@ public class BaseTests
     // A club saved on day 1 (a new game), its save changed as given, loaded from the archive list.
     static HostSession SavedClub(Action<JsonNode> change)
     {
-        string dataDir;
-        using (HostSession game = new HostSession())
-        {
-            dataDir = game.DataDir;
-            game.NewGame("Falcons");
-        }
-        string file = Path.Combine(dataDir, "archive1.json");
-        JsonNode save = JsonNode.Parse(File.ReadAllText(file));
-        change(save);
-        File.WriteAllText(file, save.ToJsonString());
-        return Club(dataDir);
+        return PastTheTalks(HostSession.LoadEdited(change));
     }
 
     static void BuyFirstPeripheral(HostSession game)

@@ -118,28 +118,57 @@ public class BattleTests
         }
     }
 
+    // From the hall: the coach drafts, the starters are confirmed, the battle starts at ten times speed and runs to its end.
+    static string ToBattleEnd(HostSession game)
+    {
+        ToBanPick(game);
+        game.Do("click " + BanPick + "/onClickAutoBanPickButton()");
+        game.Do("wait 30");
+        game.Do("click " + Game + "/showConfirmPlayer()");
+        game.Do("wait 2");
+        game.Do("click " + Game + "/startMatch()");
+        game.Do("wait 2");
+        string start = game.Do("show Canvas/UI_Battle");
+        Assert.Contains("\"The battle begins!\"", start);
+        game.Do("click Canvas/UI_Battle/UI_Battle(Clone)/onClickSpeedUp(10)");
+        game.Do("wait 600");
+        return start;
+    }
+
     [Fact]
-    public void TheBattleRunsOnTheClockWithMinionWavesDragonsAndBothTeamsEarning()
+    public void TheBattleRunsOnTheClockUntilACrystalFallsAndOneTeamWins()
     {
         using (HostSession game = new HostSession())
         {
             ToMatchHall(game);
-            ToBanPick(game);
-            game.Do("click " + BanPick + "/onClickAutoBanPickButton()");
-            game.Do("wait 30");
-            game.Do("click " + Game + "/showConfirmPlayer()");
-            game.Do("wait 2");
-            game.Do("click " + Game + "/startMatch()");
-            game.Do("wait 2");
-            string start = game.Do("show Canvas/UI_Battle");
+            string start = ToBattleEnd(game);
             Assert.Contains("TeamNameText1 \"Falcons\"", start);
             Assert.Contains("TeamNameText2 \"RKS\"", start);
-            Assert.Contains("\"The battle begins!\"", start);
-            game.Do("wait 40");
-            string later = game.Do("show Canvas/UI_Battle");
-            Assert.Contains("\"The Tyrant has appeared\"", later);
-            Assert.DoesNotContain("MoneyText1 \"2.5K\"", later);
-            Assert.DoesNotContain("MoneyText2 \"2.5K\"", later);
+            string end = game.Do("show Canvas/UI_Battle/UI_Battle(Clone)/resultObject");
+            Assert.True(end.Contains("winObject") != end.Contains("loseObject"), end);
+            // towers fell on the way to the crystal (the counters start at 0)
+            Assert.DoesNotContain((end.Contains("winObject") ? "DamageTowerText1" : "DamageTowerText2") + " \"0\"", game.Do("show Canvas/UI_Battle"));
+        }
+    }
+
+    [Fact]
+    public void AfterTheBattleTheStatisticsShowTheWinnerAndTheMatchGoesOnToThePlayersSettlement()
+    {
+        using (HostSession game = new HostSession())
+        {
+            ToMatchHall(game);
+            ToBattleEnd(game);
+            bool won = game.Do("show Canvas/UI_Battle/UI_Battle(Clone)/resultObject").Contains("winObject");
+            game.Do("wait 3");
+            game.Do("click Canvas/UI_Battle/UI_Battle(Clone)/leaveBattle()");
+            game.Do("wait 3");
+            string statistics = game.Do("show Canvas/UI_BattleStatistics");
+            Assert.Contains("ResultTextList0 \"" + (won ? "Victory" : "Defeat") + "\"", statistics);
+            Assert.Contains("ResultTextList1 \"" + (won ? "Defeat" : "Victory") + "\"", statistics);
+            Assert.Contains("teamNameTextList1 \"RKS\"", statistics);
+            game.Do("click Canvas/UI_BattleStatistics/UI_BattleStatistics(Clone)/clickNextStep()");
+            game.Do("wait 3");
+            Assert.Contains("node_SettlementPlayer", game.Do("show " + Game));
         }
     }
 

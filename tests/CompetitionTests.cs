@@ -42,16 +42,7 @@ public class CompetitionTests
     // The saved game edited (as later play would have left it), loaded from the archive list, the map opened.
     static HostSession LoadEdited(string dataDir, System.Action<JsonNode> edit)
     {
-        string path = Path.Combine(dataDir, "archive1.json");
-        JsonNode archive = JsonNode.Parse(File.ReadAllText(path));
-        edit(archive);
-        File.WriteAllText(path, archive.ToJsonString());
-        HostSession game = new HostSession(dataDir);
-        game.Do("wait 13");
-        game.Do("click Canvas/UI_Start/intoArchiveList()");
-        game.Do("wait 1");
-        game.Do("click Canvas/UI_Start/start2/archive1/selectOldArchive()");
-        game.Do("wait 5");
+        HostSession game = HostSession.LoadEdited(edit, dataDir);
         game.Do("click " + Menu + "clickMatch()");
         game.Do("wait 1");
         return game;

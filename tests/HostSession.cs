@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
+using System.Text.Json.Nodes;
 using System.Threading;
 using Xunit;
 
@@ -103,6 +104,30 @@ public sealed class HostSession : IDisposable
         Do("wait 4");
         Do("click Canvas/story");
         return Do("wait 4");
+    }
+
+    // The save of a new game in slot 1, changed as later play would have left it, then loaded from the archive list.
+    public static HostSession LoadEdited(Action<JsonNode> edit, string dataDir = null)
+    {
+        if (dataDir == null)
+        {
+            using (HostSession first = new HostSession())
+            {
+                first.NewGame();
+                dataDir = first.DataDir;
+            }
+        }
+        string path = Path.Combine(dataDir, "archive1.json");
+        JsonNode save = JsonNode.Parse(File.ReadAllText(path));
+        edit(save);
+        File.WriteAllText(path, save.ToJsonString());
+        HostSession game = new HostSession(dataDir);
+        game.Do("wait 13");
+        game.Do("click Canvas/UI_Start/intoArchiveList()");
+        game.Do("wait 1");
+        game.Do("click Canvas/UI_Start/start2/archive1/selectOldArchive()");
+        game.Do("wait 5");
+        return game;
     }
 
     public void Dispose()

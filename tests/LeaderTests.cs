@@ -20,34 +20,21 @@ public class LeaderTests
     // a mid, and 7007) read, every player with a good habit (2) and a bad one (7); then loaded from the archive list.
     static HostSession LaterDay(Action<JsonNode> edit = null)
     {
-        string dataDir;
-        using (HostSession first = new HostSession())
+        return HostSession.LoadEdited(delegate (JsonNode save)
         {
-            first.NewGame();
-            dataDir = first.DataDir;
-        }
-        string path = Path.Combine(dataDir, "archive1.json");
-        JsonNode save = JsonNode.Parse(File.ReadAllText(path));
-        save["Day"] = 2;
-        save["doneGuideList"] = new JsonArray(Enumerable.Range(1, 52).Select(id => (JsonNode)id).ToArray());
-        save["unlockLetterList"].AsArray().Add(JsonNode.Parse("{\"unlock_type\":2,\"unlock_value\":7006,\"status\":1}"));
-        save["unlockLetterList"].AsArray().Add(JsonNode.Parse("{\"unlock_type\":2,\"unlock_value\":7007,\"status\":1}"));
-        foreach (JsonNode player in save["playerList"].AsArray())
-        {
-            player["habitList"] = JsonNode.Parse("[{\"habitId\":2},{\"habitId\":7}]");
-        }
-        if (edit != null)
-        {
-            edit(save);
-        }
-        File.WriteAllText(path, save.ToJsonString());
-        HostSession game = new HostSession(dataDir);
-        game.Do("wait 13");
-        game.Do("click Canvas/UI_Start/intoArchiveList()");
-        game.Do("wait 1");
-        game.Do("click Canvas/UI_Start/start2/archive1/selectOldArchive()");
-        game.Do("wait 5");
-        return game;
+            save["Day"] = 2;
+            save["doneGuideList"] = new JsonArray(Enumerable.Range(1, 52).Select(id => (JsonNode)id).ToArray());
+            save["unlockLetterList"].AsArray().Add(JsonNode.Parse("{\"unlock_type\":2,\"unlock_value\":7006,\"status\":1}"));
+            save["unlockLetterList"].AsArray().Add(JsonNode.Parse("{\"unlock_type\":2,\"unlock_value\":7007,\"status\":1}"));
+            foreach (JsonNode player in save["playerList"].AsArray())
+            {
+                player["habitList"] = JsonNode.Parse("[{\"habitId\":2},{\"habitId\":7}]");
+            }
+            if (edit != null)
+            {
+                edit(save);
+            }
+        });
     }
 
     // The menu's work screen, the leader's job buttons opened: button0 talent, button1 contact, button2 guidance (3 jobs).

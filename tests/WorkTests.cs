@@ -80,21 +80,7 @@ public class WorkTests
     // A new game's save edited as later play leaves it, loaded from the archive list, past the morning's screens.
     static HostSession LoadEdited(System.Action<JsonNode> edit)
     {
-        string dataDir;
-        using (HostSession game = DayOne())
-        {
-            dataDir = game.DataDir;
-        }
-        string path = Path.Combine(dataDir, "archive1.json");
-        JsonNode archive = JsonNode.Parse(File.ReadAllText(path));
-        edit(archive);
-        File.WriteAllText(path, archive.ToJsonString());
-        HostSession loaded = new HostSession(dataDir);
-        loaded.Do("wait 13");
-        loaded.Do("click Canvas/UI_Start/intoArchiveList()");
-        loaded.Do("wait 1");
-        loaded.Do("click Canvas/UI_Start/start2/archive1/selectOldArchive()");
-        loaded.Do("wait 5");
+        HostSession loaded = HostSession.LoadEdited(edit);
         Dismiss(loaded);
         return loaded;
     }
