@@ -23,28 +23,32 @@ public class team_logo : MonoBehaviour
         {
             return;
         }
-        texture[0].sprite = Resources.Load<Sprite>("UI/teamLogo/Panel" + data.logoPanelId + "_" + 1);
-        texture[1].sprite = Resources.Load<Sprite>("UI/teamLogo/Panel" + data.logoPanelId + "_" + 2);
-        texture[2].sprite = Resources.Load<Sprite>("UI/teamLogo/TeamLogo" + data.logoId + "_" + 1);
-        texture[3].sprite = Resources.Load<Sprite>("UI/teamLogo/TeamLogo" + data.logoId + "_" + 2);
-        texture[0].color = CommonManage.hexToColor(data.color1);
-        texture[1].color = CommonManage.hexToColor(data.color2);
-        texture[2].color = CommonManage.hexToColor(data.color3);
-        texture[3].color = CommonManage.hexToColor(data.color4);
-        for (int i = 0; i < 4; i++)
+        Sprite[] sprites = new Sprite[5];
+        Color[] colors = new Color[5];
+        getLayers(data, sprites, colors);
+        for (int i = 0; i < 5; i++)
         {
-            texture[i].gameObject.SetActive(true);
+            texture[i].sprite = sprites[i];
+            texture[i].color = colors[i];
+            texture[i].gameObject.SetActive(sprites[i] != null);
         }
-        if (isHasLogo3Pic(data.logoId))
-        {
-            texture[4].sprite = Resources.Load<Sprite>("UI/teamLogo/TeamLogo" + data.logoId + "_" + 3);
-            texture[4].color = Color.white;
-            texture[4].gameObject.SetActive(true);
-        }
-        else
-        {
-            texture[4].gameObject.SetActive(false);
-        }
+    }
+
+    /// <summary>
+    /// 队标5层的图和颜色（team_logo3d共用）：底板1、2和标志1、2染颜色1~4，标志第3张图不染色，没有第3张图时为null
+    /// </summary>
+    public static void getLayers(TeamLogoData data, Sprite[] sprites, Color[] colors)
+    {
+        sprites[0] = Resources.Load<Sprite>("UI/teamLogo/Panel" + data.logoPanelId + "_" + 1);
+        sprites[1] = Resources.Load<Sprite>("UI/teamLogo/Panel" + data.logoPanelId + "_" + 2);
+        sprites[2] = Resources.Load<Sprite>("UI/teamLogo/TeamLogo" + data.logoId + "_" + 1);
+        sprites[3] = Resources.Load<Sprite>("UI/teamLogo/TeamLogo" + data.logoId + "_" + 2);
+        sprites[4] = isHasLogo3Pic(data.logoId) ? Resources.Load<Sprite>("UI/teamLogo/TeamLogo" + data.logoId + "_" + 3) : null;
+        colors[0] = CommonManage.hexToColor(data.color1);
+        colors[1] = CommonManage.hexToColor(data.color2);
+        colors[2] = CommonManage.hexToColor(data.color3);
+        colors[3] = CommonManage.hexToColor(data.color4);
+        colors[4] = Color.white;
     }
 
     /// <summary>

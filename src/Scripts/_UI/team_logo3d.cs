@@ -28,27 +28,14 @@ public class team_logo3d : MonoBehaviour
         {
             return;
         }
-        texture[0].sprite = Resources.Load<Sprite>("UI/teamLogo/Panel" + data.logoPanelId + "_" + 1);
-        texture[1].sprite = Resources.Load<Sprite>("UI/teamLogo/Panel" + data.logoPanelId + "_" + 2);
-        texture[2].sprite = Resources.Load<Sprite>("UI/teamLogo/TeamLogo" + data.logoId + "_" + 1);
-        texture[3].sprite = Resources.Load<Sprite>("UI/teamLogo/TeamLogo" + data.logoId + "_" + 2);
-        texture[0].color = CommonManage.hexToColor(data.color1);
-        texture[1].color = CommonManage.hexToColor(data.color2);
-        texture[2].color = CommonManage.hexToColor(data.color3);
-        texture[3].color = CommonManage.hexToColor(data.color4);
-        for (int i = 0; i < 4; i++)
+        Sprite[] sprites = new Sprite[5];
+        Color[] colors = new Color[5];
+        team_logo.getLayers(data, sprites, colors);
+        for (int i = 0; i < 5; i++)
         {
-            texture[i].gameObject.SetActive(true);
-        }
-        if (team_logo.isHasLogo3Pic(data.logoId))
-        {
-            texture[4].sprite = Resources.Load<Sprite>("UI/teamLogo/TeamLogo" + data.logoId + "_" + 3);
-            texture[4].color = Color.white;
-            texture[4].gameObject.SetActive(true);
-        }
-        else
-        {
-            texture[4].gameObject.SetActive(false);
+            texture[i].sprite = sprites[i];
+            texture[i].color = colors[i];
+            texture[i].gameObject.SetActive(sprites[i] != null);
         }
     }
 }
