@@ -1,3 +1,6 @@
+using System;
+using System.Linq;
+using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -9,6 +12,7 @@ public class RosterTests
     const string Role = "Canvas/UI_Role/UI_Role(Clone)/";
     const string Staff = "Canvas/UI_Staff/UI_Staff(Clone)/";
     const string Pool = "Canvas/UI_HeroPool/UI_HeroPool(Clone)/";
+    const string WebCast = "Canvas/UI_WebCast/UI_WebCast(Clone)/";
 
     // Past the secretary's welcome and the players' cards to the next guide line, so the club clock runs.
     static void PastTheWelcome(HostSession game)
@@ -23,6 +27,26 @@ public class RosterTests
         }
         game.Do("click Canvas/UI_GuideDialogue/UI_GuideDialogue(Clone)/GuideDialogue(Clone)/SkipButton");
         game.Do("wait 1");
+    }
+
+    // Day 2 of a new club as later play leaves it (the guides done), with the given changes; loaded from the archive list.
+    static HostSession LaterDay(Action<JsonNode> edit)
+    {
+        return HostSession.LoadEdited(delegate (JsonNode save)
+        {
+            save["Day"] = 2;
+            save["doneGuideList"] = new JsonArray(Enumerable.Range(1, 52).Select(id => (JsonNode)id).ToArray());
+            edit(save);
+        });
+    }
+
+    // The transfer talks of these market players done (100%): they are on the transfer market.
+    static void TalkedTo(JsonNode save, params int[] playerIds)
+    {
+        foreach (JsonNode player in save["marketPlayerList"].AsArray().Where(p => playerIds.Contains((int)p["roleid"])))
+        {
+            player["contactDegree"] = 100;
+        }
     }
 
     [Fact]
@@ -128,19 +152,93 @@ public class RosterTests
         }
     }
 
+    // Ianus8 (7006), talked to 100%, is on the transfer market: signing him takes his price (300K) and he joins the roster.
     [Fact]
-    public void TheWebcastScreenListsThePlayersAndKeepsTheFirstContractLockedUntilItsFans()
+    public void SigningAMarketPlayerTakesHisPriceAndHeJoinsTheRoster()
     {
-        using (HostSession game = new HostSession())
+        using (HostSession game = LaterDay(save => TalkedTo(save, 7006)))
         {
-            game.NewGame();
+            game.Do(Menu + "clickTeamInformation()");
+            game.Do(Info + "showPlayerMarket()");
+            game.Do("wait 1");
+            string market = game.Do("show " + Role);
+            Assert.Contains("titleText \"Transfer Market\"", market);
+            Assert.Contains("nicknameText \"Ianus8\"", market);
+            game.Do("click " + Role + "clickBuy()");
+            Assert.Contains("Sign this player for 300K?", game.Do("show Canvas/UI_Tip1(Clone)"));
+            game.Do("click Canvas/UI_Tip1(Clone)/Image_submit");
+            game.Do("wait 2");
+            string screen = game.Do("show Canvas");
+            Assert.Contains("MoneyLable \"9700K\"", screen);
+            Assert.Contains("Ianus8 has joined the club!", screen);
+            game.Do(Menu + "clickTeamInformation()");
+            Assert.Contains("playerCountText \"6\"", game.Do("show Canvas/UI_TeamInformation"));
+        }
+    }
+
+    // Refusals: with a 250K salary cap Ianus8 (62K a week) is 17K too much for the five players' 205K; with 400K Zed29 (600K) is too dear.
+    [Fact]
+    public void SigningIsRefusedOverTheSalaryCapAndWithTooLittleMoney()
+    {
+        using (HostSession game = LaterDay(save =>
+        {
+            TalkedTo(save, 7006, 7009);
+            save["salaryCap"] = 250;
+            save["itemList"].AsArray().First(item => (int)item["id"] == 3)["count"] = 400;
+        }))
+        {
+            game.Do(Menu + "clickTeamInformation()");
+            game.Do(Info + "showPlayerMarket()");
+            game.Do("wait 1");
+            Assert.Contains("\"Ianus8\"", game.Do("show " + Role + "nicknameText"));
+            game.Do("click " + Role + "clickBuy()");
+            game.Do("click Canvas/UI_Tip1(Clone)/Image_submit");
+            Assert.Contains("Salary cap exceeded by 17K. Replace a current player?", game.Do("show Canvas/UI_Tip1(Clone)"));
+            game.Do("click Canvas/UI_Tip1(Clone)/Image_cancel");
+            game.Do("click " + Role + "playerListPanel/playerListScrollView/playerListWidget(Clone)/onClick()");
+            Assert.Contains("\"Zed29\"", game.Do("show " + Role + "nicknameText"));
+            game.Do("click " + Role + "clickBuy()");
+            game.Do("click Canvas/UI_Tip1(Clone)/Image_submit");
+            string screen = game.Do("show Canvas");
+            Assert.Contains("Not enough funds.", screen);
+            Assert.Contains("MoneyLable \"400K\"", screen);
+            Assert.Contains("playerPeopleText \"2\"", screen);
+        }
+    }
+
+    [Fact]
+    public void WithMoreFansTheFirstWebcastContractOpensAndANightOfWebcastPaysMoney()
+    {
+        // 1200 fans: the letter of the first contract (1000 fans) has come and been read.
+        using (HostSession game = LaterDay(save =>
+        {
+            save["Fans"] = 1200;
+            save["time"] = 17;
+            save["unlockLetterList"].AsArray().Add(JsonNode.Parse("{\"unlock_type\":1,\"unlock_value\":1,\"status\":1}"));
+        }))
+        {
             game.Do(Menu + "clickWebcast()");
             string webcast = game.Do("show Canvas/UI_WebCast");
             Assert.Equal(5, Regex.Matches(webcast, "playerPrefab\\(Clone\\)").Count);
-            Assert.Contains("nameText \"Hometown TV\"", webcast);
-            Assert.Contains("lockText \"Unlocks at 1000 fans\"", webcast);
-            game.Do("click Canvas/UI_WebCast/UI_WebCast(Clone)/ui_seq1/webcastPrefab(Clone)/onClick()");
-            Assert.Contains("webcastPrefab(Clone)", game.Do("show Canvas/UI_WebCast/UI_WebCast(Clone)/ui_seq1"));
+            Assert.Contains("lockText \"Unlocks at 3000 fans\"", webcast);
+            Assert.DoesNotContain("Unlocks at 1000 fans", webcast);
+            game.Do("click " + WebCast + "ui_seq1/webcastPrefab(Clone)/onClick()");
+            game.Do("click " + WebCast + "scroll_view_content_player/playerPrefab(Clone)/onClick()");
+            game.Do("click " + WebCast + "showWebCastList()");
+            Assert.Contains("player_head(Clone)", game.Do("show " + WebCast + "ui_seq1/webcastPrefab(Clone)/player_head"));
+            game.Do("click " + WebCast + "DestroyUI()");
+            game.Do(Menu + "clickTeamInformation()");
+            game.Do(Info + "showMyPlayerList()");
+            game.Do("wait 1");
+            game.Do("click " + Role + "clickSetEveningPlan(1)");
+            Assert.Contains("\"Hometown TV\"", game.Do("show " + Role + "eveingPlanText"));
+            game.Do("click " + Role + "DestroyUI()");
+            // From 17:00 through the night to the habits list of the next morning.
+            for (int i = 0; i < 60 && !game.Do("show Canvas").Contains("UI_Habits(Clone)"); i++)
+            {
+                game.Do("wait 2");
+            }
+            Assert.True(int.Parse(Regex.Match(game.Do("show Canvas/UI_Top/UI_Top(Clone)/MoneyLable"), "(\\d+)K").Groups[1].Value) > 10000);
         }
     }
 
