@@ -45,6 +45,17 @@ namespace Host
             {
                 hidden.SetActive(false);
             }
+            // The players' settlement page carries its script (init on Start), points back at the screen; the MVP page is a prefab asset.
+            UI_MatchPlayerSettlement settlement = game.node_SettlementPlayer.AddComponent<UI_MatchPlayerSettlement>();
+            WirePrefabParts(settlement, 1);
+            Refer(settlement, "ui_Game", game);
+            Object.DestroyImmediate(settlement.ui_MatchMvpPrefab.gameObject);
+            settlement.ui_MatchMvpPrefab = Resources.Load<GameObject>("UI_MatchMvp").GetComponent<UI_MatchMvp>();
+            settlement.nextButton.SetActive(false);
+            // Its row template is a player row (list_player_popularity) shaped as the other match rows.
+            list_player_popularity row = settlement.listPlayerPopularityPrefab.AddComponent<list_player_popularity>();
+            WirePrefabParts(row, 1);
+            ShapePlayerRow(row);
             // The staff-skill page is a prefab asset that showStaffSkillPage instantiates, not a part of the screen.
             Object.DestroyImmediate(game.UI_StaffSkill_Prefab.gameObject);
             game.UI_StaffSkill_Prefab = Resources.Load<GameObject>("UI_StaffSkill").GetComponent<UI_StaffSkill>();

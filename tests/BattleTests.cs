@@ -5,6 +5,7 @@ public class BattleTests
 {
     const string Game = "Canvas/UI_Game/UI_Game(Clone)";
     const string BanPick = Game + "/ui_MatchSelectHero";
+    const string Guide = "Canvas/UI_GuideDialogue/UI_GuideDialogue(Clone)";
 
     // Behind the day-one guide (closed): signs up for City League in the competition screen, passes the days to the match
     // day (the night is passed behind), sends the team by bus, clicks through the VS screen and the commentary to the hall.
@@ -118,18 +119,26 @@ public class BattleTests
         }
     }
 
-    // From the hall: the coach drafts, the starters are confirmed, the battle starts at ten times speed and runs to its end.
+    // From the hall: the guide's question is answered "the coach drafts" (and each later guide page read), the starters are
+    // confirmed, the battle starts at ten times speed and runs to its end.
     static string ToBattleEnd(HostSession game)
     {
         ToBanPick(game);
+        game.Do("click " + Guide + "/GuideDialogue(Clone)/clickButton2()");
+        game.Do("wait 1");
+        game.Do("click " + Guide);
         game.Do("click " + BanPick + "/onClickAutoBanPickButton()");
         game.Do("wait 30");
         game.Do("click " + Game + "/showConfirmPlayer()");
         game.Do("wait 2");
+        game.Do("click " + Guide);
+        game.Do("wait 1");
         game.Do("click " + Game + "/startMatch()");
         game.Do("wait 2");
         string start = game.Do("show Canvas/UI_Battle");
         Assert.Contains("\"The battle begins!\"", start);
+        game.Do("click " + Guide);
+        game.Do("wait 1");
         game.Do("click Canvas/UI_Battle/UI_Battle(Clone)/onClickSpeedUp(10)");
         game.Do("wait 600");
         return start;
@@ -151,8 +160,11 @@ public class BattleTests
         }
     }
 
+    // After the statistics: the players' settlement (experience, popularity, vitality), the club's rewards, the league table
+    // with the whole round played (the other teams' matches too), then back to the club and the next morning's result event
+    // and fans' gift.
     [Fact]
-    public void AfterTheBattleTheStatisticsShowTheWinnerAndTheMatchGoesOnToThePlayersSettlement()
+    public void AfterTheBattleTheStatisticsShowTheWinnerThenTheSettlementAndTheLeagueTableLeadBackToTheClub()
     {
         using (HostSession game = new HostSession())
         {
@@ -168,7 +180,40 @@ public class BattleTests
             Assert.Contains("teamNameTextList1 \"RKS\"", statistics);
             game.Do("click Canvas/UI_BattleStatistics/UI_BattleStatistics(Clone)/clickNextStep()");
             game.Do("wait 3");
-            Assert.Contains("node_SettlementPlayer", game.Do("show " + Game));
+            string players = game.Do("show " + Game + "/node_SettlementPlayer");
+            Assert.Equal(5, Count(players, "addExpText \"+"));
+            for (int i = 0; i < 3; i++)
+            {
+                game.Do("click " + Game + "/node_SettlementPlayer");
+                game.Do("wait 3");
+                game.Do("click " + Guide);
+                game.Do("wait 1");
+            }
+            game.Do("click " + Game + "/node_SettlementPlayer/clickNext()");
+            game.Do("wait 3");
+            game.Do("click " + Guide);
+            game.Do("wait 1");
+            // the club's fans before and after the match
+            string club = game.Do("show " + Game + "/node_SettlementPlayer");
+            Assert.Contains("personalSettlementFansText \"500\"", club);
+            Assert.DoesNotContain("personalSettlementAddFansText \"500\"", club);
+            Assert.Equal(5, Count(club, "popularityAddText \"" + (won ? "+" : "-5")));
+            game.Do("click " + Game + "/clickSettlement()");
+            game.Do("wait 3");
+            string table = game.Do("show " + Game + "/ui_MatchLeagueResult");
+            Assert.Equal(3, Count(table, "winCountText \"1\""));
+            Assert.Equal(3, Count(table, "loseCountText \"1\""));
+            Assert.Matches("nameText \"Falcons\"\\s+winCountText \"" + (won ? 1 : 0) + "\"", table);
+            game.Do("click " + Game + "/ui_MatchLeagueResult/clickNext()");
+            game.Do("wait 8");
+            Assert.Contains("We " + (won ? "won" : "lost") + " City League round 1", game.Do("show Canvas/UI_Event"));
+            game.Do("click Canvas/UI_Event/UI_Event(Clone)");
+            game.Do("wait 2");
+            game.Do("click Canvas/UI_Event/UI_Event(Clone)");
+            game.Do("wait 2");
+            string canvas = game.Do("show Canvas");
+            Assert.Contains("UI_FansGift(Clone)", canvas);
+            Assert.DoesNotContain("UI_Game(Clone)", canvas);
         }
     }
 
