@@ -202,6 +202,34 @@ public class CompetitionTests
             game.Do("click " + World + "onClickStartMtach()");
             game.Do("wait 3");
             Assert.Contains("vsTeamNameText2 \"RKS-W18\"", game.Do("show Canvas/UI_Game"));
+            // the match plays on: the coach drafts, the battle runs at speed, the statistics (and the MVP on a win) lead back
+            const string Game = "Canvas/UI_Game/UI_Game(Clone)/";
+            foreach (string command in new string[] { "click " + Game + "node_battle_show", "wait 3", "click " + Game + "node_hall",
+                "wait 2", "click " + Game + "showHeroSelect()", "wait 1" })
+            {
+                game.Do(command);
+            }
+            // all heroes of the season are open in the simulation: 7 a lane, each owned by the lane's players (none left to pick unowned)
+            string heads = game.Do("show " + Game + "ui_MatchSelectHero/banPickList/headListGrid");
+            Assert.Equal(35, heads.Split("heroHeadBanPickPrefab(Clone)").Length - 1);
+            foreach (string command in new string[] { "click " + Game + "ui_MatchSelectHero/onClickAutoBanPickButton()",
+                "wait 30", "click " + Game + "showConfirmPlayer()", "wait 2", "click " + Game + "startMatch()", "wait 2",
+                "click Canvas/UI_Battle/UI_Battle(Clone)/onClickSpeedUp(10)", "wait 600" })
+            {
+                game.Do(command);
+            }
+            bool won = game.Do("show Canvas/UI_Battle/UI_Battle(Clone)/resultObject").Contains("winObject");
+            game.Do("wait 3");
+            game.Do("click Canvas/UI_Battle/UI_Battle(Clone)/leaveBattle()");
+            game.Do("wait 3");
+            for (int i = won ? 0 : 1; i < 2; i++)
+            {
+                game.Do("click Canvas/UI_BattleStatistics/UI_BattleStatistics(Clone)/clickNextStep()");
+                game.Do("wait 3");
+            }
+            group = game.Do("show " + World);
+            Assert.Contains("integralList3 \"" + (won ? 3 : 0) + "\"", group);
+            Assert.DoesNotContain("Rank --", group);
         }
     }
 
