@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 // Match day (issue 10): a signed-up league match, the bus, the VS screen and commentary, the five starters, ban/pick, the battle.
@@ -123,6 +124,15 @@ public class BattleTests
     // confirmed, the battle starts at ten times speed and runs to its end.
     static string ToBattleEnd(HostSession game)
     {
+        string start = ToBattleStart(game);
+        game.Do("click Canvas/UI_Battle/UI_Battle(Clone)/onClickSpeedUp(10)");
+        game.Do("wait 600");
+        return start;
+    }
+
+    // From the hall to the battle's first moments (the guide's pages read).
+    static string ToBattleStart(HostSession game)
+    {
         ToBanPick(game);
         game.Do("click " + Guide + "/GuideDialogue(Clone)/clickButton2()");
         game.Do("wait 1");
@@ -139,9 +149,32 @@ public class BattleTests
         Assert.Contains("\"The battle begins!\"", start);
         game.Do("click " + Guide);
         game.Do("wait 1");
-        game.Do("click Canvas/UI_Battle/UI_Battle(Clone)/onClickSpeedUp(10)");
-        game.Do("wait 600");
         return start;
+    }
+
+    // The battle's clock, in seconds (its five characters "mm:ss").
+    static int BattleClock(HostSession game)
+    {
+        Match clock = Regex.Match(game.Do("show Canvas/UI_Battle/UI_Battle(Clone)/timeFixedObj"), "charTextList0 \"(\\d)\"\\n *charTextList1 \"(\\d)\"\\n *charTextList2 \":\"\\n *charTextList3 \"(\\d)\"\\n *charTextList4 \"(\\d)\"");
+        Assert.True(clock.Success);
+        return int.Parse(clock.Groups[1].Value + clock.Groups[2].Value) * 60 + int.Parse(clock.Groups[3].Value + clock.Groups[4].Value);
+    }
+
+    [Fact]
+    public void SpeedingUpTheBattleRunsItsClockFaster()
+    {
+        using (HostSession game = new HostSession())
+        {
+            ToMatchHall(game);
+            ToBattleStart(game);
+            int before = BattleClock(game);
+            game.Do("wait 2");
+            int atFirst = BattleClock(game);
+            game.Do("click Canvas/UI_Battle/UI_Battle(Clone)/onClickSpeedUp(10)");
+            game.Do("wait 2");
+            int speeded = BattleClock(game);
+            Assert.True(speeded - atFirst > atFirst - before, before + " " + atFirst + " " + speeded);
+        }
     }
 
     [Fact]
