@@ -176,6 +176,36 @@ public class RosterTests
         }
     }
 
+    // The staff market: Bob (his letter read) is hired for 300K; no office desk is free, so he comes in place of Anna.
+    [Fact]
+    public void HiringAStaffMemberWithNoFreeDeskReplacesOneAndTakesHisPrice()
+    {
+        using (HostSession game = LaterDay(save => save["unlockLetterList"].AsArray().Add(JsonNode.Parse("{\"unlock_type\":3,\"unlock_value\":2,\"status\":1}"))))
+        {
+            game.Do(Menu + "clickTeamInformation()");
+            game.Do(Info + "showStaffMarket()");
+            game.Do("wait 1");
+            Assert.Contains("\"Bob\"", game.Do("show " + Staff + "nicknameText"));
+            game.Do("click " + Staff + "clickBuy()");
+            game.Do("click Canvas/UI_Tip1(Clone)/Image_submit");
+            game.Do("wait 1");
+            Assert.Contains("No free office desk. Replace a staff member?", game.Do("show Canvas/UI_Tip1(Clone)"));
+            game.Do("click Canvas/UI_Tip1(Clone)/Image_submit");
+            game.Do("wait 1");
+            game.Do("click " + Staff + "clickChangeStaff()");
+            Assert.Contains("Let Anna go?", game.Do("show Canvas/UI_Tip1(Clone)"));
+            game.Do("click Canvas/UI_Tip1(Clone)/Image_submit");
+            game.Do("wait 3");
+            Assert.Contains("MoneyLable \"9700K\"", game.Do("show Canvas/UI_Top"));
+            game.Do(Menu + "clickTeamInformation()");
+            game.Do(Info + "showMyStaffList()");
+            game.Do("wait 1");
+            string staff = game.Do("show " + Staff + "staffListScrollView");
+            Assert.Contains("\"Bob\"", staff);
+            Assert.DoesNotContain("\"Anna\"", staff);
+        }
+    }
+
     // Refusals: with a 250K salary cap Ianus8 (62K a week) is 17K too much for the five players' 205K; with 400K Zed29 (600K) is too dear.
     [Fact]
     public void SigningIsRefusedOverTheSalaryCapAndWithTooLittleMoney()
