@@ -154,7 +154,7 @@ public class RosterTests
 
     // Ianus8 (7006), talked to 100%, is on the transfer market: signing him takes his price (300K) and he joins the roster.
     [Fact]
-    public void SigningAMarketPlayerTakesHisPriceAndHeJoinsTheRoster()
+    public void SigningAMarketPlayerTakesHisPriceAndHeJoinsTheRosterTillHeIsReleased()
     {
         using (HostSession game = LaterDay(save => TalkedTo(save, 7006)))
         {
@@ -173,6 +173,15 @@ public class RosterTests
             Assert.Contains("Ianus8 has joined the club!", screen);
             game.Do(Menu + "clickTeamInformation()");
             Assert.Contains("playerCountText \"6\"", game.Do("show Canvas/UI_TeamInformation"));
+            game.Do(Info + "showMyPlayerList()");
+            game.Do("wait 1");
+            Assert.Contains("\"Ianus8\"", game.Do("show " + Role + "nicknameText"));
+            game.Do("click " + Role + "clickSell()");
+            Assert.Contains("Release Ianus8?", game.Do("show Canvas/UI_Tip1(Clone)"));
+            game.Do("click Canvas/UI_Tip1(Clone)/Image_submit");
+            game.Do("wait 2");
+            game.Do(Menu + "clickTeamInformation()");
+            Assert.Contains("playerCountText \"5\"", game.Do("show Canvas/UI_TeamInformation"));
         }
     }
 
