@@ -175,6 +175,11 @@ namespace Host
                     // Where the camera looks: what a drag of the club's view moves.
                     sb.Append(" [camera ").Append(t.position.x.ToString("0.##", CultureInfo.InvariantCulture)).Append(' ').Append(t.position.y.ToString("0.##", CultureInfo.InvariantCulture)).Append(']');
                 }
+                else if (c is BattlePlayer)
+                {
+                    // Where a unit stands on the battle map (lanes along x: top z=1.5, mid z=0, bot z=-1.5).
+                    sb.Append(" [at ").Append(t.position.x.ToString("0.##", CultureInfo.InvariantCulture)).Append(' ').Append(t.position.z.ToString("0.##", CultureInfo.InvariantCulture)).Append(']');
+                }
                 else if (c is AudioSource && ((AudioSource)c).isPlaying)
                 {
                     // The sound a source plays (the last one it was given) and its volume.

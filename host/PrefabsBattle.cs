@@ -298,6 +298,16 @@ namespace Host
             prefab.AddComponent<UnityEngine.AI.NavMeshAgent>();
             StripParts(prefab.AddComponent<HeroMove>());
             StripParts(prefab.AddComponent<HeroAttack>());
+            HideStatusEffects(prefab);
+        }
+
+        // The status effects a unit finds at Awake start hidden: the buffs and states show them (a shown Effect_jingya1 holds a retreat).
+        static void HideStatusEffects(GameObject prefab)
+        {
+            foreach (string effect in new string[] { "GoodCondition", "BaronCondition", "Effect_jingya", "Effect_jingya1" })
+            {
+                prefab.transform.Find("sprite/" + effect).gameObject.SetActive(false);
+            }
         }
 
         static void Prefab_BattleMinion(GameObject prefab)
@@ -308,6 +318,7 @@ namespace Host
             minion.player_type = playerType.soldier;
             prefab.AddComponent<UnityEngine.AI.NavMeshAgent>();
             StripParts(prefab.AddComponent<MinionMove>());
+            HideStatusEffects(prefab);
             // Minions, structures and monsters attack from the start (heroes wait for startHeroToBattle).
             prefab.AddComponent<BattleAttack>().canAttack = true;
         }

@@ -177,6 +177,37 @@ public class BattleTests
         }
     }
 
+    // Where our four lane heroes stand on the battle map (the lane is z: top 1.5, mid 0, bot -1.5; the base is x < -5).
+    static MatchCollection LaneHeroes(HostSession game)
+    {
+        MatchCollection heroes = Regex.Matches(game.Do("show BattleRoot(Clone)"), "Hero_blue_(top|mid|adc|sup) \\[at (\\S+) (\\S+)\\]");
+        Assert.Equal(4, heroes.Count);
+        return heroes;
+    }
+
+    // The push tactic "all to the middle" takes hold once the AI push is turned off (two enemy turrets down first): the lane
+    // heroes leave the top and bottom lanes for the middle one.
+    [Fact]
+    public void ThePushToTheMiddleTacticGathersTheLaneHeroesOnTheMiddleLane()
+    {
+        using (HostSession game = new HostSession())
+        {
+            ToMatchHall(game);
+            ToBattleStart(game);
+            game.Do("click Canvas/UI_Battle/UI_Battle(Clone)/onClickSpeedUp(10)");
+            game.Do("click Canvas/UI_Battle/UI_Battle(Clone)/clickSelectTeamStyle(3-1)");
+            game.Do("wait 80");
+            Assert.Contains("DamageTowerText1 \"2\"", game.Do("show Canvas/UI_Battle"));
+            Assert.Contains(LaneHeroes(game), hero => hero.Groups[3].Value != "0");
+            game.Do("click Canvas/UI_Battle/UI_Battle(Clone)/onClickPushStrategyAI()");
+            game.Do("wait 6");
+            foreach (Match hero in LaneHeroes(game))
+            {
+                Assert.True(float.Parse(hero.Groups[2].Value) > -5f && System.Math.Abs(float.Parse(hero.Groups[3].Value)) < 0.2f, hero.Value);
+            }
+        }
+    }
+
     [Fact]
     public void TheBattleRunsOnTheClockUntilACrystalFallsAndOneTeamWins()
     {
@@ -189,7 +220,10 @@ public class BattleTests
             string end = game.Do("show Canvas/UI_Battle/UI_Battle(Clone)/resultObject");
             Assert.True(end.Contains("winObject") != end.Contains("loseObject"), end);
             // towers fell on the way to the crystal (the counters start at 0)
-            Assert.DoesNotContain((end.Contains("winObject") ? "DamageTowerText1" : "DamageTowerText2") + " \"0\"", game.Do("show Canvas/UI_Battle"));
+            string battle = game.Do("show Canvas/UI_Battle");
+            Assert.DoesNotContain((end.Contains("winObject") ? "DamageTowerText1" : "DamageTowerText2") + " \"0\"", battle);
+            // heroes fell too
+            Assert.False(battle.Contains("KillText1 \"0\"") && battle.Contains("KillText2 \"0\""), battle);
         }
     }
 
@@ -213,24 +247,30 @@ public class BattleTests
             Assert.Contains("teamNameTextList1 \"RKS\"", statistics);
             game.Do("click Canvas/UI_BattleStatistics/UI_BattleStatistics(Clone)/clickNextStep()");
             game.Do("wait 3");
-            string players = game.Do("show " + Game + "/node_SettlementPlayer");
-            Assert.Equal(5, Count(players, "addExpText \"+"));
-            for (int i = 0; i < 3; i++)
+            string page = game.Do("show " + Game + "/node_SettlementPlayer");
+            Assert.Equal(5, Count(page, "addExpText \"+"));
+            // one match event a click (a killing spree and the like) beside the players' popularity, then the next button (and
+            // the MVP of a won match, in place of the players)
+            string players = page;
+            for (int i = 0; i < 10 && !page.Contains("nextButton"); i++)
             {
+                players = page;
                 game.Do("click " + Game + "/node_SettlementPlayer");
                 game.Do("wait 3");
                 game.Do("click " + Guide);
                 game.Do("wait 1");
+                page = game.Do("show " + Game + "/node_SettlementPlayer");
             }
+            Assert.Equal(5, Count(won ? players : page, "popularityAddText \"" + (won ? "+" : "-5")));
+            Assert.Equal(won, page.Contains("UI_MatchMvp(Clone)"));
             game.Do("click " + Game + "/node_SettlementPlayer/clickNext()");
             game.Do("wait 3");
             game.Do("click " + Guide);
             game.Do("wait 1");
-            // the club's fans before and after the match
-            string club = game.Do("show " + Game + "/node_SettlementPlayer");
-            Assert.Contains("personalSettlementFansText \"500\"", club);
-            Assert.DoesNotContain("personalSettlementAddFansText \"500\"", club);
-            Assert.Equal(5, Count(club, "popularityAddText \"" + (won ? "+" : "-5")));
+            // the club's rewards: the match money of a win and the peripherals sold to the fans
+            string club = game.Do("show " + Game + "/node_Settlement");
+            Assert.Equal(won, !club.Contains("matchMoneyText \"0K\""));
+            Assert.DoesNotContain("salesAroundMoneyText \"0K\"", club);
             game.Do("click " + Game + "/clickSettlement()");
             game.Do("wait 3");
             string table = game.Do("show " + Game + "/ui_MatchLeagueResult");
@@ -238,7 +278,7 @@ public class BattleTests
             Assert.Equal(3, Count(table, "loseCountText \"1\""));
             Assert.Matches("nameText \"Falcons\"\\s+winCountText \"" + (won ? 1 : 0) + "\"", table);
             game.Do("click " + Game + "/ui_MatchLeagueResult/clickNext()");
-            game.Do("wait 8");
+            game.Do("wait 12");
             Assert.Contains("We " + (won ? "won" : "lost") + " City League round 1", game.Do("show Canvas/UI_Event"));
             game.Do("click Canvas/UI_Event/UI_Event(Clone)");
             game.Do("wait 2");

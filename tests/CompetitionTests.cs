@@ -228,7 +228,9 @@ public class CompetitionTests
                 game.Do("wait 3");
             }
             group = game.Do("show " + World);
-            Assert.Contains("integralList3 \"" + (won ? 3 : 0) + "\"", group);
+            // SBL-W18 stands first in its group, RKS-W18 second
+            Assert.Contains("integralList0 \"" + (won ? 3 : 0) + "\"", group);
+            Assert.Contains("integralList1 \"" + (won ? 0 : 3) + "\"", group);
             Assert.DoesNotContain("Rank --", group);
         }
     }
