@@ -13,11 +13,12 @@ public class BaseTests
     const string Warehouse = "Canvas/UI_Warehouse/UI_Warehouse(Clone)/";
     const string Money = "show Canvas/UI_Top/UI_Top(Clone)/MoneyLable";
 
-    // Day 1 in the club of a new game.
+    // Day 1 in the club of a new game, the coach hired.
     static HostSession Club()
     {
         HostSession game = new HostSession();
         game.NewGame("Falcons");
+        game.HireCoach();
         return PastTheTalks(game);
     }
 

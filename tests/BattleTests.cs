@@ -8,11 +8,13 @@ public class BattleTests
     const string BanPick = Game + "/ui_MatchSelectHero";
     const string Guide = "Canvas/UI_GuideDialogue/UI_GuideDialogue(Clone)";
 
-    // Behind the day-one guide (closed): signs up for City League in the competition screen, passes the days to the match
-    // day (the night is passed behind), sends the team by bus, clicks through the VS screen and the commentary to the hall.
+    // Behind the day-one guide (closed), the coach hired: signs up for City League in the competition screen, passes the
+    // days to the match day (the night is passed behind), sends the team by bus, clicks through the VS screen and the
+    // commentary to the hall.
     static string ToMatchHall(HostSession game)
     {
         game.NewGame("Falcons");
+        game.HireCoach();
         foreach (string command in new string[] { "wait 10",
             "click Canvas/UI_GuideDialogue/UI_GuideDialogue(Clone)/DestroyUI()",
             "click Canvas/UI_Menu/UI_Menu(Clone)/clickMatch()", "wait 1",

@@ -13,10 +13,12 @@ public class CompetitionTests
     const string StartPC = "Canvas/UI_PC_Start/UI_StartPC/";
     const string World = "Canvas/UI_Game/UI_Game(Clone)/ui_MatchSimulation/";
 
-    // From day 1's map: the schedule's league application (5 players are enough for City League), then the map again.
+    // From day 1's map, the coach hired: the schedule's league application (5 players are enough for City League), then
+    // the map again.
     static string ApplyForCityLeague(HostSession game)
     {
         game.NewGame();
+        game.HireCoach();
         game.Do("click " + Menu + "clickMatch()");
         game.Do("wait 1");
         game.Do("click " + Schedule + "clickSignUpCD()");

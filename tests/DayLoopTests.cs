@@ -13,7 +13,7 @@ public class DayLoopTests
     const string RandomEvent = "Canvas/UI_RandomEvent/UI_RandomEvent(Clone)/";
 
     // Day 1 after the story: the secretary's welcome skipped, the players' cards seen, the "hire a coach" talk skipped
-    // (its finger is left waiting); the clock runs.
+    // (its finger is left waiting) and the coach hired from the market; the clock runs.
     static HostSession Day1()
     {
         HostSession game = new HostSession();
@@ -27,6 +27,7 @@ public class DayLoopTests
         }
         game.Do("wait 1");
         game.Do("click " + Skip);
+        game.HireCoach();
         return game;
     }
 
@@ -154,6 +155,40 @@ public class DayLoopTests
         }
     }
 
+    // The league application unlocks the first staff of the market (Bob, Hana, Nora): their letter shows each one's card.
+    [Fact]
+    public void AfterTheLeagueApplicationTheLetterOfNewStaffShowsTheirCards()
+    {
+        using (HostSession game = Day1())
+        {
+            game.Do("click " + Menu + "clickMatch()");
+            game.Do("wait 1");
+            game.Do("click Canvas/UI_CompetitionMap/UI_CompetitionMap(Clone)/ui_CompetitionManagement/clickSignUpCD()");
+            game.Do("wait 1");
+            game.Do("click Canvas/UI_LeagueMatchApply/UI_LeagueMatchApply(Clone)/clickApply()");
+            game.Do("wait 1");
+            game.Do("click Canvas/UI_Event/UI_Event(Clone)");
+            game.Do("click Canvas/UI_CompetitionMap/UI_CompetitionMap(Clone)/DestroyUI()");
+            game.Do("wait 1");
+            // the players' letter comes first, then the staff's
+            game.Do("click " + Menu + "iconLetter/clickLetter()");
+            game.Do("wait 1");
+            game.Do("click Canvas/UI_Event/UI_Event(Clone)");
+            game.Do("wait 1");
+            game.Do("click " + Menu + "iconLetter/clickLetter()");
+            game.Do("wait 1");
+            Assert.Contains("New staff are looking for a job.", game.Do("show Canvas/UI_Event"));
+            game.Do("click Canvas/UI_Event/UI_Event(Clone)");
+            game.Do("wait 1");
+            string card = game.Do("show Canvas/UI_StaffCard");
+            Assert.Contains("nicknameText \"Bob\"", card);
+            Assert.Contains("occupationText \"Assistant\"", card);
+            game.Do("click Canvas/UI_StaffCard/UI_StaffCard(Clone)/clickNext()");
+            game.Do("wait 1");
+            Assert.Contains("nicknameText \"Hana\"", game.Do("show Canvas/UI_StaffCard"));
+        }
+    }
+
     [Fact]
     public void TheNewsIconOpensTheReportOfTheDay()
     {
@@ -209,6 +244,45 @@ public class DayLoopTests
             Assert.Matches("\"doneGuideList\":\\[1,.*8", File.ReadAllText(Path.Combine(game.DataDir, "archive1.json")));
             game.Do("click " + Menu + "clickTutorial()");
             Assert.Contains("titleText \"Day and Night\"", game.Do("show Canvas/UI_Tutorial"));
+        }
+    }
+
+    // A new club has no staff: day one's guide has the coach hired, each step a finger on the button to press (pressed here
+    // with what the button opens), for 0K; he says his word and the next guide sends him to special training.
+    [Fact]
+    public void DayOnesGuideHasTheCoachHiredThenSendsHimToSpecialTraining()
+    {
+        using (HostSession game = new HostSession())
+        {
+            game.NewGame();
+            game.Do("wait 10");
+            game.Do("click " + Skip);
+            for (int i = 0; i < 5; i++)
+            {
+                game.Do("wait 1");
+                game.Do("click Canvas/UI_RoleCard/UI_RoleCard(Clone)/clickNext()");
+            }
+            game.Do("wait 1");
+            Assert.Contains("A team needs staff. Let's hire a coach first.", game.Do("show Canvas/UI_GuideDialogue"));
+            foreach (string command in new string[] { "click Canvas/UI_GuideDialogue/UI_GuideDialogue(Clone)", "wait 1",
+                "click Canvas/UI_GuideDialogue/UI_GuideDialogue(Clone)", "wait 2", "click " + Menu + "button2",
+                "click " + Menu + "clickMenu(2)", "wait 2", "click " + Menu + "menu_button_role", "click " + Menu + "clickTeamInformation()",
+                "wait 2", "click Canvas/UI_TeamInformation/UI_TeamInformation(Clone)/recruitStaffButton",
+                "click Canvas/UI_TeamInformation/UI_TeamInformation(Clone)/showStaffMarket()", "wait 2" })
+            {
+                game.Do(command);
+            }
+            Assert.Contains("nicknameText \"Gus\"", game.Do("show Canvas/UI_Staff/UI_Staff(Clone)/nicknameText"));
+            game.Do("click Canvas/UI_Staff/UI_Staff(Clone)/buyButton");
+            game.Do("click Canvas/UI_Staff/UI_Staff(Clone)/clickBuy()");
+            game.Do("wait 1");
+            game.Do("click Canvas/UI_Tip1(Clone)/Image_submit");
+            game.Do("wait 3");
+            Assert.Contains("I'll make these kids champions.", game.Do("show Canvas/UI_Event"));
+            Assert.Contains("MoneyLable \"10000K\"", game.Do("show " + Top + "MoneyLable"));
+            game.Do("click Canvas/UI_Event/UI_Event(Clone)");
+            game.Do("wait 3");
+            Assert.Contains("The coach can run special training for the players.", game.Do("show Canvas/UI_GuideDialogue"));
         }
     }
 

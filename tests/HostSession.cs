@@ -106,6 +106,19 @@ public sealed class HostSession : IDisposable
         return Do("wait 4");
     }
 
+    // The coach hired from the staff market, as day one's guide asks (Gus is there from the start, for 0K), his word heard.
+    public void HireCoach()
+    {
+        Do("click Canvas/UI_Menu/UI_Menu(Clone)/clickTeamInformation()");
+        Do("click Canvas/UI_TeamInformation/UI_TeamInformation(Clone)/showStaffMarket()");
+        Do("wait 1");
+        Do("click Canvas/UI_Staff/UI_Staff(Clone)/clickBuy()");
+        Do("click Canvas/UI_Tip1(Clone)/Image_submit");
+        Do("wait 2");
+        Do("click Canvas/UI_Event/UI_Event(Clone)");
+        Do("wait 2");
+    }
+
     // The save of a new game in slot 1, changed as later play would have left it, then loaded from the archive list.
     public static HostSession LoadEdited(Action<JsonNode> edit, string dataDir = null)
     {
@@ -128,6 +141,21 @@ public sealed class HostSession : IDisposable
         game.Do("click Canvas/UI_Start/start2/archive1/selectOldArchive()");
         game.Do("wait 5");
         return game;
+    }
+
+    // A new club as it stands once the guides have hired its three staff (assistant Anna, coach Gus and leader Ming, each at
+    // his office desk): the new game's save given them (data/staff.json), with any other change, then loaded.
+    public static HostSession LoadStaffed(Action<JsonNode> edit = null)
+    {
+        return LoadEdited(delegate (JsonNode save)
+        {
+            save["staffList"] = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data", "staff.json")));
+            save["deskList"] = JsonNode.Parse("[1,2,3]");
+            if (edit != null)
+            {
+                edit(save);
+            }
+        });
     }
 
     public void Dispose()

@@ -16,11 +16,12 @@ public class LeaderTests
     const string Talent = "Canvas/UI_UpgradeTalent/UI_UpgradeTalent(Clone)/";
     const string Skills = "Canvas/UI_ManagerSkill/UI_ManagerSkill(Clone)/";
 
-    // Day 2 of a new club as later play leaves it: the guides done, the letters of the first two transfer players (7006 Ianus8,
-    // a mid, and 7007) read, every player with a good habit (2) and a bad one (7); then loaded from the archive list.
+    // Day 2 of a new club as later play leaves it: its three staff, the guides done, the letters of the first two transfer
+    // players (7006 Ianus8, a mid, and 7007) read, every player with a good habit (2) and a bad one (7); then loaded from the
+    // archive list.
     static HostSession LaterDay(Action<JsonNode> edit = null)
     {
-        return HostSession.LoadEdited(delegate (JsonNode save)
+        return HostSession.LoadStaffed(delegate (JsonNode save)
         {
             save["Day"] = 2;
             save["doneGuideList"] = new JsonArray(Enumerable.Range(1, 52).Select(id => (JsonNode)id).ToArray());
@@ -154,9 +155,8 @@ public class LeaderTests
     [Fact]
     public void OnDayOneTheLeaderOffersOnlyTransferTalksWithNoPlayerBeforeALetter()
     {
-        using (HostSession game = new HostSession())
+        using (HostSession game = HostSession.LoadStaffed())
         {
-            game.NewGame();
             string jobs = OpenLeader(game);
             Assert.Contains("Text \"Transfer talks\"", jobs);
             Assert.DoesNotContain("Life guidance", jobs);

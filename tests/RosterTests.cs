@@ -29,10 +29,11 @@ public class RosterTests
         game.Do("wait 1");
     }
 
-    // Day 2 of a new club as later play leaves it (the guides done), with the given changes; loaded from the archive list.
+    // Day 2 of a new club as later play leaves it (its three staff, the guides done), with the given changes; loaded from the
+    // archive list.
     static HostSession LaterDay(Action<JsonNode> edit)
     {
-        return HostSession.LoadEdited(delegate (JsonNode save)
+        return HostSession.LoadStaffed(delegate (JsonNode save)
         {
             save["Day"] = 2;
             save["doneGuideList"] = new JsonArray(Enumerable.Range(1, 52).Select(id => (JsonNode)id).ToArray());
@@ -52,9 +53,8 @@ public class RosterTests
     [Fact]
     public void TeamInformationShowsTheRosterWithEachPlayersAttributesAndTheirHelp()
     {
-        using (HostSession game = new HostSession())
+        using (HostSession game = HostSession.LoadStaffed())
         {
-            game.NewGame();
             game.Do(Menu + "clickTeamInformation()");
             string info = game.Do("show Canvas/UI_TeamInformation");
             Assert.Contains("playerCountText \"5\"", info);
@@ -98,9 +98,8 @@ public class RosterTests
     [Fact]
     public void AStaffMembersScreenShowsHisDetailsAndSkills()
     {
-        using (HostSession game = new HostSession())
+        using (HostSession game = HostSession.LoadStaffed())
         {
-            game.NewGame();
             game.Do(Menu + "clickTeamInformation()");
             game.Do(Info + "showMyStaffList()");
             game.Do("wait 1");
@@ -116,9 +115,8 @@ public class RosterTests
     [Fact]
     public void DismissalRefusesTheOnlyCoachAndTheOnlyPlayerOfAPosition()
     {
-        using (HostSession game = new HostSession())
+        using (HostSession game = HostSession.LoadStaffed())
         {
-            game.NewGame();
             game.Do(Menu + "clickTeamInformation()");
             game.Do(Info + "showMyStaffList()");
             game.Do("wait 1");
@@ -136,19 +134,16 @@ public class RosterTests
     }
 
     [Fact]
-    public void TheMarketsOfDayOneHaveNoPlayersAndNoStaff()
+    public void TheTransferMarketOfDayOneHasNoPlayers()
     {
         using (HostSession game = new HostSession())
         {
             game.NewGame();
             game.Do(Menu + "clickTeamInformation()");
             game.Do(Info + "showPlayerMarket()");
-            Assert.Contains("No players on the transfer market right now.", game.Do("show Canvas"));
-            game.Do(Info + "showStaffMarket()");
             string screen = game.Do("show Canvas");
-            Assert.Contains("No staff looking for a job right now.", screen);
+            Assert.Contains("No players on the transfer market right now.", screen);
             Assert.DoesNotContain("UI_Role(Clone)", screen);
-            Assert.DoesNotContain("UI_Staff(Clone)", screen);
         }
     }
 

@@ -12,11 +12,11 @@ public class WorkTests
     const string Research = "Canvas/UI_TacticalResearch/UI_TacticalResearch(Clone)/";
     const string Sponsor = "Canvas/UI_Sponsor/UI_Sponsor(Clone)/";
 
-    // A new game past the secretary's welcome and the roster's cards (pause screens), so the club clock runs.
+    // Day one of a club with its three staff, past the secretary's welcome and the roster's cards (pause screens), so the
+    // club clock runs.
     static HostSession DayOne()
     {
-        HostSession game = new HostSession();
-        game.NewGame("Falcons");
+        HostSession game = HostSession.LoadStaffed();
         game.Do("click Canvas/UI_GuideDialogue/UI_GuideDialogue(Clone)/GuideDialogue(Clone)/SkipButton");
         Dismiss(game);
         return game;
@@ -80,7 +80,7 @@ public class WorkTests
     // A new game's save edited as later play leaves it, loaded from the archive list, past the morning's screens.
     static HostSession LoadEdited(System.Action<JsonNode> edit)
     {
-        HostSession loaded = HostSession.LoadEdited(edit);
+        HostSession loaded = HostSession.LoadStaffed(edit);
         Dismiss(loaded);
         return loaded;
     }
