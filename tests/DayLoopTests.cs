@@ -12,9 +12,8 @@ public class DayLoopTests
     const string Player = "root1(Clone)/man(Clone)";
     const string RandomEvent = "Canvas/UI_RandomEvent/UI_RandomEvent(Clone)/";
 
-    // Day 1 after the story: the secretary's welcome skipped, the players' cards seen, the "hire a coach" talk skipped
-    // (its finger is left waiting) and the coach hired from the market; the clock runs.
-    static HostSession Day1()
+    // Day 1 after the story: the secretary's welcome skipped and the players' cards seen, up to the "hire a coach" talk.
+    static HostSession ToTheCoachTalk()
     {
         HostSession game = new HostSession();
         game.NewGame();
@@ -26,6 +25,14 @@ public class DayLoopTests
             game.Do("click Canvas/UI_RoleCard/UI_RoleCard(Clone)/clickNext()");
         }
         game.Do("wait 1");
+        return game;
+    }
+
+    // Day 1 with the "hire a coach" talk skipped (its finger is left waiting) and the coach hired from the market; the clock
+    // runs.
+    static HostSession Day1()
+    {
+        HostSession game = ToTheCoachTalk();
         game.Do("click " + Skip);
         game.HireCoach();
         return game;
@@ -252,17 +259,8 @@ public class DayLoopTests
     [Fact]
     public void DayOnesGuideHasTheCoachHiredThenSendsHimToSpecialTraining()
     {
-        using (HostSession game = new HostSession())
+        using (HostSession game = ToTheCoachTalk())
         {
-            game.NewGame();
-            game.Do("wait 10");
-            game.Do("click " + Skip);
-            for (int i = 0; i < 5; i++)
-            {
-                game.Do("wait 1");
-                game.Do("click Canvas/UI_RoleCard/UI_RoleCard(Clone)/clickNext()");
-            }
-            game.Do("wait 1");
             Assert.Contains("A team needs staff. Let's hire a coach first.", game.Do("show Canvas/UI_GuideDialogue"));
             foreach (string command in new string[] { "click Canvas/UI_GuideDialogue/UI_GuideDialogue(Clone)", "wait 1",
                 "click Canvas/UI_GuideDialogue/UI_GuideDialogue(Clone)", "wait 2", "click " + Menu + "button2",
