@@ -199,6 +199,7 @@ public class WorkTests
             string settle = RunUntil(game, Training + "UI_specialTraining4", "nicknameText");
             Assert.Contains("nicknameText " + player.Substring(player.IndexOf('"')).Trim(), settle);
             Assert.Contains("Text_add \"+", settle);
+            Assert.DoesNotContain("Text_add \"+0\"", settle);
         }
     }
 
