@@ -25,6 +25,14 @@ namespace Host
             {
                 values.Invoke(null, new object[] { prefab });
             }
+            // A hero card's line-up simulator is the hero screen's, given by setSimulator: no prefab holds one of its own.
+            foreach (HeroInfo info in prefab.GetComponentsInChildren<HeroInfo>(true))
+            {
+                if (info.simulator)
+                {
+                    DropSimulator(info);
+                }
+            }
         }
 
         // Wires the component's blank inspector fields, then gives each null field of a script type a child carrying that

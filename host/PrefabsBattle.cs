@@ -104,9 +104,6 @@ namespace Host
             // The line-up effect texts sit in a list inside a panel that initWithData hides when there is no effect.
             Nest(Nest(row.lineUpEffectPrefab.transform, "lineUpEffectList"), "lineUpEffectPanel");
             row.lineUpEffectPrefab.gameObject.SetActive(false);
-            // The hero card's line-up simulator is the hero screen's, set by setSimulator; the row has none.
-            Object.DestroyImmediate(row.heroInfo.simulator.gameObject);
-            row.heroInfo.simulator = null;
         }
 
         // The enemy's row: the same widget as list_player_8 (UI_Game reads list_player_8 from it).

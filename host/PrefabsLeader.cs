@@ -18,7 +18,6 @@ namespace Host
             UI_TeamContact contact = prefab.GetComponent<UI_TeamContact>();
             WiredTemplate<list_player_TeamContact>(contact.list_player_widget);
             WirePrefabParts(prefab.transform.Find("UI_TeamContact2/Panel_1").GetComponent<list_player_TeamContact>(), 1);
-            DropSimulator(contact.heroInfo);
         }
 
         // UI_ManagerSkill: three skill types, each with its title and its route; a route's icon markers are named by the skill

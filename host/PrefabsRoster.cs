@@ -40,7 +40,6 @@ namespace Host
             }
             role.infoTabButtonList = KeepFirst(role.infoTabButtonList, 2);
             role.infoTabContentList = KeepFirst(role.infoTabContentList, 2);
-            DropSimulator(role.heroInfo);
             // The player list scrolls inside its own panel, which showSingleRole hides (a player clicked in the club).
             GameObject listPanel = new GameObject("playerListPanel");
             listPanel.transform.SetParent(prefab.transform, false);
@@ -61,14 +60,12 @@ namespace Host
             row.attributeTextList = KeepFirst(row.attributeTextList, 3);
         }
 
-        // UI_RoleCard: 4 battle attributes, habits up to 2; its hero icons get no simulator.
+        // UI_RoleCard: 4 battle attributes, habits up to 2.
         static void Prefab_UI_RoleCard(GameObject prefab)
         {
             UI_RoleCard card = prefab.GetComponent<UI_RoleCard>();
             card.battleAttributeList = KeepFirst(card.battleAttributeList, 4);
             card.habitList = KeepFirst(card.habitList, 2);
-            DropSimulator(card.heroPrefab);
-            DropSimulator(card.heroInfoTips);
         }
 
         // UI_Menu: the letter icon is hidden until a letter comes (receiveNewLetter shows it and makes it clickable);
@@ -132,8 +129,6 @@ namespace Host
             WiredTemplate<HeroLineUpEffectNode>(simulator.heroLineUpEffectPrefab);
             HeroUpdateReport report = hero.tabList[3].AddComponent<HeroUpdateReport>();
             WirePrefabParts(report, 0);
-            DropSimulator(report.newHeroInfo);
-            DropSimulator(report.heroInfoPrefab);
         }
 
 
