@@ -254,33 +254,63 @@ public class DayLoopTests
         }
     }
 
-    // A new club has no staff: day one's guide has the coach hired, each step a finger on the button to press (pressed here
-    // with what the button opens), for 0K; he says his word and the next guide sends him to special training.
+    // A hiring guide's talk read, then each finger's button pressed (with what the button opens) up to the staff market,
+    // whose first offer is hired; returns the name the market showed.
+    static string HireAsTheGuideShows(HostSession game)
+    {
+        foreach (string command in new string[] { "click Canvas/UI_GuideDialogue/UI_GuideDialogue(Clone)", "wait 1",
+            "click Canvas/UI_GuideDialogue/UI_GuideDialogue(Clone)", "wait 2", "click " + Menu + "button2",
+            "click " + Menu + "clickMenu(2)", "wait 2", "click " + Menu + "menu_button_role", "click " + Menu + "clickTeamInformation()",
+            "wait 2", "click Canvas/UI_TeamInformation/UI_TeamInformation(Clone)/recruitStaffButton",
+            "click Canvas/UI_TeamInformation/UI_TeamInformation(Clone)/showStaffMarket()", "wait 2" })
+        {
+            game.Do(command);
+        }
+        string offer = game.Do("show Canvas/UI_Staff/UI_Staff(Clone)/nicknameText");
+        game.Do("click Canvas/UI_Staff/UI_Staff(Clone)/buyButton");
+        game.Do("click Canvas/UI_Staff/UI_Staff(Clone)/clickBuy()");
+        game.Do("wait 1");
+        game.Do("click Canvas/UI_Tip1(Clone)/Image_submit");
+        game.Do("wait 3");
+        return offer;
+    }
+
+    // A new club has no staff: day one's guide has the coach hired, for 0K; the next guide has him run a special training
+    // for two players, and once it is done the leader (not in the market before) is hired the same way.
     [Fact]
-    public void DayOnesGuideHasTheCoachHiredThenSendsHimToSpecialTraining()
+    public void DayOnesGuidesHaveTheCoachHiredAndAfterHisFirstTrainingTheLeader()
     {
         using (HostSession game = ToTheCoachTalk())
         {
             Assert.Contains("A team needs staff. Let's hire a coach first.", game.Do("show Canvas/UI_GuideDialogue"));
-            foreach (string command in new string[] { "click Canvas/UI_GuideDialogue/UI_GuideDialogue(Clone)", "wait 1",
-                "click Canvas/UI_GuideDialogue/UI_GuideDialogue(Clone)", "wait 2", "click " + Menu + "button2",
-                "click " + Menu + "clickMenu(2)", "wait 2", "click " + Menu + "menu_button_role", "click " + Menu + "clickTeamInformation()",
-                "wait 2", "click Canvas/UI_TeamInformation/UI_TeamInformation(Clone)/recruitStaffButton",
-                "click Canvas/UI_TeamInformation/UI_TeamInformation(Clone)/showStaffMarket()", "wait 2" })
-            {
-                game.Do(command);
-            }
-            Assert.Contains("nicknameText \"Gus\"", game.Do("show Canvas/UI_Staff/UI_Staff(Clone)/nicknameText"));
-            game.Do("click Canvas/UI_Staff/UI_Staff(Clone)/buyButton");
-            game.Do("click Canvas/UI_Staff/UI_Staff(Clone)/clickBuy()");
-            game.Do("wait 1");
-            game.Do("click Canvas/UI_Tip1(Clone)/Image_submit");
-            game.Do("wait 3");
+            Assert.Contains("\"Gus\"", HireAsTheGuideShows(game));
             Assert.Contains("I'll make these kids champions.", game.Do("show Canvas/UI_Event"));
             Assert.Contains("MoneyLable \"10000K\"", game.Do("show " + Top + "MoneyLable"));
             game.Do("click Canvas/UI_Event/UI_Event(Clone)");
             game.Do("wait 3");
             Assert.Contains("The coach can run special training for the players.", game.Do("show Canvas/UI_GuideDialogue"));
+            game.Do("click " + Menu + "clickTeamInformation()");
+            game.Do("click Canvas/UI_TeamInformation/UI_TeamInformation(Clone)/showStaffMarket()");
+            Assert.Contains("No staff looking for a job right now.", game.Do("show Canvas"));
+            game.Do("click Canvas/UI_TeamInformation/UI_TeamInformation(Clone)/DestroyUI()");
+            const string Desk = "Canvas/UI_Day/UI_Day(Clone)/desk0/staffWorkButtonWidget(Clone)/";
+            const string Training = "Canvas/UI_SpecialTraining/UI_SpecialTraining(Clone)/";
+            const string Rows = Training + "UI_specialTraining3/scrollview/content/list_player_2(Clone)";
+            foreach (string command in new string[] { "click Canvas/UI_GuideDialogue/UI_GuideDialogue(Clone)", "wait 1",
+                "click Canvas/UI_GuideDialogue/UI_GuideDialogue(Clone)", "wait 2", "click " + Menu + "buttonWork",
+                "click " + Menu + "clickDayWork()", "wait 2", "click " + Desk + "buttonHiden", "click " + Desk + "showButton()", "wait 2",
+                "click " + Desk + "twoThingsGameObject/button1", "wait 2", "click " + Training + "UI_specialTraining1/Panel2/HeadFrame2",
+                "wait 2", "click " + Rows, "click " + Rows + "/onClick()", "wait 1", "click " + Rows + "#2", "click " + Rows + "#2/onClick()",
+                "wait 1", "click " + Training + "submitPlayerButton", "click " + Training + "submitPlayerList()", "wait 1",
+                "click " + Training + "startButton", "wait 16" })
+            {
+                game.Do(command);
+            }
+            game.Do("click " + Training + "completeButton");
+            game.Do("wait 2");
+            Assert.Contains("Training done! Now let's hire a team leader.", game.Do("show Canvas/UI_GuideDialogue"));
+            Assert.Contains("\"Ming\"", HireAsTheGuideShows(game));
+            Assert.Contains("Leave the team to me.", game.Do("show Canvas/UI_Event"));
         }
     }
 
