@@ -82,7 +82,7 @@ namespace Host
                         string[] points = rest.Split(' ');
                         return Drag(new Vector2(Number(points[0]), Number(points[1])), new Vector2(Number(points[2]), Number(points[3])));
                     case "wait":
-                        Wait(float.Parse(rest, CultureInfo.InvariantCulture));
+                        Wait(Number(rest));
                         return "";
                     default:
                         return "unknown command: " + command + " (show [path], click <path>, type <path> <text>, drag <x1> <y1> <x2> <y2>, wait <seconds>, quit)\n";
@@ -168,22 +168,22 @@ namespace Host
                 }
                 else if (c is Slider)
                 {
-                    sb.Append(" [slider ").Append(((Slider)c).value.ToString("0.##", CultureInfo.InvariantCulture)).Append(']');
+                    sb.Append(" [slider ").Append(Shown(((Slider)c).value)).Append(']');
                 }
                 else if (c is Camera)
                 {
                     // Where the camera looks: what a drag of the club's view moves.
-                    sb.Append(" [camera ").Append(t.position.x.ToString("0.##", CultureInfo.InvariantCulture)).Append(' ').Append(t.position.y.ToString("0.##", CultureInfo.InvariantCulture)).Append(']');
+                    sb.Append(" [camera ").Append(Shown(t.position.x)).Append(' ').Append(Shown(t.position.y)).Append(']');
                 }
                 else if (c is BattlePlayer)
                 {
                     // Where a unit stands on the battle map (lanes along x: top z=1.5, mid z=0, bot z=-1.5).
-                    sb.Append(" [at ").Append(t.position.x.ToString("0.##", CultureInfo.InvariantCulture)).Append(' ').Append(t.position.z.ToString("0.##", CultureInfo.InvariantCulture)).Append(']');
+                    sb.Append(" [at ").Append(Shown(t.position.x)).Append(' ').Append(Shown(t.position.z)).Append(']');
                 }
                 else if (c is AudioSource && ((AudioSource)c).isPlaying)
                 {
                     // The sound a source plays (the last one it was given) and its volume.
-                    sb.Append(" [sound ").Append(((AudioSource)c).clip.name).Append(' ').Append(((AudioSource)c).volume.ToString("0.##", CultureInfo.InvariantCulture)).Append(']');
+                    sb.Append(" [sound ").Append(((AudioSource)c).clip.name).Append(' ').Append(Shown(((AudioSource)c).volume)).Append(']');
                 }
             }
             if (IsClickable(t.gameObject))
@@ -199,6 +199,12 @@ namespace Host
                     Print(child, depth + 1, sb);
                 }
             }
+        }
+
+        // A shown number: up to two decimals, a point as separator.
+        static string Shown(float value)
+        {
+            return value.ToString("0.##", CultureInfo.InvariantCulture);
         }
 
         static bool IsClickable(GameObject go)

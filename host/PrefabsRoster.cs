@@ -80,18 +80,11 @@ namespace Host
         }
 
         // A prefab asset the code instantiates, kept in a GameObject field: it carries its script with its parts wired
-        // (a HeroInfo's simulator is set by code, so it has none).
+        // (its hero cards' simulators are dropped with the prefab's own, in PrefabMade).
         static T WiredTemplate<T>(GameObject template) where T : Component
         {
             T script = template.GetComponent<T>();
             WirePrefabParts(script, 1);
-            foreach (HeroInfo info in template.GetComponentsInChildren<HeroInfo>(true))
-            {
-                if (info.simulator)
-                {
-                    DropSimulator(info);
-                }
-            }
             return script;
         }
 
