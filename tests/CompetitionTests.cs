@@ -19,16 +19,7 @@ public class CompetitionTests
     {
         game.NewGame();
         game.HireCoach();
-        game.Do("click " + Menu + "clickMatch()");
-        game.Do("wait 1");
-        game.Do("click " + Schedule + "clickSignUpCD()");
-        game.Do("wait 1");
-        game.Do("click Canvas/UI_LeagueMatchApply/UI_LeagueMatchApply(Clone)/clickApply()");
-        game.Do("wait 1");
-        string told = game.Do("show Canvas/UI_Event");
-        game.Do("click Canvas/UI_Event/UI_Event(Clone)");
-        game.Do("click " + Map + "DestroyUI()");
-        game.Do("wait 1");
+        string told = game.ApplyForCityLeague();
         game.Do("click " + Menu + "clickMatch()");
         game.Do("wait 1");
         return told;

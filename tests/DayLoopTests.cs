@@ -168,15 +168,7 @@ public class DayLoopTests
     {
         using (HostSession game = Day1())
         {
-            game.Do("click " + Menu + "clickMatch()");
-            game.Do("wait 1");
-            game.Do("click Canvas/UI_CompetitionMap/UI_CompetitionMap(Clone)/ui_CompetitionManagement/clickSignUpCD()");
-            game.Do("wait 1");
-            game.Do("click Canvas/UI_LeagueMatchApply/UI_LeagueMatchApply(Clone)/clickApply()");
-            game.Do("wait 1");
-            game.Do("click Canvas/UI_Event/UI_Event(Clone)");
-            game.Do("click Canvas/UI_CompetitionMap/UI_CompetitionMap(Clone)/DestroyUI()");
-            game.Do("wait 1");
+            game.ApplyForCityLeague();
             // the players' letter comes first, then the staff's
             game.Do("click " + Menu + "iconLetter/clickLetter()");
             game.Do("wait 1");

@@ -119,6 +119,23 @@ public sealed class HostSession : IDisposable
         Do("wait 2");
     }
 
+    // The league application from the competition map's schedule (5 players are enough for City League); returns what the
+    // event then tells, which is closed with the map.
+    public string ApplyForCityLeague()
+    {
+        Do("click Canvas/UI_Menu/UI_Menu(Clone)/clickMatch()");
+        Do("wait 1");
+        Do("click Canvas/UI_CompetitionMap/UI_CompetitionMap(Clone)/ui_CompetitionManagement/clickSignUpCD()");
+        Do("wait 1");
+        Do("click Canvas/UI_LeagueMatchApply/UI_LeagueMatchApply(Clone)/clickApply()");
+        Do("wait 1");
+        string told = Do("show Canvas/UI_Event");
+        Do("click Canvas/UI_Event/UI_Event(Clone)");
+        Do("click Canvas/UI_CompetitionMap/UI_CompetitionMap(Clone)/DestroyUI()");
+        Do("wait 1");
+        return told;
+    }
+
     // The save of a new game in slot 1, changed as later play would have left it, then loaded from the archive list.
     public static HostSession LoadEdited(Action<JsonNode> edit, string dataDir = null)
     {

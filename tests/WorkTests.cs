@@ -150,13 +150,7 @@ public class WorkTests
     {
         using (HostSession game = DayOne())
         {
-            game.Do("click Canvas/UI_Menu/UI_Menu(Clone)/clickMatch()");
-            game.Do("wait 1");
-            game.Do("click Canvas/UI_CompetitionMap/UI_CompetitionMap(Clone)/ui_CompetitionManagement/clickSignUpCD()");
-            game.Do("wait 1");
-            game.Do("click Canvas/UI_LeagueMatchApply/UI_LeagueMatchApply(Clone)/clickApply()");
-            game.Do("wait 1");
-            game.Do("click Canvas/UI_CompetitionMap/UI_CompetitionMap(Clone)/DestroyUI()");
+            game.ApplyForCityLeague();
             Dismiss(game, true);
             OpenDesk(game, 0);
             game.Do("click " + Day + "desk0/staffWorkButtonWidget(Clone)/twoThingsGameObject/button1");
