@@ -198,7 +198,10 @@ public class BattleTests
             ToBattleStart(game);
             game.Do("click Canvas/UI_Battle/UI_Battle(Clone)/onClickSpeedUp(10)");
             game.Do("click Canvas/UI_Battle/UI_Battle(Clone)/clickSelectTeamStyle(3-1)");
-            game.Do("wait 80");
+            for (int i = 0; i < 40 && !game.Do("show Canvas/UI_Battle").Contains("DamageTowerText1 \"2\""); i++)
+            {
+                game.Do("wait 5");
+            }
             Assert.Contains("DamageTowerText1 \"2\"", game.Do("show Canvas/UI_Battle"));
             Assert.Contains(LaneHeroes(game), hero => hero.Groups[3].Value != "0");
             game.Do("click Canvas/UI_Battle/UI_Battle(Clone)/onClickPushStrategyAI()");

@@ -346,4 +346,28 @@ public class RosterTests
             Assert.Matches("attributeTextList0 \" *" + values.Groups[1].Value + "\"\\n *attributeTextList1 \" *" + values.Groups[2].Value + "\"", game.Do("show " + simulator + "heroRadar"));
         }
     }
+
+    // A new club's save on the night before day 8 is loaded: that morning's hero update unlocks one of the season's new
+    // heroes (marked New in the hero data), and one of the five starters can play it (the simulator lists his heroes).
+    [Fact]
+    public void TheWeeksHeroUpdateUnlocksAHeroThatAPlayerOfItsLaneCanPlay()
+    {
+        using (HostSession game = HostSession.LoadEdited(delegate (JsonNode save) { save["Day"] = 8; }))
+        {
+            game.Do(Menu + "clickHero()");
+            game.Do("wait 1");
+            Match hero = Regex.Match(game.Do("show Canvas/UI_Hero"), "(heroNameText \"[^\"]*\")(?:\n +(?!heroInfoPrefab)[^\n]+)*?\n +New\n");
+            Assert.True(hero.Success);
+            string simulator = "Canvas/UI_Hero/UI_Hero(Clone)/Simulator/";
+            game.Do("click Canvas/UI_Hero/UI_Hero(Clone)/showTab(Simulator)");
+            game.Do("wait 1");
+            string playable = "";
+            for (int i = 1; i <= 5; i++)
+            {
+                game.Do("click " + simulator + "heroPlayerListNode/heroPlayerPrefab(Clone)#" + i + "/onClickSelect()");
+                playable += game.Do("show " + simulator + "heroInfoVerticalListNode");
+            }
+            Assert.Contains(hero.Groups[1].Value, playable);
+        }
+    }
 }
