@@ -54,6 +54,17 @@ public class WorkTests
         return shown;
     }
 
+    // The work runs until its sequence page deals the three result cards, each then turned over.
+    static void ClickResults(HostSession game, string sequence)
+    {
+        RunUntil(game, sequence, "work_result");
+        game.Do("wait 2");
+        for (int i = 1; i <= 3; i++)
+        {
+            game.Do("click " + sequence + "/work_result(Clone)#" + i + "/click()");
+        }
+    }
+
     // From the assistant's opened desk, behind the day-one lock: one business activity with the first free player, run to its
     // result page (returned), then the activity page again, which shows the activity's experience (returned after it).
     static string RunBusiness(HostSession game)
@@ -160,12 +171,7 @@ public class WorkTests
             int points = Points(game, "OrganizationAbilityLable");
             game.Do("click " + Sponsor + "startButton");
             Assert.True(Points(game, "OrganizationAbilityLable") < points);
-            RunUntil(game, Sponsor + "UI_Seq3", "work_result");
-            game.Do("wait 2");
-            for (int i = 1; i <= 3; i++)
-            {
-                game.Do("click " + Sponsor + "UI_Seq3/work_result(Clone)#" + i + "/click()");
-            }
+            ClickResults(game, Sponsor + "UI_Seq3");
             game.Do("wait 3");
             Assert.Matches("completePercentText \"[1-9][0-9]*%\"", game.Do("show " + Sponsor + "compelete_list_sponsor"));
             game.Do("click " + Sponsor + "completeButton");
@@ -210,12 +216,7 @@ public class WorkTests
             int points = Points(game, "GuideAbilityLable");
             game.Do("click " + Research + "startButton");
             Assert.True(Points(game, "GuideAbilityLable") < points);
-            RunUntil(game, Research + "UI_Seq3", "work_result");
-            game.Do("wait 2");
-            for (int i = 1; i <= 3; i++)
-            {
-                game.Do("click " + Research + "UI_Seq3/work_result(Clone)#" + i + "/click()");
-            }
+            ClickResults(game, Research + "UI_Seq3");
             game.Do("wait 2");
             string result = game.Do("show " + Research + "UI_Seq3");
             Assert.Contains("nameText \"Bounty Hunter\"", result);
