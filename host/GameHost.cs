@@ -16,6 +16,7 @@ namespace Host
     public partial class GameHost
     {
         VersionServerStandIn.VersionServer versionServer;
+        GameObject pointed;
 
         public void Boot()
         {
@@ -35,6 +36,8 @@ namespace Host
             {
                 UnityEngine.Random.InitState(int.Parse(seed));
             }
+            // The project's script execution order: the battle's manager wakes before the units that read its singleton.
+            Engine.executionOrder[typeof(BattleManage)] = -100;
             SceneManager.sceneBuilder = BuildScene;
             Resources.prefabMade = PrefabMade;
             Engine.onUpdate += FireAnimationEvents;
@@ -224,6 +227,20 @@ namespace Host
         public string Click(string path)
         {
             GameObject go = FindPath(path);
+            PointerEventData pointer = new PointerEventData(EventSystem.current);
+            pointer.button = PointerEventData.InputButton.Left;
+            // The mouse leaves what it last pointed at before it clicks something else.
+            if (pointed && pointed != go)
+            {
+                foreach (Component c in pointed.GetComponents<Component>())
+                {
+                    if (c is IPointerExitHandler)
+                    {
+                        ((IPointerExitHandler)c).OnPointerExit(pointer);
+                    }
+                }
+            }
+            pointed = go;
             if (go == null)
             {
                 int cut = path.LastIndexOf('/');
@@ -240,8 +257,6 @@ namespace Host
             {
                 return "not active: " + path + "\n";
             }
-            PointerEventData pointer = new PointerEventData(EventSystem.current);
-            pointer.button = PointerEventData.InputButton.Left;
             bool clicked = false;
             foreach (Component c in go.GetComponents<Component>())
             {

@@ -99,7 +99,12 @@ public class LeaderTests
             game.Do("click " + Contact + "startButton");
             Assert.Contains("\"40\"", Top(game, "ManageAbilityLable"));
             Assert.Contains("titleText \"Transfer talks\"", game.Do("show Canvas/UI_CountDown"));
-            game.Do("wait 15");
+            // The running talk's countdown opens the screen on the talk, with its cost.
+            game.Do("wait 3");
+            game.Do("click Canvas/UI_CountDown/UI_CountDown(Clone)/countDownPrefab(Clone)/onClick()");
+            Assert.Contains("consumeText \"20\"", game.Do("show " + Contact + "UI_TeamContact2/Panel_1"));
+            game.Do("click " + Contact + "closeButton2");
+            game.Do("wait 12");
             Assert.Contains("Text_name \"Ianus8\"", game.Do("show " + Contact + "UI_TeamContact3"));
             string percent = ClickResults(game, Contact + "UI_Seq3/");
             Assert.Contains("completePercent \"" + percent + "\"", game.Do("show " + Contact + "completePercent"));
@@ -262,13 +267,14 @@ public class LeaderTests
             game.Do("wait 4");
             const string Page = "Canvas/UI_Game/UI_Game(Clone)/UI_StaffSkill(Clone)/";
             Assert.Contains("leftTimeText \"120\"", game.Do("show " + Page + "leftTimeText"));
-            game.Do("click " + Page + "staffSkillIconList0");
-            game.Do("click " + Page + "staffSkillIconList0");
-            Assert.Contains("leftTimeText \"118\"", game.Do("show " + Page + "leftTimeText"));
             game.Do("click " + Page + "staffSkillIconList1");
             string chosen = Regex.Match(game.Do("show " + Page.TrimEnd('/')), "(roleList\\d+) \\[click\\]\\s+status\\s+arrow").Groups[1].Value;
             game.Do("click " + Page + chosen);
             Assert.Contains("vitalityText \"100\"", game.Do("show " + Page + "vitalityText"));
+            Assert.Contains("leftTimeText \"118\"", game.Do("show " + Page + "leftTimeText"));
+            // The mouse has left the player when it clicks the all-players skill.
+            Assert.Equal("", game.Do("click " + Page + "staffSkillIconList0"));
+            game.Do("click " + Page + "staffSkillIconList0");
             Assert.Contains("leftTimeText \"116\"", game.Do("show " + Page + "leftTimeText"));
             game.Do("click " + Page + "onClickEndStaffSkill()");
             game.Do("click Canvas/UI_Tip1(Clone)/Image_submit");

@@ -97,6 +97,9 @@ public class StartTests
     {
         using (HostSession game = GameSavedAtDayTwo())
         {
+            // The save's one letter (the guide's) not read yet: the loaded club shows it on its menu.
+            string path = Path.Combine(game.DataDir, "archive1.json");
+            File.WriteAllText(path, File.ReadAllText(path).Replace("\"status\":1}", "\"status\":0}"));
             OpenArchiveList(game);
             string slot = game.Do("show " + Slot1);
             Assert.Contains("teamNameText \"Falcons\"", slot);
@@ -104,7 +107,10 @@ public class StartTests
             Assert.Matches("saveTime2Text \"\\d\\d:\\d\\d:\\d\\d\"", slot);
             game.Do("click " + Slot1 + "/selectOldArchive()");
             game.Do("wait 5");
-            Assert.Contains("MoneyLable \"10000K\"", game.Do("show Canvas/UI_Top"));
+            string top = game.Do("show Canvas/UI_Top");
+            Assert.Contains("MoneyLable \"10000K\"", top);
+            Assert.Contains("DayOfWeekLable \"Tuesday\"", top);
+            Assert.Contains("letterCountText \"1\"", game.Do("show Canvas/UI_Menu"));
             game.Do("click Canvas/UI_Menu/UI_Menu(Clone)/clickTeamInformation()");
             Assert.Contains("nameText \"Falcons\"", game.Do("show Canvas/UI_TeamInformation"));
         }

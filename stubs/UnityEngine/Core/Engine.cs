@@ -1,6 +1,7 @@
 // Stand-in for Unity's player loop (no Unity here; not a Unity API): the frame loop on a virtual clock, scene roots, deferred destroys and scene loads.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine
@@ -67,6 +68,10 @@ namespace UnityEngine
                 SerializedDefaults.Fill(c, true);
             }
             foreach (GameObject root in rootList.ToArray()) ActivateTree(root);
+            // As in Unity, the scene's own objects start first, then the ones that their Awake made.
+            List<Behaviour> made = pendingStart.FindAll(b => !queued.Contains(b));
+            pendingStart.RemoveAll(made.Contains);
+            pendingStart.AddRange(made);
         }
 
         internal static void ComponentAdded(Component c, bool runAwake)
@@ -112,7 +117,7 @@ namespace UnityEngine
                 if (c.owner.isPlaceholder) Placeholder.Wire(c);
                 SerializedDefaults.Fill(c, true);
             }
-            ActivateTree(root);
+            WakeClone(root);
         }
 
         internal static void HierarchyActivityChanged(GameObject go, bool nowActive)
@@ -133,6 +138,25 @@ namespace UnityEngine
                 if (b != null && !b.destroyed) LifeCycle.AwakeAndEnable(b);
             }
             foreach (Transform child in go.transform.children.ToArray()) ActivateTree(child.gameObject);
+        }
+
+        /// <summary>Unity's Script Execution Order (a project setting, set by the host): a script of a lower number wakes first; 0 by default.</summary>
+        public static readonly Dictionary<Type, int> executionOrder = new Dictionary<Type, int>();
+
+        // A new copy of a prefab wakes by the script execution order, then its inner parts before the objects above them.
+        static void WakeClone(GameObject root)
+        {
+            List<Behaviour> wake = new List<Behaviour>();
+            InnerFirst(root, wake);
+            foreach (Behaviour b in wake.OrderBy(b => executionOrder.GetValueOrDefault(b.GetType())).ToArray()) LifeCycle.AwakeAndEnable(b);
+        }
+
+        static void InnerFirst(GameObject go, List<Behaviour> into)
+        {
+            if (!go.activeInHierarchy) return;
+            foreach (Transform child in go.transform.children) InnerFirst(child.gameObject, into);
+            foreach (Component c in go.components)
+                if (c is Behaviour) into.Add((Behaviour)c);
         }
 
         static void DeactivateTree(GameObject go)
