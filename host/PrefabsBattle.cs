@@ -87,6 +87,15 @@ namespace Host
             return slot;
         }
 
+        // Parts put in one group beside them (the object that the code shows and hides for all of them).
+        static void Nest(string group, params Component[] parts)
+        {
+            foreach (Component part in parts)
+            {
+                Nest(part.transform, group);
+            }
+        }
+
         static void Prefab_list_player_5(GameObject prefab)
         {
             ShapePlayerRow(prefab.GetComponent<list_player_5>());

@@ -65,9 +65,11 @@ namespace Host
             ui_Start.archiveList = new list_archive[3];
             for (int i = 0; i < 3; i++)
             {
-                ui_Start.archiveList[i] = Node("archive" + (i + 1), ui_Start.start2.transform, typeof(list_archive), typeof(Animator)).GetComponent<list_archive>();
-                Placeholder.Wire(ui_Start.archiveList[i]);
-                ui_Start.archiveList[i].hasRepairArchiveTipsGO.SetActive(false);
+                list_archive slot = ui_Start.archiveList[i] = Node("archive" + (i + 1), ui_Start.start2.transform, typeof(list_archive), typeof(Animator)).GetComponent<list_archive>();
+                Placeholder.Wire(slot);
+                slot.hasRepairArchiveTipsGO.SetActive(false);
+                // A saved slot's texts and expert badge show inside oldObj, which initWithData hides for an empty slot.
+                Nest("oldObj", slot.teamNameText, slot.saveTime1Text, slot.saveTime2Text, slot.matchText, slot.dayText, slot.expertTitle.transform, slot.expertBG.transform);
             }
 
             UI_StartPC pc = Node("UI_StartPC", pcStart.transform, typeof(UI_StartPC)).GetComponent<UI_StartPC>();
@@ -82,6 +84,8 @@ namespace Host
                 pc.optionTextList[i].text = options[i];
             }
             Placeholder.Wire(pc);
+            // The achievement row template (initAchievementData copies it beside itself) is in the achievements panel.
+            Nest(pc.ArchivePrefab.transform, "achievementSubGO");
             pc.optionSubGO.SetActive(false);
             pc.achievementSubGO.SetActive(false);
             pc.ProducerSubGO.SetActive(false);
