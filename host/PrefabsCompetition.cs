@@ -68,6 +68,10 @@ namespace Host
                 panel.gameObject.SetActive(false);
             }
             WirePrefabParts(table.listLeagueRankPrefab.GetComponent<list_league_rank>(), 1);
+            foreach (UI_TeamInfo info in new UI_TeamInfo[] { world.teamInfo, game.ui_MatchSimulationSingle.teamInfo, game.ui_MatchSimulationLPL.teamInfo })
+            {
+                Prefab_UI_TeamInfo(info.gameObject);
+            }
             Refer(world, "ui_Game", game);
             Refer(world, "ui_MatchLeagueResult", table);
             Refer(table, "ui_Game", game);

@@ -46,6 +46,12 @@ namespace Host
             role.playerListScrollView.transform.SetParent(listPanel.transform, false);
         }
 
+        // UI_TeamInfo: its player card (initWithData copies it beside itself) is a player row, each tactic in its own slot.
+        static void Prefab_UI_TeamInfo(GameObject prefab)
+        {
+            ShapePlayerRow(WiredTemplate<list_player>(prefab.GetComponent<UI_TeamInfo>().teamInfoPrefab));
+        }
+
         // UI_Equipment: each row of the list is the list_equipment widget.
         static void Prefab_UI_Equipment(GameObject prefab)
         {

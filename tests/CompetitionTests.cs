@@ -183,7 +183,9 @@ public class CompetitionTests
             game.Do("wait 0.5");
             Assert.Contains("该队伍将在正式版开放", game.Do("show Canvas/UI_Tip2(Clone)"));
             game.Do("click " + World + "teamSelectList12");
-            Assert.Contains("teamNameText \"SBL-W18\"", game.Do("show " + World + "teamInfo"));
+            string info = game.Do("show " + World + "teamInfo");
+            Assert.Contains("teamNameText \"SBL-W18\"", info);
+            Assert.Equal(5, info.Split("nicknameText").Length - 1);
             game.Do("click " + World + "onSelectTeamClick()");
             game.Do("click " + World + "submitSelectTeamAndStart()");
             game.Do("wait 1");
