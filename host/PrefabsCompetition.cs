@@ -16,8 +16,11 @@ namespace Host
             UI_CompetitionMap map = prefab.GetComponent<UI_CompetitionMap>();
             Object.DestroyImmediate(map.ui_CompetitionManagement.ui_CompetitionMap.gameObject);
             map.ui_CompetitionManagement.ui_CompetitionMap = map;
-            // the schedule's day rows and the sign-up panel's team rows carry their parts (team rows, team logos)
-            WirePrefabParts(map.ui_CompetitionManagement.listDayPrefab.GetComponent<list_day_plan>(), 1);
+            // the schedule's day rows and the sign-up panel's team rows carry their parts (team rows, team logos); a day row's
+            // result marks and opponent show inside matchObject, which initWithData hides on a free day
+            list_day_plan day = map.ui_CompetitionManagement.listDayPrefab.GetComponent<list_day_plan>();
+            WirePrefabParts(day, 1);
+            Nest("matchObject", day.winObject.transform, day.loseObject.transform, day.leagueTeam, day.cupTeam);
             WirePrefabParts(map.ui_CompetitionManagement.signUpDtailPanel.listMatchTeamPrefab.GetComponent<list_match_team>(), 1);
             // the icons' buttons tint their own Image (MatchMapIcon sets its sprite through Button.image)
             foreach (GameObject iconPrefab in new GameObject[] { map.beisaiIconPrefab, map.liansaiIconPrefab })
