@@ -46,6 +46,18 @@ namespace Host
             role.playerListScrollView.transform.SetParent(listPanel.transform, false);
         }
 
+        // UI_Staff: the staff list scrolls inside its own panel, which showSingleRole hides (a staff member clicked in the club);
+        // the card's work button, which showSingleRole shows, is shaped as the day's (its three job buttons, not the blank ones).
+        static void Prefab_UI_Staff(GameObject prefab)
+        {
+            UI_Staff staff = prefab.GetComponent<UI_Staff>();
+            Nest(staff.staffListScrollView.transform, "staffListPanel");
+            KeepFirst(staff.dayWorkButton.twoThingsButtons, 0);
+            KeepFirst(staff.dayWorkButton.twoThingsTexts, 0);
+            Prefab_staffWorkButtonWidget(staff.dayWorkButton.gameObject);
+            staff.dayWorkButton.gameObject.SetActive(false);
+        }
+
         // UI_TeamInfo: its player card (initWithData copies it beside itself) is a player row, each tactic in its own slot.
         static void Prefab_UI_TeamInfo(GameObject prefab)
         {

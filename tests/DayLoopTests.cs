@@ -101,6 +101,10 @@ public class DayLoopTests
             Assert.Contains("not found", game.Do("show Canvas/UI_Role"));
             game.Do("click " + Player);
             Assert.Matches("nicknameText \"\\w+\"", game.Do("show Canvas/UI_Role"));
+            // the coach (the last one in the club) opens his staff card
+            game.Do("click Canvas/UI_Role/UI_Role(Clone)/DestroyUI()");
+            game.Do("click " + Player + "#5");
+            Assert.Contains("nicknameText \"Gus\"", game.Do("show Canvas/UI_Staff"));
         }
     }
 

@@ -103,7 +103,7 @@ public class RosterTests
             game.Do(Menu + "clickTeamInformation()");
             game.Do(Info + "showMyStaffList()");
             game.Do("wait 1");
-            game.Do("click " + Staff + "staffListScrollView/staffrListWidget(Clone)#2/onClick()");
+            game.Do("click " + Staff + "staffListPanel/staffListScrollView/staffrListWidget(Clone)#2/onClick()");
             string gus = game.Do("show " + Staff);
             Assert.Contains("nicknameText \"Gus\"", gus);
             Assert.Contains("staffTypeText \"Coach\"", gus);
@@ -120,7 +120,7 @@ public class RosterTests
             game.Do(Menu + "clickTeamInformation()");
             game.Do(Info + "showMyStaffList()");
             game.Do("wait 1");
-            game.Do("click " + Staff + "staffListScrollView/staffrListWidget(Clone)#2/onClick()");
+            game.Do("click " + Staff + "staffListPanel/staffListScrollView/staffrListWidget(Clone)#2/onClick()");
             game.Do("click " + Staff + "clickSell()");
             game.Do("click Canvas/UI_Tip1(Clone)/Image_submit");
             Assert.Contains("The team needs at least one Coach.", game.Do("show Canvas"));
@@ -204,7 +204,7 @@ public class RosterTests
             game.Do(Menu + "clickTeamInformation()");
             game.Do(Info + "showMyStaffList()");
             game.Do("wait 1");
-            string staff = game.Do("show " + Staff + "staffListScrollView");
+            string staff = game.Do("show " + Staff + "staffListPanel/staffListScrollView");
             Assert.Contains("\"Bob\"", staff);
             Assert.DoesNotContain("\"Anna\"", staff);
         }
