@@ -44,10 +44,13 @@ namespace Host
             GameObject listPanel = new GameObject("playerListPanel");
             listPanel.transform.SetParent(prefab.transform, false);
             role.playerListScrollView.transform.SetParent(listPanel.transform, false);
+            // The replace button shows only when a player is picked to replace another (initData).
+            role.changePlayerButton.gameObject.SetActive(false);
         }
 
         // UI_Staff: the staff list scrolls inside its own panel, which showSingleRole hides (a staff member clicked in the club);
-        // the card's work button, which showSingleRole shows, is shaped as the day's (its three job buttons, not the blank ones).
+        // the card's work button, which showSingleRole shows, is shaped as the day's (its three job buttons, not the blank ones);
+        // the replace button shows only for a replacement (initData).
         static void Prefab_UI_Staff(GameObject prefab)
         {
             UI_Staff staff = prefab.GetComponent<UI_Staff>();
@@ -56,6 +59,7 @@ namespace Host
             KeepFirst(staff.dayWorkButton.twoThingsTexts, 0);
             Prefab_staffWorkButtonWidget(staff.dayWorkButton.gameObject);
             staff.dayWorkButton.gameObject.SetActive(false);
+            staff.changeStaffButton.gameObject.SetActive(false);
         }
 
         // UI_TeamInfo: its player card (initWithData copies it beside itself) is a player row, each tactic in its own slot.
