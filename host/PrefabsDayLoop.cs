@@ -22,5 +22,13 @@ namespace Host
             // The bus stop stands apart from the desks: on a match day the roles walk there (arriving calls checkBusGo).
             house.busTransform.localPosition = new Vector3(2.72f, -8.857f, 3.68f);
         }
+
+        // UI_Expenditure: the close button is joined to checkOverspendpProtect, which closes the screen (or shows the emergency
+        // fund first) and goes on with the morning.
+        static void Prefab_UI_Expenditure(GameObject prefab)
+        {
+            UI_Expenditure expenditure = prefab.GetComponent<UI_Expenditure>();
+            expenditure.closeButton.onClick.AddListener(expenditure.checkOverspendpProtect);
+        }
     }
 }

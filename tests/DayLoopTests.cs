@@ -219,6 +219,10 @@ public class DayLoopTests
             Assert.NotEqual("10000K", paid);
             game.Do("click Canvas/UI_Expenditure/UI_Expenditure(Clone)/closeButton");
             Assert.Contains("MoneyLable \"" + paid + "\"", game.Do("show " + Top));
+            // closed, the screen lets the morning go on
+            game.Do("wait 5");
+            Assert.DoesNotContain("UI_Expenditure(Clone)", game.Do("show Canvas"));
+            Assert.NotEqual("08:00", Clock(game));
         }
     }
 

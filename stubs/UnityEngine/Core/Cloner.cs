@@ -152,7 +152,11 @@ namespace UnityEngine
             }
             Type t = v.GetType();
             if (t.IsValueType || v is string || v is Type) return v;
-            if (v is Delegate) return Skip;
+            // A prefab asset's listener is a call its inspector joins (a persistent call): the copy's listener calls the target's copy.
+            Delegate call = v as Delegate;
+            Component target = call == null ? null : call.Target as Component;
+            object copy;
+            if (call != null) return target != null && !target.gameObject.inScene && map.TryGetValue(target, out copy) ? Delegate.CreateDelegate(t, copy, call.Method) : Skip;
             object done;
             if (seen.TryGetValue(v, out done)) return done;
             Array a = v as Array;
