@@ -21,6 +21,9 @@ namespace Host
             // The fans' bubble (moved and hidden through its parent) and the commentary box belong to the dialogue page.
             Nest(game.fansDialogueAnimator.transform, "fansDialogue").SetParent(game.node_MatchDialogue.transform, false);
             game.commentaryGO.transform.SetParent(game.node_MatchDialogue.transform, false);
+            // The club's rewards (match money, sponsors, peripherals, the fans' gift, the points) and the next mark are the settlement page's.
+            Nest("node_Settlement", game.matchMoneyText, game.sponsorMoneyText, game.salesAroundMoneyText, game.fansGiftText, game.settlementNextObject.transform);
+            Nest("node_Settlement", game.pointsListText);
             foreach (Component part in new Component[] { game.commentaryNameText, game.commentaryText, game.commentaryTextAnimator })
             {
                 part.transform.SetParent(game.commentaryGO.transform, false);

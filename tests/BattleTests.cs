@@ -272,10 +272,20 @@ public class BattleTests
             game.Do("wait 3");
             game.Do("click " + Guide);
             game.Do("wait 1");
-            // the club's rewards: the match money of a win and the peripherals sold to the fans
+            // the habits the match brought (if any), then the club's rewards (with the guide's word on them): the match money of
+            // a win (City League pays 150K a round) and the peripherals sold to the fans
+            if (game.Do("show " + Game + "/node_SettlementHabit").Contains("listHabitPrefab(Clone)"))
+            {
+                game.Do("click " + Game + "/clickHabitSettlement()");
+            }
+            game.Do("wait 2");
+            Assert.Contains("The team earns fans and rewards from matches.", game.Do("show " + Guide));
+            game.Do("click " + Guide);
+            game.Do("wait 1");
+            game.Do("click " + Guide);
             string club = game.Do("show " + Game + "/node_Settlement");
-            Assert.Equal(won, !club.Contains("matchMoneyText \"0K\""));
-            Assert.DoesNotContain("salesAroundMoneyText \"0K\"", club);
+            Assert.Contains("matchMoneyText \"" + (won ? 150 : 0) + "K\"", club);
+            Assert.Matches("salesAroundMoneyText \"[1-9]\\d*K\"", club);
             game.Do("click " + Game + "/clickSettlement()");
             game.Do("wait 3");
             string table = game.Do("show " + Game + "/ui_MatchLeagueResult");
