@@ -37,7 +37,7 @@ public class StartTests
         {
             game.Do("wait 13");
             game.Do("click Canvas/UI_PC_Start/Steam1/2");
-            game.Do("click Canvas/UI_PC_Start/UI_StartPC/onClickLanguage(1)");
+            game.Do("click Canvas/UI_PC_Start/UI_StartPC/onClickLanguage(-1)");
             game.Do("click Canvas/UI_PC_Start/UI_StartPC/returnToStartList()");
             game.Do("click " + Start + "intoArchiveList()");
             game.Do("wait 1");
@@ -154,6 +154,30 @@ public class StartTests
             string screen = game.Do("show");
             Assert.Contains("UI_StartPC", screen);
             Assert.DoesNotContain("UI_Top", screen);
+        }
+    }
+
+    [Fact]
+    public void ChoosingEnglishInTheInGameSettingsGivesEnglishTexts()
+    {
+        using (HostSession game = new HostSession())
+        {
+            game.Do("wait 13");
+            game.Do("click Canvas/UI_PC_Start/Steam1/2");
+            game.Do("click Canvas/UI_PC_Start/UI_StartPC/onClickLanguage(-1)");
+            game.Do("click Canvas/UI_PC_Start/UI_StartPC/returnToStartList()");
+            game.NewGame("Falcons");
+            game.Do("click Canvas/UI_Menu/UI_Menu(Clone)/clickSetup()");
+            game.Do("click " + SetUp + "onClickLanguage(1)");
+            Assert.Contains("languageSetText \"英文\"", game.Do("show " + SetUp + "languageSetText"));
+            game.Do("click " + SetUp + "saveOption()");
+            game.Do("wait 1");
+            Assert.Contains("NearestMatchText \"Sign up for a match\"", game.Do("show Canvas/UI_Top"));
+            game.Do("click Canvas/UI_Menu/UI_Menu(Clone)/clickSetup()");
+            game.Do("click " + SetUp + "clickBackMainMenu()");
+            string tip = game.Do("show Canvas/UI_Tip1(Clone)");
+            Assert.Contains("Back to the main menu?", tip);
+            Assert.DoesNotContain("返回主菜单", tip);
         }
     }
 }
