@@ -189,7 +189,7 @@ public class CompetitionTests
             game.Do("wait 1");
             string group = game.Do("show " + World);
             Assert.Contains("titleText \"S8 Group Stage\"", group);
-            Assert.Contains("startMatchText \"Group stage\"", group);
+            Assert.Contains("startMatchText \"Group round 1\"", group);
             Assert.Contains("integralList3 \"0\"", group);
             Assert.Contains("rankList3 \"Rank --\"", group);
             game.Do("click " + World + "onClickStartMtach()");
@@ -225,6 +225,7 @@ public class CompetitionTests
             Assert.Contains("integralList0 \"" + (won ? 3 : 0) + "\"", group);
             Assert.Contains("integralList1 \"" + (won ? 0 : 3) + "\"", group);
             Assert.DoesNotContain("Rank --", group);
+            Assert.Contains("startMatchText \"Group round 2\"", group);
         }
     }
 
