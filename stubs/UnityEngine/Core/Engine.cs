@@ -409,7 +409,6 @@ namespace UnityEngine
             Application.ResetState();
             Screen.ResetState();
             Placeholder.arrayLength = 12;
-            PlayerPrefs.Reload();
             SceneManager.ResetState();
         }
     }
