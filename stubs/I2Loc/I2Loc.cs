@@ -13,11 +13,6 @@ namespace I2.Loc
         private static Dictionary<string, Dictionary<string, string>> terms;
         internal static readonly List<Localize> liveLocalizers = new List<Localize>();
 
-        public static string CurrentLanguage
-        {
-            get { return currentLanguage; }
-        }
-
         public static string CurrentLanguageCode
         {
             get { return currentLanguageCode; }

@@ -27,14 +27,11 @@ namespace UnityEngine
         public static string lastOpenedUrl;
 
         public static int targetFrameRate = -1;
-        public static bool runInBackground;
 
         public static RuntimePlatform platform { get { return RuntimePlatform.WindowsPlayer; } }
         public static bool isPlaying { get { return true; } }
         public static bool isMobilePlatform { get { return false; } }
-        public static bool isEditor { get { return false; } }
         public static string version { get { return "1.0"; } }
-        public static string productName { get { return "Esports Legend"; } }
 
         /// <summary>ESPORTS_DATA_DIR when set, else ~/.esports-legend (read on every access; the folder is created).</summary>
         public static string persistentDataPath
@@ -50,8 +47,6 @@ namespace UnityEngine
         }
 
         public static string dataPath { get { return Path.Combine(AppContext.BaseDirectory, "Assets"); } }
-
-        public static string streamingAssetsPath { get { return Path.Combine(dataPath, "StreamingAssets"); } }
 
         public static void Quit()
         {
@@ -115,9 +110,6 @@ namespace UnityEngine
         public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Write(LogType.Error, Text(message), ""); }
         public static void LogError(object message, Object context) { LogError(message); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
-        public static void LogWarningFormat(string format, params object[] args) { LogWarning(string.Format(format, args)); }
-        public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
         public static void LogException(Exception exception) { LogException(exception, null); }
 
         public static void LogException(Exception exception, Object context)

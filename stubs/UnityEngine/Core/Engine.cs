@@ -354,7 +354,6 @@ namespace UnityEngine
             foreach (GameObject root in rootList.ToArray())
                 if (!root.dontDestroyOnLoad) DestroyNow(root);
             destroyQueue.RemoveAll(p => p.Key.destroyed);
-            SceneManager.SetActive(sceneName);
             Action<string> builder = SceneManager.sceneBuilder;
             Build(delegate
             {
@@ -409,7 +408,6 @@ namespace UnityEngine
             Application.ResetState();
             Screen.ResetState();
             Placeholder.arrayLength = 12;
-            SceneManager.ResetState();
         }
     }
 

@@ -201,13 +201,5 @@ namespace UnityEngine
             }
             return null;
         }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            foreach (GameObject root in Engine.rootList.ToArray())
-                foreach (Transform t in root.GetComponentsInChildren<Transform>(false))
-                    if (t.gameObject.tag == tag) return t.gameObject;
-            return null;
-        }
     }
 }

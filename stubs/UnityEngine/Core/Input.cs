@@ -32,9 +32,7 @@ namespace UnityEngine
     {
         public int fingerId;
         public Vector2 position;
-        public Vector2 deltaPosition;
         public TouchPhase phase;
-        public int tapCount;
     }
 
     public static class Input
@@ -47,28 +45,18 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get { return mouse; } }
         public static int touchCount { get { return touches.Count; } }
-        public static Touch[] touchesArray { get { return touches.ToArray(); } }
-        public static bool anyKey { get { return held.Count > 0 || down.Count > 0; } }
-        public static bool anyKeyDown { get { return down.Count > 0; } }
 
         public static bool GetKey(KeyCode key) { return held.Contains(key) || down.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-        public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
 
         public static Touch GetTouch(int index) { return touches[index]; }
-
-        public static float GetAxis(string axisName) { return 0f; }
 
         // ---- for the host: one frame of input, cleared after the next Engine.Step ----
         public static void SimulateKeyDown(KeyCode key) { down.Add(key); held.Add(key); }
 
         public static void SimulateKeyUp(KeyCode key) { up.Add(key); held.Remove(key); }
-
-        /// <summary>A key pressed and released within the coming frame.</summary>
-        public static void SimulateKeyPress(KeyCode key) { SimulateKeyDown(key); up.Add(key); }
 
         public static void SimulateMouseMove(Vector3 position) { mouse = position; }
 

@@ -11,35 +11,14 @@ namespace UnityEngine.SceneManagement
         Additive = 1
     }
 
-    public struct Scene
-    {
-        internal string sceneName;
-        internal int index;
-
-        public string name { get { return sceneName; } }
-        public int buildIndex { get { return index; } }
-        public bool isLoaded { get { return sceneName != null; } }
-        public bool IsValid() { return sceneName != null; }
-    }
-
     public static class SceneManager
     {
         /// <summary>The host's scene builder, called with the scene name after the old scene's roots (less DontDestroyOnLoad ones)
         /// are destroyed; Awake/OnEnable of what it builds run after it returns (see Engine.Build).</summary>
         public static Action<string> sceneBuilder;
 
-        /// <summary>Scene names by build index (for LoadScene(int) and Scene.buildIndex); the host fills it.</summary>
+        /// <summary>Scene names by build index (for LoadScene(int)); the host fills it.</summary>
         public static readonly List<string> buildScenes = new List<string>();
-
-        static string active;
-
-        public static Scene GetActiveScene()
-        {
-            Scene s = new Scene();
-            s.sceneName = active ?? "";
-            s.index = active == null ? -1 : buildScenes.IndexOf(active);
-            return s;
-        }
 
         public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
 
@@ -68,9 +47,5 @@ namespace UnityEngine.SceneManagement
             if (index < 0 || index >= buildScenes.Count) throw new ArgumentException("Scene with build index " + index + " is not in SceneManager.buildScenes");
             return buildScenes[index];
         }
-
-        internal static void SetActive(string sceneName) { active = sceneName; }
-
-        internal static void ResetState() { active = null; }
     }
 }

@@ -20,7 +20,6 @@ namespace UnityEngine
         public static int width { get { return w; } }
         public static int height { get { return h; } }
         public static bool fullScreen { get; set; }
-        public static float dpi { get { return 96f; } }
 
         /// <summary>The display's modes, largest last (as Unity lists them).</summary>
         public static Resolution[] resolutions
@@ -35,18 +34,6 @@ namespace UnityEngine
                     list[i].refreshRate = 60;
                 }
                 return list;
-            }
-        }
-
-        public static Resolution currentResolution
-        {
-            get
-            {
-                Resolution r = new Resolution();
-                r.width = w;
-                r.height = h;
-                r.refreshRate = 60;
-                return r;
             }
         }
 

@@ -15,8 +15,6 @@ namespace UnityEngine
         public static float smoothDeltaTime { get { return dt; } }
         public static float time { get { return inFixed ? (float)fixedTimeD : (float)timeD; } }
         public static float unscaledTime { get { return (float)unscaledTimeD; } }
-        public static float fixedTime { get { return (float)fixedTimeD; } }
-        public static float realtimeSinceStartup { get { return (float)unscaledTimeD; } }
         public static int frameCount { get { return frames; } }
 
         public static float fixedDeltaTime

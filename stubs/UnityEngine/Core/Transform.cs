@@ -71,11 +71,6 @@ namespace UnityEngine
             return false;
         }
 
-        public void DetachChildren()
-        {
-            foreach (Transform c in children.ToArray()) c.SetParent(null, true);
-        }
-
         /// <summary>Finds a descendant by a '/' path, inactive ones too. Under a placeholder the missing parts grow as placeholders.</summary>
         public Transform Find(string n)
         {
@@ -157,12 +152,6 @@ namespace UnityEngine
             set { localRot = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
         }
 
-        public Vector3 localEulerAngles
-        {
-            get { return localRot.eulerAngles; }
-            set { localRot = Quaternion.Euler(value); }
-        }
-
         public Vector3 eulerAngles
         {
             get { return rotation.eulerAngles; }
@@ -194,12 +183,6 @@ namespace UnityEngine
         {
             get { return new Vector2(localPosition.x, localPosition.y); }
             set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
-        }
-
-        public Vector3 anchoredPosition3D
-        {
-            get { return localPosition; }
-            set { localPosition = value; }
         }
 
         /// <summary>Size from sizeDelta plus the anchors' share of the parent's rect, as Unity computes it.</summary>

@@ -12,9 +12,6 @@ namespace UnityEngine.UI
         readonly List<Vector2> uvs = new List<Vector2>();
         readonly List<int> indices = new List<int>();
 
-        public int currentVertCount { get { return positions.Count; } }
-        public int currentIndexCount { get { return indices.Count; } }
-
         public void Clear()
         {
             positions.Clear();
@@ -76,9 +73,6 @@ namespace UnityEngine.UI
         }
 
         public RectTransform rectTransform { get { return transform as RectTransform; } }
-
-        /// <summary>Not a Unity API: the mesh the last rebuild produced.</summary>
-        public VertexHelper populatedMesh { get { return mesh; } }
 
         public virtual void SetAllDirty() { SetVerticesDirty(); }
 
