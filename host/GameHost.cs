@@ -219,8 +219,9 @@ namespace Host
             return false;
         }
 
-        // Clicks the object at a path as a mouse would: enter, down, up, click. A last segment `method(args)`
-        // presses the button that the prefab wires in its inspector to that public method of the object above.
+        // Clicks the object at a path as a mouse would: enter, down, up, click. A last segment `method(args)` calls that
+        // public method of the object above directly, standing in for the inspector's button wiring (the host does not
+        // look for a button wired to it).
         public string Click(string path)
         {
             GameObject go = FindPath(path);

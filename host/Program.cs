@@ -3,7 +3,7 @@ using System;
 namespace Host
 {
     // dotnet run --project host: starts the game at its "Start" scene and reads one command a line
-    // (show [path], click <path>, type <path> <text>, wait <seconds>, quit).
+    // (show [path], click <path>, type <path> <text>, drag <x1> <y1> <x2> <y2>, wait <seconds>, quit).
     public static class Program
     {
         public static void Main(string[] args)
