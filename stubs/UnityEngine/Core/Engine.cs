@@ -378,7 +378,6 @@ namespace UnityEngine
             foreach (GameObject root in rootList.ToArray())
                 if (!root.dontDestroyOnLoad) DestroyNow(root);
             destroyQueue.RemoveAll(p => p.Key.destroyed);
-            SceneManager.SetActive(sceneName);
             Action<string> builder = SceneManager.sceneBuilder;
             Build(delegate
             {
@@ -433,8 +432,6 @@ namespace UnityEngine
             Application.ResetState();
             Screen.ResetState();
             Placeholder.arrayLength = 12;
-            PlayerPrefs.Reload();
-            SceneManager.ResetState();
         }
     }
 
