@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 namespace Host
 {
-    // The competition prefabs' inspector values (issue 9).
+    // The competition prefabs' inspector values.
     public partial class GameHost
     {
         // UI_CompetitionMap: the schedule panel is its own child and points back at the map; each map level root/map/<n>
@@ -51,7 +51,7 @@ namespace Host
             Refer(prefab.GetComponent<UI_LeagueMatchApply>(), "ui_CompetitionManagement", null);
         }
 
-        // UI_Game: only the simulation parts here (issue 9); if another file also sets UI_Game values, call SimulationParts from one Prefab_UI_Game.
+        // UI_Game: its simulation panels, its match-day pages and its staff-skill page.
         static void Prefab_UI_Game(GameObject prefab)
         {
             SimulationParts(prefab.GetComponent<UI_Game>());

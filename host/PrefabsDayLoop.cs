@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Host
 {
-    // The day loop's prefabs (issue 5): the values their scripts need that a blank placeholder lacks.
+    // The day loop's prefabs: the values their scripts need that a blank placeholder lacks.
     // (UI_Menu's hidden news icons and UI_RoleCard are set in PrefabsRoster.cs.)
     public partial class GameHost
     {

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 namespace Host
 {
     // The scenes the game loads by name, as the Unity editor would have saved them: root objects, their components
-    // and the inspector values the scripts expect (../shared/inventory/start-ui-data-save.md section 1).
+    // and the inspector values the scripts expect.
     // Everything the repository has no art or prefab for is a blank placeholder (see stubs/UnityEngine).
     public partial class GameHost
     {

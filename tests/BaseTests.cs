@@ -212,7 +212,7 @@ public class BaseTests
         {
             game.Do("wait 13");
             game.Do("click Canvas/UI_PC_Start/Steam1/3");
-            Assert.Contains("Talent Scout", game.Do("show Canvas/UI_PC_Start/UI_StartPC"));
+            Assert.Contains("Gear Up", game.Do("show Canvas/UI_PC_Start/UI_StartPC"));
         }
     }
 

@@ -1,7 +1,7 @@
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Match day (issue 10): a signed-up league match, the bus, the VS screen and commentary, the five starters, ban/pick, the battle.
+// Match day: a signed-up league match, the bus, the VS screen and commentary, the five starters, ban/pick, the battle.
 public class BattleTests
 {
     const string Game = "Canvas/UI_Game/UI_Game(Clone)";

@@ -2,7 +2,7 @@ using System.IO;
 using System.Text.Json.Nodes;
 using Xunit;
 
-// Competition (issue 9): the map and schedule (UI_CompetitionMap, UI_CompetitionManagement), sign-up, the league table,
+// Competition: the map and schedule (UI_CompetitionMap, UI_CompetitionManagement), sign-up, the league table,
 // the leaderboard and the title's simulations (UI_MatchSimulation and its single-match and LPL siblings).
 public class CompetitionTests
 {

@@ -2,7 +2,7 @@ using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// The club day loop (issue 5): the clock, night and sleep, clicks in the club, random events, letters, news,
+// The club day loop: the clock, night and sleep, clicks in the club, random events, letters, news,
 // the weekly expenses, guides, tips, red points and sounds.
 public class DayLoopTests
 {

@@ -5,7 +5,7 @@ using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// The leader's day work (issue 6, jobs 5-9): life guidance (UI_LifeGuidance, HabitManage), team contact (UI_TeamContact,
+// The leader's day work: life guidance (UI_LifeGuidance, HabitManage), team contact (UI_TeamContact,
 // NegotiateManage), talent upgrade (UI_UpgradeTalent, upgradeTales), the manager skills (UI_ManagerSkill) and the staff skills.
 public class LeaderTests
 {
