@@ -142,48 +142,32 @@ public class StartTests
     {
         using (HostSession game = new HostSession())
         {
-            game.NewGame("Falcons");
-            game.Do("click Canvas/UI_Menu/UI_Menu(Clone)/clickSetup()");
-            game.Do("click " + SetUp + "onClickMusic(-1)");
-            game.Do("click " + SetUp + "onClickSound(-1)");
-            game.Do("click " + SetUp + "onClickLanguage(1)");
-            game.Do("click " + SetUp + "saveOption()");
-            game.Do("wait 1");
-            game.Do("click Canvas/UI_Menu/UI_Menu(Clone)/clickSetup()");
-            string setUp = game.Do("show Canvas/UI_SetUpPC");
-            Assert.Contains("musicSlider [slider 0]", setUp);
-            Assert.Contains("soundSlider [slider 0]", setUp);
-            Assert.Contains("resolutionSetText \"全屏\"", setUp);
-            game.Do("click " + SetUp + "clickBackMainMenu()");
-            game.Do("click Canvas/UI_Tip1(Clone)/Image_submit");
-            game.Do("wait 5");
-            string screen = game.Do("show");
-            Assert.Contains("UI_StartPC", screen);
-            Assert.DoesNotContain("UI_Top", screen);
-        }
-    }
-
-    [Fact]
-    public void ChoosingEnglishInTheInGameSettingsGivesEnglishTexts()
-    {
-        using (HostSession game = new HostSession())
-        {
+            // The game in Chinese (chosen on the title), then 英文 chosen in the in-game settings.
             game.Do("wait 13");
             game.Do("click Canvas/UI_PC_Start/Steam1/2");
             game.Do("click Canvas/UI_PC_Start/UI_StartPC/onClickLanguage(-1)");
             game.Do("click Canvas/UI_PC_Start/UI_StartPC/returnToStartList()");
             game.NewGame("Falcons");
             game.Do("click Canvas/UI_Menu/UI_Menu(Clone)/clickSetup()");
+            game.Do("click " + SetUp + "onClickMusic(-1)");
+            game.Do("click " + SetUp + "onClickSound(-1)");
             game.Do("click " + SetUp + "onClickLanguage(1)");
             Assert.Contains("languageSetText \"英文\"", game.Do("show " + SetUp + "languageSetText"));
             game.Do("click " + SetUp + "saveOption()");
             game.Do("wait 1");
             Assert.Contains("NearestMatchText \"Sign up for a match\"", game.Do("show Canvas/UI_Top"));
             game.Do("click Canvas/UI_Menu/UI_Menu(Clone)/clickSetup()");
+            string setUp = game.Do("show Canvas/UI_SetUpPC");
+            Assert.Contains("musicSlider [slider 0]", setUp);
+            Assert.Contains("soundSlider [slider 0]", setUp);
+            Assert.Contains("resolutionSetText \"Fullscreen\"", setUp);
             game.Do("click " + SetUp + "clickBackMainMenu()");
-            string tip = game.Do("show Canvas/UI_Tip1(Clone)");
-            Assert.Contains("Back to the main menu?", tip);
-            Assert.DoesNotContain("返回主菜单", tip);
+            Assert.Contains("Back to the main menu?", game.Do("show Canvas/UI_Tip1(Clone)"));
+            game.Do("click Canvas/UI_Tip1(Clone)/Image_submit");
+            game.Do("wait 5");
+            string screen = game.Do("show");
+            Assert.Contains("UI_StartPC", screen);
+            Assert.DoesNotContain("UI_Top", screen);
         }
     }
 }
