@@ -51,12 +51,11 @@ namespace Host
             Refer(prefab.GetComponent<UI_LeagueMatchApply>(), "ui_CompetitionManagement", null);
         }
 
-        // UI_Game: its simulation panels, its match-day pages and its staff-skill page.
+        // UI_Game: its simulation panels and its match-day pages (the staff-skill page among them).
         static void Prefab_UI_Game(GameObject prefab)
         {
             SimulationParts(prefab.GetComponent<UI_Game>());
             MatchDayParts(prefab.GetComponent<UI_Game>());
-            StaffSkillTemplate(prefab.GetComponent<UI_Game>());
         }
 
         // The three title simulations and the league table are hidden panels of UI_Game (startSimulationGame shows one), and

@@ -49,12 +49,6 @@ namespace Host
             Object.DestroyImmediate(ui.card.ui_managerSkill.gameObject);
             ui.card.ui_managerSkill = ui;
         }
-        // UI_Game's staff-skill page is a prefab asset of its own (showStaffSkillPage instantiates it), not a live part of UI_Game.
-        static void StaffSkillTemplate(UI_Game game)
-        {
-            Object.DestroyImmediate(game.UI_StaffSkill_Prefab.gameObject);
-            game.UI_StaffSkill_Prefab = Resources.Load<GameObject>("UI_StaffSkill").GetComponent<UI_StaffSkill>();
-        }
 
         // UI_StaffSkill: each staff head sits in its own frame (initUI hides the frames of missing staff); a player's tips show
         // only while pointed at (updateTipsInfo does nothing while they are hidden).
