@@ -33,6 +33,11 @@ namespace Host
                     DropSimulator(info);
                 }
             }
+            // A head's low-strength mark shows only through showLessStrength.
+            foreach (player_head head in prefab.GetComponentsInChildren<player_head>(true))
+            {
+                head.iconLessStrength.SetActive(false);
+            }
         }
 
         // Wires the component's blank inspector fields, then gives each null field of a script type a child carrying that

@@ -53,6 +53,12 @@ namespace Host
             }
         }
 
+        // UI_FansGift: the finish button shows after the last gift (showFinishAnimation).
+        static void Prefab_UI_FansGift(GameObject prefab)
+        {
+            prefab.GetComponent<UI_FansGift>().finishButton.SetActive(false);
+        }
+
         // list_aims1: the aims widget carries list_aims (UI_AIMS asks for it), with its reward icons (Image_res).
         static void Prefab_list_aims1(GameObject prefab)
         {

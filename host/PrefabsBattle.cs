@@ -14,7 +14,7 @@ namespace Host
                 game.node_Settlement, game.node_SettlementHabit, game.node_SettlementPlayer, game.node_MatchDialogue, game.node_Loading,
                 game.ui_MatchSelectHero.gameObject, game.commentaryGO,
                 game.settlementHabitNextObject, game.settlementNextObject, game.fansDialogueNextObject, game.blastBlue, game.blastRed,
-                game.blastMid, game.barDebuffImage1.gameObject, game.barDebuffImage2.gameObject })
+                game.blastMid, game.barDebuffImage1.gameObject, game.barDebuffImage2.gameObject, game.mask })
             {
                 page.SetActive(false);
             }
@@ -55,6 +55,8 @@ namespace Host
             Object.DestroyImmediate(settlement.ui_MatchMvpPrefab.gameObject);
             settlement.ui_MatchMvpPrefab = Resources.Load<GameObject>("UI_MatchMvp").GetComponent<UI_MatchMvp>();
             settlement.nextButton.SetActive(false);
+            // A habit row's replace button shows only for a habit that replaces another (initWithData).
+            WiredTemplate<list_player_new_habit>(game.listHabitPrefab).replaceButton.SetActive(false);
             // Its row template is a player row (list_player_popularity) shaped as the other match rows.
             list_player_popularity row = settlement.listPlayerPopularityPrefab.AddComponent<list_player_popularity>();
             WirePrefabParts(row, 1);
@@ -215,7 +217,9 @@ namespace Host
             // The result banner shows the win or the lose picture; it and the help pages open later (endBattle, showHelpNode).
             ui.winObject.transform.SetParent(ui.resultObject.transform, false);
             ui.loseObject.transform.SetParent(ui.resultObject.transform, false);
-            foreach (GameObject page in new GameObject[] { ui.resultObject, ui.winObject, ui.loseObject, ui.helpNode, ui.styleHelpNode, ui.debugToolsNode })
+            // So do the small dragon counts (updateSmallDragonBuff, once a side has the buff).
+            foreach (GameObject page in new GameObject[] { ui.resultObject, ui.winObject, ui.loseObject, ui.helpNode, ui.styleHelpNode, ui.debugToolsNode,
+                ui.SmallDragonBuffBlueCount.gameObject, ui.SmallDragonBuffRedCount.gameObject })
             {
                 page.SetActive(false);
             }

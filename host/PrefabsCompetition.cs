@@ -69,6 +69,12 @@ namespace Host
             {
                 panel.gameObject.SetActive(false);
             }
+            // The cup's restart button and tips show after a cup round (showCupTips); the single match's team choice when it starts.
+            foreach (GameObject part in new GameObject[] { world.cupMatchRestartButton.gameObject, world.cupMatchTipsNode, world.cupMatchTipsText.gameObject,
+                game.ui_MatchSimulationSingle.selectTeamGO })
+            {
+                part.SetActive(false);
+            }
             WirePrefabParts(table.listLeagueRankPrefab.GetComponent<list_league_rank>(), 1);
             foreach (UI_TeamInfo info in new UI_TeamInfo[] { world.teamInfo, game.ui_MatchSimulationSingle.teamInfo, game.ui_MatchSimulationLPL.teamInfo })
             {

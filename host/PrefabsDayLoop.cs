@@ -30,5 +30,50 @@ namespace Host
             UI_Expenditure expenditure = prefab.GetComponent<UI_Expenditure>();
             expenditure.closeButton.onClick.AddListener(expenditure.checkOverspendpProtect);
         }
+
+        // UI_Event: the dialogue's two answer buttons show only when asked for (showTwoButton); a habit row's replace button
+        // only for a habit that replaces another (list_player_new_habit.initWithData).
+        static void Prefab_UI_Event(GameObject prefab)
+        {
+            UI_Event ui = prefab.GetComponent<UI_Event>();
+            EventDialogueGuide dialogue = WiredTemplate<EventDialogueGuide>(ui.EventDialogueGuide);
+            dialogue.button1.gameObject.SetActive(false);
+            dialogue.button2.gameObject.SetActive(false);
+            WiredTemplate<list_player_new_habit>(ui.EventHabit).replaceButton.SetActive(false);
+        }
+
+        // UI_GuideDialogue: the guide's two answer buttons show only when the guide asks (showTwoButton).
+        static void Prefab_UI_GuideDialogue(GameObject prefab)
+        {
+            EventDialogueGuide dialogue = WiredTemplate<EventDialogueGuide>(prefab.GetComponent<UI_GuideDialogue>().GuideDialogue);
+            dialogue.button1.gameObject.SetActive(false);
+            dialogue.button2.gameObject.SetActive(false);
+        }
+
+        // UI_Habits: a habit row's replace button shows only for a habit that replaces another.
+        static void Prefab_UI_Habits(GameObject prefab)
+        {
+            WiredTemplate<list_player_new_habit>(prefab.GetComponent<UI_Habits>().listWidght).replaceButton.SetActive(false);
+        }
+
+        // UI_Report: the hero news shows after the phone has loaded (initWithData).
+        static void Prefab_UI_Report(GameObject prefab)
+        {
+            prefab.GetComponent<UI_Report>().heroContent.SetActive(false);
+        }
+
+        // UI_EveningPlan: the plan shows after the evening's animation (showNightWorkList); a webcast's lock tip only while it is locked.
+        static void Prefab_UI_EveningPlan(GameObject prefab)
+        {
+            UI_EveningPlan plan = prefab.GetComponent<UI_EveningPlan>();
+            plan.mainEveningPlan.SetActive(false);
+            WiredTemplate<list_webcast>(plan.list_webcast_prefab).lockTipsGO.SetActive(false);
+        }
+
+        // UI_NightSettlement: a player's money shows only for a night of webcast (list_night2.endNightWork).
+        static void Prefab_UI_NightSettlement(GameObject prefab)
+        {
+            WiredTemplate<list_night2>(prefab.GetComponent<UI_NightSettlement>().player_prefab).moneyObj.SetActive(false);
+        }
     }
 }

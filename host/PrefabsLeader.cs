@@ -6,16 +6,25 @@ namespace Host
     // Inspector values of the prefabs on the leader's day work (life guidance, team contact, talent upgrade) and the skills.
     public partial class GameHost
     {
-        // UI_UpgradeTalent: a master row is a list_player_UpgradeTalent with its head.
+        // UI_UpgradeTalent: a master row is a list_player_UpgradeTalent with its head; the result page opens after the upgrade.
         static void Prefab_UI_UpgradeTalent(GameObject prefab)
         {
             WiredTemplate<list_player_UpgradeTalent>(prefab.GetComponent<UI_UpgradeTalent>().masterListWidget);
+            prefab.GetComponent<UI_UpgradeTalent>().UI_Seq4.gameObject.SetActive(false);
         }
 
-        // UI_TeamContact: the player row (listed, and the chosen one in Panel_1) is a list_player_TeamContact with its head.
+        // UI_LifeGuidance: the result page opens after the guidance (showComplete).
+        static void Prefab_UI_LifeGuidance(GameObject prefab)
+        {
+            prefab.GetComponent<UI_LifeGuidance>().UI_Seq4.gameObject.SetActive(false);
+        }
+
+        // UI_TeamContact: the player row (listed, and the chosen one in Panel_1) is a list_player_TeamContact with its head;
+        // the empty market's text shows only when no player is listed.
         static void Prefab_UI_TeamContact(GameObject prefab)
         {
             UI_TeamContact contact = prefab.GetComponent<UI_TeamContact>();
+            contact.noMarketPlayerText.gameObject.SetActive(false);
             WiredTemplate<list_player_TeamContact>(contact.list_player_widget);
             WirePrefabParts(prefab.transform.Find("UI_TeamContact2/Panel_1").GetComponent<list_player_TeamContact>(), 1);
         }
@@ -51,11 +60,12 @@ namespace Host
         }
 
         // UI_StaffSkill: each staff head sits in its own frame (initUI hides the frames of missing staff); a player's tips show
-        // only while pointed at (updateTipsInfo does nothing while they are hidden).
+        // only while pointed at (updateTipsInfo does nothing while they are hidden), the selection mark once a head is clicked.
         static void Prefab_UI_StaffSkill(GameObject prefab)
         {
             UI_StaffSkill page = prefab.GetComponent<UI_StaffSkill>();
             page.roleInfoTips.SetActive(false);
+            page.staffSelectGO.SetActive(false);
             for (int i = 0; i < page.staffHeadList.Length; i++)
             {
                 page.staffHeadList[i].transform.SetParent(prefab.transform.Find("head" + i), false);

@@ -44,13 +44,16 @@ namespace Host
             GameObject listPanel = new GameObject("playerListPanel");
             listPanel.transform.SetParent(prefab.transform, false);
             role.playerListScrollView.transform.SetParent(listPanel.transform, false);
-            // The replace button shows only when a player is picked to replace another (initData).
+            // The replace button shows only when a player is picked to replace another (initData), the buy button only for
+            // another club's player (setCanBeBuy), the card's background only for one player (showSingleRole).
             role.changePlayerButton.gameObject.SetActive(false);
+            role.buyButton.gameObject.SetActive(false);
+            role.singleBg.SetActive(false);
         }
 
         // UI_Staff: the staff list scrolls inside its own panel, which showSingleRole hides (a staff member clicked in the club);
         // the card's work button, which showSingleRole shows, is shaped as the day's (its three job buttons, not the blank ones);
-        // the replace button shows only for a replacement (initData).
+        // the replace button shows only for a replacement (initData), the card's background only for one member (showSingleRole).
         static void Prefab_UI_Staff(GameObject prefab)
         {
             UI_Staff staff = prefab.GetComponent<UI_Staff>();
@@ -60,12 +63,25 @@ namespace Host
             Prefab_staffWorkButtonWidget(staff.dayWorkButton.gameObject);
             staff.dayWorkButton.gameObject.SetActive(false);
             staff.changeStaffButton.gameObject.SetActive(false);
+            staff.singleBg.SetActive(false);
         }
 
         // UI_TeamInfo: its player card (initWithData copies it beside itself) is a player row, each tactic in its own slot.
         static void Prefab_UI_TeamInfo(GameObject prefab)
         {
             ShapePlayerRow(WiredTemplate<list_player>(prefab.GetComponent<UI_TeamInfo>().teamInfoPrefab));
+        }
+
+        // UI_TeamInformation: the finished game's mark shows once the club has won the championship.
+        static void Prefab_UI_TeamInformation(GameObject prefab)
+        {
+            prefab.GetComponent<UI_TeamInformation>().passGameGO.SetActive(false);
+        }
+
+        // UI_WebCast: a webcast's lock tip shows only while it is locked (list_webcast.initWithData).
+        static void Prefab_UI_WebCast(GameObject prefab)
+        {
+            WiredTemplate<list_webcast>(prefab.GetComponent<UI_WebCast>().webcastPrefab).lockTipsGO.SetActive(false);
         }
 
         // UI_Equipment: each row of the list is the list_equipment widget.
@@ -91,7 +107,8 @@ namespace Host
         }
 
         // UI_Menu: the letter icon is hidden until a letter comes (receiveNewLetter shows it and makes it clickable);
-        // so are the news, random-event and random-shop icons (receiveNewReport, receiveNewRandomEvent, receiveEvent).
+        // so are the news, random-event and random-shop icons (receiveNewReport, receiveNewRandomEvent, receiveEvent), and
+        // the menu buttons that clickMenu shows as each unlocks.
         static void Prefab_UI_Menu(GameObject prefab)
         {
             UI_Menu menu = prefab.GetComponent<UI_Menu>();
@@ -99,6 +116,11 @@ namespace Host
             menu.iconReport.gameObject.SetActive(false);
             menu.iconRandomEvent.gameObject.SetActive(false);
             menu.iconRandomShop.gameObject.SetActive(false);
+            foreach (GameObject button in new GameObject[] { menu.menu_button_shop, menu.menu_button_aims, menu.menu_button_room,
+                menu.menu_button_competition, menu.menu_button_webcast, menu.menu_button_heropool })
+            {
+                button.SetActive(false);
+            }
         }
 
         // A prefab asset the code instantiates, kept in a GameObject field: it carries its script with its parts wired
@@ -111,7 +133,8 @@ namespace Host
         }
 
         // UI_Hero: the filter buttons are named Button_<filter> (getButton), the tab buttons Button_<tab> and the tabs <tab>
-        // (showTab); the radar has 5 axes; the lineup simulator and this week's hero update report are tabs of the panel, reached by no field.
+        // (showTab); the radar has 5 axes; the lineup simulator and this week's hero update report are tabs of the panel, reached by no field;
+        // the report's new hero shows only in a week that has one (initData).
         static void Prefab_UI_Hero(GameObject prefab)
         {
             UI_Hero hero = prefab.GetComponent<UI_Hero>();
@@ -144,6 +167,7 @@ namespace Host
             WiredTemplate<HeroLineUpEffectNode>(simulator.heroLineUpEffectPrefab);
             HeroUpdateReport report = hero.tabList[3].AddComponent<HeroUpdateReport>();
             WirePrefabParts(report, 0);
+            report.newHeroGO.SetActive(false);
         }
 
 

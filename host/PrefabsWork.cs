@@ -109,13 +109,23 @@ namespace Host
             sponsor.UI_Seq3.gameObject.SetActive(false);
             // The talk verdict has a frame, hidden once the sponsor signs.
             sponsor.talkResultText.transform.SetParent(prefab.transform.Find("talkResult"), false);
+            Prefab_list_sponsor(sponsor.compelete_list_sponsor.gameObject);
+        }
+
+        // list_sponsor (a listed sponsor, and the one talked to on the result page): the complete mark shows only once the
+        // deal reaches 100% (setPencent).
+        static void Prefab_list_sponsor(GameObject prefab)
+        {
+            prefab.GetComponent<list_sponsor>().completeObject.SetActive(false);
         }
 
         static void Prefab_list_TacticalResearch(GameObject prefab)
         {
-            // The percent bar sits in its own frame, which initWithData hides on the pick list (percentShow2 shows there instead).
+            // The percent bar sits in its own frame, which initWithData hides on the pick list (percentShow2 shows there instead);
+            // the completed mark shows only at 100%.
             list_TacticalResearch row = prefab.GetComponent<list_TacticalResearch>();
             row.percentImage.transform.SetParent(prefab.transform.Find("percentShow1"), false);
+            row.completedObj.SetActive(false);
         }
     }
 }

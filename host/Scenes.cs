@@ -68,6 +68,7 @@ namespace Host
                 list_archive slot = ui_Start.archiveList[i] = Node("archive" + (i + 1), ui_Start.start2.transform, typeof(list_archive), typeof(Animator)).GetComponent<list_archive>();
                 Placeholder.Wire(slot);
                 slot.hasRepairArchiveTipsGO.SetActive(false);
+                slot.recoveryButton.SetActive(false);
                 // A saved slot's texts and expert badge show inside oldObj, which initWithData hides for an empty slot.
                 Nest("oldObj", slot.teamNameText, slot.saveTime1Text, slot.saveTime2Text, slot.matchText, slot.dayText, slot.expertTitle.transform, slot.expertBG.transform);
             }

@@ -194,6 +194,7 @@ public class CompetitionTests
             Assert.Contains("startMatchText \"Group round 1\"", group);
             Assert.Contains("integralList3 \"0\"", group);
             Assert.Contains("rankList3 \"Rank --\"", group);
+            Assert.DoesNotContain("cupMatchRestartButton", group);
             game.Do("click " + World + "onClickStartMtach()");
             game.Do("wait 3");
             Assert.Contains("vsTeamNameText2 \"RKS-W18\"", game.Do("show Canvas/UI_Game"));

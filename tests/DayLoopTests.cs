@@ -246,6 +246,7 @@ public class DayLoopTests
             game.Do("click " + Skip);
             game.Do("wait 1");
             Assert.Contains("button2 [click]", game.Do("show " + Menu + "button2"));
+            Assert.DoesNotContain("menu_button_shop", game.Do("show " + Menu));
             Assert.Contains("fingerObject", game.Do("show Controller"));
             LiveUntil(game, Top + "DayOfWeekLable", "Tuesday");
             Assert.Matches("\"doneGuideList\":\\[1,.*8", File.ReadAllText(Path.Combine(game.DataDir, "archive1.json")));

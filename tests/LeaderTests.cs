@@ -270,7 +270,10 @@ public class LeaderTests
             game.Do("click " + Page + "staffSkillIconList1");
             string chosen = Regex.Match(game.Do("show " + Page.TrimEnd('/')), "(roleList\\d+) \\[click\\]\\s+status\\s+arrow").Groups[1].Value;
             game.Do("click " + Page + chosen);
-            Assert.Contains("vitalityText \"100\"", game.Do("show " + Page + "vitalityText"));
+            string page = game.Do("show " + Page.TrimEnd('/'));
+            Assert.Contains("vitalityText \"100\"", page);
+            Assert.Matches("playerNameText \"\\w+ \\(in the match\\)\"", page);
+            Assert.DoesNotContain("iconLessStrength", page);
             Assert.Contains("leftTimeText \"118\"", game.Do("show " + Page + "leftTimeText"));
             // The mouse has left the player when it clicks the all-players skill.
             Assert.Equal("", game.Do("click " + Page + "staffSkillIconList0"));

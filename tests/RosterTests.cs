@@ -66,6 +66,7 @@ public class RosterTests
             Assert.Contains("playerPeopleText \"5/6\"", players);
             Assert.Equal(5, Regex.Matches(players, "playerListWidget\\(Clone\\)").Count);
             Assert.Matches("battleAttributeList3\\n *Text \"\\d+\"", players);
+            Assert.DoesNotContain("buyButton", players);
             game.Do("click " + Role + "showAttributeHelp()");
             Assert.Contains("UI_AttributeHelp(Clone)", game.Do("show Canvas/UI_AttributeHelp"));
         }

@@ -58,17 +58,19 @@ public class StartTests
         using (HostSession game = new HostSession())
         {
             OpenArchiveList(game);
+            Assert.DoesNotContain("recoveryButton", game.Do("show " + Slot1));
             game.Do("click " + Slot1 + "/createNewArchive()");
             game.Do("click " + Start + "onClickSelectSeason(-1)");
             Assert.Contains("seasonDesText \"Season S6\"", game.Do("show " + Start + "seasonDesText"));
             game.Do("click " + Start + "onSelectGameDifficulty(1)");
             game.Do("type " + Start + "teamNameInput Falcons");
             game.Do("click " + Start + "submitCreateNewTeamName()");
+            Assert.DoesNotContain("colorImageList9", game.Do("show " + TeamLogo));
             game.Do("click " + TeamLogo + "Button_Texture1");
-            game.Do("click " + TeamLogo + "scrollViewContent/23");
+            game.Do("click " + TeamLogo + "selectTexturePanel/scrollViewContent/23");
             game.Do("click " + TeamLogo + "onCloseTexturePanel()");
             game.Do("click " + TeamLogo + "Button_Color2");
-            game.Do("click " + TeamLogo + "colorImageList9");
+            game.Do("click " + TeamLogo + "selectColorPanel/colorImageList9");
             game.Do("click " + TeamLogo + "onCloseColorPanel()");
             game.Do("click " + TeamLogo + "submitCreateNewArchive()");
             game.Do("wait 4");

@@ -173,7 +173,9 @@ public class WorkTests
             Assert.True(Points(game, "OrganizationAbilityLable") < points);
             ClickResults(game, Sponsor + "UI_Seq3");
             game.Do("wait 3");
-            Assert.Matches("completePercentText \"[1-9][0-9]*%\"", game.Do("show " + Sponsor + "compelete_list_sponsor"));
+            string deal = game.Do("show " + Sponsor + "compelete_list_sponsor");
+            Assert.Matches("completePercentText \"[1-9][0-9]*%\"", deal);
+            Assert.DoesNotContain("completeObject", deal);
             game.Do("click " + Sponsor + "completeButton");
             game.Do("wait 1");
             Assert.DoesNotContain("UI_Sponsor(Clone)", game.Do("show Canvas"));
@@ -211,6 +213,7 @@ public class WorkTests
             Assert.DoesNotContain("Tactic research", OpenDesk(game, 1));
             game.Do("click " + Day + "desk1/staffWorkButtonWidget(Clone)/showTacticalResearch()");
             game.Do("wait 1");
+            Assert.DoesNotContain("completedObj", game.Do("show " + Research + "scroll_view_content"));
             game.Do("click " + Research + "scroll_view_content/list_TacticalResearch(Clone)/onClick()");
             Assert.Contains("Text \"Bounty Hunter\"", game.Do("show " + Research + "select_obj"));
             int points = Points(game, "GuideAbilityLable");
