@@ -41,9 +41,7 @@ namespace Host
             role.infoTabButtonList = KeepFirst(role.infoTabButtonList, 2);
             role.infoTabContentList = KeepFirst(role.infoTabContentList, 2);
             // The player list scrolls inside its own panel, which showSingleRole hides (a player clicked in the club).
-            GameObject listPanel = new GameObject("playerListPanel");
-            listPanel.transform.SetParent(prefab.transform, false);
-            role.playerListScrollView.transform.SetParent(listPanel.transform, false);
+            Nest(role.playerListScrollView.transform, "playerListPanel");
             // The replace button shows only when a player is picked to replace another (initData), the buy button only for
             // another club's player (setCanBeBuy), the card's background only for one player (showSingleRole).
             role.changePlayerButton.gameObject.SetActive(false);
