@@ -56,8 +56,8 @@ namespace Host
         {
             UI_Staff staff = prefab.GetComponent<UI_Staff>();
             Nest(staff.staffListScrollView.transform, "staffListPanel");
-            KeepFirst(staff.dayWorkButton.twoThingsButtons, 0);
-            KeepFirst(staff.dayWorkButton.twoThingsTexts, 0);
+            staff.dayWorkButton.twoThingsButtons = KeepFirst(staff.dayWorkButton.twoThingsButtons, 0);
+            staff.dayWorkButton.twoThingsTexts = KeepFirst(staff.dayWorkButton.twoThingsTexts, 0);
             Prefab_staffWorkButtonWidget(staff.dayWorkButton.gameObject);
             staff.dayWorkButton.gameObject.SetActive(false);
             staff.changeStaffButton.gameObject.SetActive(false);
