@@ -802,7 +802,7 @@ public class BattleManage : MonoBehaviour {
 	public BattlePlayer getStructureByType(teamType team,structureType type, wayType way){
 		foreach (BattlePlayer player in allStructures) {
 			//水晶没有路线
-			if(player.team_type == team && type == structureType.stronghold){
+			if(player.team_type == team && type == structureType.stronghold && player.structure_type == structureType.stronghold){
 				return player;
 			}else if(player.team_type == team && player.way_type == way && player.structure_type == type){
 				return player;
