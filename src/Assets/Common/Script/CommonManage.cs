@@ -523,7 +523,7 @@ public static class CommonManage
 	/// <param name="timeStamp">Time stamp.</param>
 	public static DateTime GetDateTime ( int timeStamp )
 	{
-		DateTime dtStart = TimeZone.CurrentTimeZone.ToLocalTime ( new DateTime ( 1970, 1, 1, 8, 0, 0 ) );
+		DateTime dtStart = new DateTime ( 1970, 1, 1, 8, 0, 0 );
 		long lTime = timeStamp * 10000000L;
 		TimeSpan toNow = new TimeSpan ( lTime );
 		DateTime targetDt = dtStart.Add ( toNow );
