@@ -264,7 +264,7 @@ public class UI_TacticalResearch : UI_Base {
 
     public void onStart(GameObject go, PointerEventData eventData) {
         JSONNode data = TacticManage.getTacticNode(clubController.lastTacticId);
-        float work_time = data["time_expend"].AsFloat * ClubController.eachHourTime;
+        float work_time = (data["time_expend"].AsFloat + SkillManage.getSkillValue(139, clubController.getWillWorkStaff().roleInfo.attribute)) * ClubController.eachHourTime;
 
         if (!checkLeftTimeEnough()) {
             return;
