@@ -79,7 +79,7 @@ public static class RoomManage
                 GameObject.Destroy(item);
             } 
         }
-        if (roomSceneryDic.ContainsKey(2) && roomSceneryDic[2].Count > 1)
+        if (roomSceneryDic.ContainsKey(2) && roomSceneryDic[2].Count > 0)
         {
             foreach (var item in roomSceneryDic[2])
             {
@@ -229,7 +229,10 @@ public static class RoomManage
             else
             {
                 ClubController.roomBackWall[kv.Key].sprite = ResManage.getRoomBackWallSprite(houseLevel, kv.Key, getRoomLevel(kv.Key));
-                ClubController.mainClubRoom.transform.Find("Floor1/platfrom").GetComponent<SpriteRenderer>().sprite = ResManage.getTrainRoomPlatformSprite(houseLevel, kv.Key, getRoomLevel(kv.Key));
+                if (kv.Key == 1)
+                {
+                    ClubController.mainClubRoom.transform.Find("Floor1/platfrom").GetComponent<SpriteRenderer>().sprite = ResManage.getTrainRoomPlatformSprite(houseLevel, kv.Key, getRoomLevel(kv.Key));
+                }
             }
         } 
         if (getRoomLevel(6) >= 1)
@@ -353,6 +356,10 @@ public static class RoomManage
     {
         int level = getRoomLevel(room_id);
         LitJson.JSONNode levelNode = getRoomLevelDetail(room_id, level + 1);
+        if (levelNode == null)
+        {
+            return false;
+        }
         int money = getRoomUpLevelMoney(levelNode);
         if (ClubController.singleton.Money >= money && roomList[room_id - 1].level < maxLevel)
         {
