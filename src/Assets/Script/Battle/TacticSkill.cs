@@ -740,10 +740,10 @@ public class TacticSkill
 			}
 		}
 		//判断玩家天赋是否有连击
-		BattleSkill haveSkill = target.tacticSkill.getHaveSkill(79); //连击
+		BattleSkill haveSkill = player.tacticSkill.getHaveSkill(79); //连击
 		if (haveSkill != null)
 		{
-			target.battleBuff.addBuff(BattleBuff.tactic79, BuffType.NextSureCrit, 1, haveSkill.p1);
+			player.battleBuff.addBuff(BattleBuff.tactic79, BuffType.NextSureCrit, 1, haveSkill.p1);
 		}
 	}
 
