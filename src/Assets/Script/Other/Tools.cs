@@ -188,7 +188,7 @@ public class Tools : MonoBehaviour
 		for(int i = 0; i <= glass1Max_; ++i)
 		{
 			Vector3 pos = Vector3.zero + new Vector3(700,-i*70,0);
-			GameObject obj = createRole(gender,pos,Vector3.one/1,new RoleAvatar(0,0,0,0,0,i,-1));
+			GameObject obj = createRole(gender,pos,Vector3.one/1,new RoleAvatar(0,0,0,0,0,-1,i));
 			obj.GetComponent<RoleUIAnimation>().onlyShow("glass1");
 			GameObject textObj = Instantiate(textPrefab);
 			textObj.transform.SetParent(transform,false);
