@@ -175,7 +175,7 @@ public class HeroFight
                 player.battleBuff.addBuff(BattleBuff.retreatBuffId, BuffType.MoveSpeed, maxRetreatValue, BattleBuff.foreverTime);
             }
             //如果不是被他人威胁就可以解除战斗
-            if (isInEnemyView == false && player.isNotInEnemyHeroView(1.2f) == false)
+            if (isInEnemyView == false && player.isNotInEnemyHeroView(1.2f) == true)
             {
                 outFightStatus();
                 return;
