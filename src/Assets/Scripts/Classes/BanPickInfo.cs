@@ -491,16 +491,22 @@ public class BanPickInfo
 			}
 		}
 		List<heroStatus> list = new List<heroStatus>();
+		List<heroStatus> freeList = new List<heroStatus>();
 		foreach(heroStatus hero in HeroManage.allHeroList)
 		{
 			if(hero.isLock || banHeroList.Contains(hero)||opponent_info.banHeroList.Contains(hero)||pickHeroList.Contains(hero)||opponent_info.pickHeroList.Contains(hero))
 			{
 				continue;
 			}
+			freeList.Add(hero);
 			if(differencePos.Contains(HeroManage.getHeroBattlePos(hero.heroId)))
 			{
 				list.Add(hero);
 			}
+		}
+		if(list.Count == 0)
+		{
+			list = freeList;
 		}
 		return list[UnityEngine.Random.Range(0,list.Count)];
 	}
