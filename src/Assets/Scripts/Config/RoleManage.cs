@@ -174,7 +174,7 @@ public static class RoleManage
 				playerMap[roleAttr.battlePosId] = 1;
 			}
 		}
-		playerMap[changeAttribute.battlePosId]++;
+		playerMap[changeAttribute.battlePosId] = playerMap.ContainsKey(changeAttribute.battlePosId) ? playerMap[changeAttribute.battlePosId] + 1 : 1;
 		foreach(RoleAttribute roleAttr in ClubController.singleton.playerList){
 			if (playerMap[roleAttr.battlePosId] > 1){
 				result.Add(roleAttr);
@@ -193,7 +193,7 @@ public static class RoleManage
 				staffMap[roleAttr.staffType] = 1;
 			}
 		}
-		staffMap[changeAttribute.staffType]++;
+		staffMap[changeAttribute.staffType] = staffMap.ContainsKey(changeAttribute.staffType) ? staffMap[changeAttribute.staffType] + 1 : 1;
 		foreach(RoleAttribute roleAttr in ClubController.singleton.staffList){
 			if (staffMap[roleAttr.staffType] > 1){
 				result.Add(roleAttr);
