@@ -926,6 +926,10 @@ public class RoleAttribute
 	    var heroProficiency = getHeroProficiency(heroId);
 	    var heroNode = HeroManage.getHeroNode(heroId);
 	    var resultValue = new Dictionary<int, float>();
+	    if (heroProficiency == null)
+	    {
+		    return resultValue;
+	    }
 	    for (var i = 0; i < heroProficiency.attributeList.Count; i++)
 	    {
 		    if (HeroManage.isProficiencyBigIndex(i))
