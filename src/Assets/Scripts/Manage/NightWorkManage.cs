@@ -74,7 +74,8 @@ public static class NightWorkManage {
 
 			string[] minStr = node ["min_recovery"].ToString().Split('-');
 			string[] maxStr = node ["max_recovery"].ToString().Split('-');
-			foreach (string item in minStr) {
+			{
+				string item = minStr [0];
 				if (item [0].ToString () == "1") {
 					nwc.vitalityAdd = 1;
 					nwc.vitalityAdd_min = int.Parse (minStr [1]);
