@@ -277,5 +277,15 @@ namespace Spine.Unity.Modules.AttachmentTools
             regionClone.SetUVs(0f, 1f, 1f, 0f, false);
             return regionClone;
         }
+
+        // A copy of a region attachment, so that changing it leaves the skin's own attachment as it was.
+        public static Attachment GetClone(this Attachment o, bool cloneMeshesAsLinked)
+        {
+            RegionAttachment region = (RegionAttachment)o;
+            RegionAttachment clone = new RegionAttachment(region.Name);
+            clone.RendererObject = region.RendererObject;
+            clone.UVs = (float[])region.UVs.Clone();
+            return clone;
+        }
     }
 }

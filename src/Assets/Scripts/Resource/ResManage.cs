@@ -475,6 +475,7 @@ public static class ResManage  {
 			return null; 
 		} 
 
+		attachment = attachment.GetClone(true) as RegionAttachment;
 		attachment.RendererObject = CreateRegion(texture); 
 		attachment.SetUVs(0, 1, 1, 0, false);
 
