@@ -10,6 +10,7 @@ public class TimeSharingChart : UnityEngine.UI.Graphic
 
     private List<Vector3> valuePointsList = new List<Vector3>();
     private List<Vector3> xPointsList = new List<Vector3>();
+    private List<GameObject> spawnedObjects = new List<GameObject>();
 
     public List<Vector3> pointPosList;
 
@@ -36,12 +37,20 @@ public class TimeSharingChart : UnityEngine.UI.Graphic
             if (Mathf.Abs(i) > maxValue)
                 maxValue = Mathf.Abs(i);
         }
-        float rate = maxY / maxValue;//设定规定
+        float rate = maxValue > 0 ? maxY / maxValue : 0f;//设定规定
 
-        float rateX = maxX / (valueList.Count - 1);
+        float rateX = valueList.Count > 1 ? maxX / (valueList.Count - 1) : 0f;
 
         valuePointsList.Clear();
         xPointsList.Clear();
+
+        foreach (GameObject obj in spawnedObjects)
+        {
+            if (obj != null)
+                Destroy(obj);
+        }
+        spawnedObjects.Clear();
+        pointPosList.Clear();
 
         int indexValue = 0;
         foreach (int i in valueList)
@@ -115,6 +124,7 @@ public class TimeSharingChart : UnityEngine.UI.Graphic
     private void drawLine(Vector3 startPos, Vector3 endPos)
     {
         GameObject line = GameObject.Instantiate(linePrefab);
+        spawnedObjects.Add(line);
         line.transform.SetParent(pointPrefab.transform.parent, false);
 
         if (startPos.y <= 0 && endPos.y <= 0)
@@ -146,6 +156,7 @@ public class TimeSharingChart : UnityEngine.UI.Graphic
         }
 
         GameObject point = GameObject.Instantiate(pointPrefab);
+        spawnedObjects.Add(point);
         point.transform.SetParent(pointPrefab.transform.parent, false);
 
         if(pos.y < 0)
