@@ -101,6 +101,25 @@ public class BaseTests
         }
     }
 
+    // Behind the trial's refusal (the code after it): the new house's guide tells its two lines once, then closes.
+    [Fact]
+    public void TheUpgradedHousesGuideTellsItsLinesOnce()
+    {
+        using (HostSession game = Club())
+        {
+            const string Guide = "Canvas/UI_Event/UI_Event(Clone)/EventDialogueGuide(Clone)";
+            game.Do("click Controller/upHouseLevel()");
+            game.Do("wait 7");
+            Assert.Contains("\"Welcome, manager. This is your new club.\"", game.Do("show " + Guide));
+            game.Do("click " + Guide);
+            game.Do("wait 1");
+            Assert.Contains("\"Players train at their desks during the day.\"", game.Do("show " + Guide));
+            game.Do("click " + Guide);
+            game.Do("wait 1");
+            Assert.Contains("not found", game.Do("show Canvas/UI_Event"));
+        }
+    }
+
     [Fact]
     public void APeripheralIsBoughtAndKeptInTheWarehouse()
     {

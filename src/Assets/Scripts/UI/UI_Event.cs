@@ -130,7 +130,11 @@ public class UI_Event : UI_Base
         GameObject eventObject = Instantiate(EventDialogueGuide);
         currentEventObject = eventObject;
         eventObject.transform.SetParent(transform, false);
-        eventObject.GetComponent<EventDialogueGuide>().initData(contentList, checkNextEvent);
+        eventObject.GetComponent<EventDialogueGuide>().initData(contentList, () =>
+        {
+            this.event_seq = eventList.Count - 1;
+            checkNextEvent();
+        });
     }
 
     //行会老手教南模式指导
