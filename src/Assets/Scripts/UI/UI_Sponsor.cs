@@ -187,15 +187,18 @@ public class UI_Sponsor : UI_Base
             percent = 100;
 
             //满了
-            isLevelUpToOne = true;
-            TipsManage.checkUnlockTips(10, sc.id);
-            TipsManage.checkUnlockTips(16, SponsorManage.getSignSponsorCount());
-            TipsManage.checkUnlockTips(30, SponsorManage.getSignSponsorCountByLevel(2));
-            TipsManage.checkUnlockTips(33, SponsorManage.getSignSponsorCountByLevel(3));
-            TipsManage.checkUnlockTips(36, SponsorManage.getSignSponsorCountByLevel(4));
-            AimsManage.tryDoneAims(40, 1);
-            AchievementManage.checkAchievement(13);
-            clubController.addSalaryCap(jsonNode["unlock_salary_cap"].AsInt);
+            if (oldDegree < 100)
+            {
+                isLevelUpToOne = true;
+                TipsManage.checkUnlockTips(10, sc.id);
+                TipsManage.checkUnlockTips(16, SponsorManage.getSignSponsorCount());
+                TipsManage.checkUnlockTips(30, SponsorManage.getSignSponsorCountByLevel(2));
+                TipsManage.checkUnlockTips(33, SponsorManage.getSignSponsorCountByLevel(3));
+                TipsManage.checkUnlockTips(36, SponsorManage.getSignSponsorCountByLevel(4));
+                AimsManage.tryDoneAims(40, 1);
+                AchievementManage.checkAchievement(13);
+                clubController.addSalaryCap(jsonNode["unlock_salary_cap"].AsInt);
+            }
             reStartButton.gameObject.SetActive(false);
             completeButton.transform.DOLocalMoveX(0, 0).SetUpdate(true);
             talkResultText.transform.parent.gameObject.SetActive(false);
