@@ -11,6 +11,7 @@ public class UI_Role : UI_Base
     public Text nicknameText;
     public Text levelText;
     public Image genderImage;
+    private Sprite defaultGenderSprite;
     public Image expBarImage;
     public GameObject listBg;
     public GameObject singleBg;
@@ -124,9 +125,17 @@ public class UI_Role : UI_Base
         {
             this.eveingPlanText.text = this.getEveingPlanString(this.attribute.eveningPlan);
         }
+        if (this.defaultGenderSprite == null)
+        {
+            this.defaultGenderSprite = this.genderImage.GetComponent<Image>().sprite;
+        }
         if (this.attribute.gender == RoleGender.woman)
         {
             this.genderImage.GetComponent<Image>().sprite = Resources.Load<Sprite>("UI/Women");
+        }
+        else
+        {
+            this.genderImage.GetComponent<Image>().sprite = this.defaultGenderSprite;
         }
         this.vitalityText.text = ((int)this.attribute.vitality).ToString();
         this.spiritText.text = ((int)this.attribute.spirit).ToString();
