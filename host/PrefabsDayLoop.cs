@@ -62,12 +62,12 @@ namespace Host
             prefab.GetComponent<UI_Report>().heroContent.SetActive(false);
         }
 
-        // UI_EveningPlan: the plan shows after the evening's animation (showNightWorkList); a webcast's lock tip only while it is locked.
+        // UI_EveningPlan: the plan shows after the evening's animation (showNightWorkList); its webcast card is the evening's list_webcast_old.
         static void Prefab_UI_EveningPlan(GameObject prefab)
         {
             UI_EveningPlan plan = prefab.GetComponent<UI_EveningPlan>();
             plan.mainEveningPlan.SetActive(false);
-            WiredTemplate<list_webcast>(plan.list_webcast_prefab).lockTipsGO.SetActive(false);
+            WiredTemplate<list_webcast_old>(plan.list_webcast_prefab);
         }
 
         // UI_NightSettlement: a player's money shows only for a night of webcast (list_night2.endNightWork).

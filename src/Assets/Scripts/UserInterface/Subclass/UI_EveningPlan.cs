@@ -26,7 +26,7 @@ public class UI_EveningPlan : UI_Base
     public List<list_night1_1>  playerNightList = new List<list_night1_1>();
 
     private List<list_activities> activitiesList = new List<list_activities>();
-    private List<list_webcast>  webcastList = new List<list_webcast>();
+    private List<list_webcast_old>  webcastList = new List<list_webcast_old>();
 
     public override void Start()
     {
@@ -130,7 +130,8 @@ public class UI_EveningPlan : UI_Base
                 obj.transform.SetParent(webcastSelectObject.transform, false);
                 obj.transform.localPosition = new Vector3(startX + i*260, -20f, 0);
 
-                var list_webcastComponent = obj.GetComponent<list_webcast>();
+                var list_webcastComponent = obj.GetComponent<list_webcast_old>();
+                list_webcastComponent.initWithData(webcast, this);
                 webcastList.Add(list_webcastComponent);
                 i++;
             }
