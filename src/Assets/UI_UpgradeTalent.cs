@@ -453,7 +453,7 @@ public class UI_UpgradeTalent : UI_Base {
 
 		select_player.upgradeTipsText.text = CommonManage.getLanguageByIDAndReplace("UI_words_567", CommonManage.talentShowCinfig[master_attribute.talentLevel]);
 		//加载难度
-		CommunicateDifficulty difficulty = SponsorManage.getDifficultyString(clubController.Professional, NegotiateManage.getNegotiateNode(clubController.lastUpgradeTalentPlayerId), "learn_professional_");
+		CommunicateDifficulty difficulty = SponsorManage.getDifficultyString(clubController.Professional, NegotiateManage.getNegotiateNode(master_attribute.getMasterConsumeId()), "learn_professional_");
 		select_player.transform.Find("player/Text_difficulty").GetComponent<Text>().text = difficulty.desc;
 		select_player.transform.Find("player/Text_professional").GetComponent<Text>().text = clubController.Professional.ToString();
 		Color32 color = CommonManage.getWorkDifficultyColor(difficulty.level);
