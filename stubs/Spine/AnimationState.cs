@@ -192,6 +192,12 @@ namespace Spine
             return entry;
         }
 
+        // The entry that plays on the track now, or null.
+        public TrackEntry GetCurrent(int trackIndex)
+        {
+            return trackIndex < tracks.Count ? tracks[trackIndex] : null;
+        }
+
         public TrackEntry SetEmptyAnimation(int trackIndex, float mixDuration)
         {
             return SetAnimation(trackIndex, EmptyAnimation, false);

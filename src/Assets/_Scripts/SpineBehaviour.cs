@@ -23,7 +23,9 @@ public class SpineAnimator : MonoBehaviour
             if (animator.GetCurrentAnimatorStateInfo(0).IsName(v.name))
             {
                 print(v.name);
-                skeletonAnimation.AnimationState.SetAnimation(0, v.name, true);
+                TrackEntry current = skeletonAnimation.AnimationState.GetCurrent(0);
+                if (current == null || current.Animation != v)
+                    skeletonAnimation.AnimationState.SetAnimation(0, v.name, true);
                
             }
         }
