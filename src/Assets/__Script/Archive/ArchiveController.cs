@@ -59,7 +59,14 @@ public static class ArchiveController
 	{
 		string tmpPath = path + ".tmp";
 		File.WriteAllText(tmpPath, text);
-		File.Move(tmpPath, path, true);
+		if (File.Exists(path))
+		{
+			File.Replace(tmpPath, path, null);
+		}
+		else
+		{
+			File.Move(tmpPath, path);
+		}
 	}
 
 	/// <summary>
