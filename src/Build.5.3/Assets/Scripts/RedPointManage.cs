@@ -129,7 +129,7 @@ public static class RedPointManage {
         rplist.Add(type);
         Transform rpTransform = checkGORedPoint(transform, rplist, pointPos, id);
         if (rpTransform != null && scale != 1f) {
-            rpTransform.localScale *= scale;
+            rpTransform.localScale = Vector3.one * scale;
         }
 
         return rpTransform;
