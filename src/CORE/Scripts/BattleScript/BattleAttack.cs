@@ -413,7 +413,7 @@ public class BattleAttack : MonoBehaviour
 
         if (player.attack_type == attackType.remote)
         {
-            showRemoteAttackEffect();
+            showRemoteAttackEffect(target);
             
         }
         else
@@ -424,6 +424,11 @@ public class BattleAttack : MonoBehaviour
 
     void showRemoteAttackEffect()
     {
+        showRemoteAttackEffect(player.attackTarget);
+    }
+
+    private void showRemoteAttackEffect(BattlePlayer target)
+    {
         GameObject prefab = BattleRes.getAttackBullet(player.team_type);
         GameObject obj;
         Vector3 offset = Vector3.zero;
@@ -433,7 +438,7 @@ public class BattleAttack : MonoBehaviour
         }
         obj = GameObject.Instantiate(prefab, transform.position + offset, Quaternion.identity);
         obj.transform.SetParent(battleManage.transform, false);
-        obj.transform.DOMove(player.attackTarget.transform.position, 0.2f);
+        obj.transform.DOMove(target.transform.position, 0.2f);
         GameObject.Destroy(obj, 0.3f);
     }
 
