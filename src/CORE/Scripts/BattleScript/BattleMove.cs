@@ -182,6 +182,10 @@ public class BattleMove : MonoBehaviour
             obj.transform.SetParent(transform, false);
         }
 
+        if (path.corners.Length == 0)
+        {
+            return time;
+        }
         Vector3 pre = path.corners[0];
         float distanceAll = 0;
 
