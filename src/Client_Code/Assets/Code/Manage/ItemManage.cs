@@ -183,7 +183,7 @@ public static class ItemManage
 			 { return e2.id.CompareTo(e1.id); });
 		}
 		
-		if(isShowEquipped)
+		if(isShowEquipped && type >= 0)
 		{
 			//player checked equipment
 			foreach(var attribute in ClubController.singleton.playerList)
