@@ -120,7 +120,7 @@ public class HeroDragon
         List<BattlePlayer> checkList = new List<BattlePlayer>();
         foreach (BattlePlayer hero in BattleManage.singleton.allHeros)
         {
-            if (hero.isAlive() && !hero.isJungle() && hero.state == fsmState.idle 
+            if (hero.isAlive() && hero.team_type == player.team_type && !hero.isJungle() && hero.state == fsmState.idle 
                 && dragon.isTargetInRange(hero, BattleMath.yards2meter(range))
                 && checkLineHeroFree(hero))
             {
