@@ -114,6 +114,21 @@ public class RosterTests
     }
 
     [Fact]
+    public void ANewClubWithoutStaffOpensItsEmptyStaffList()
+    {
+        using (HostSession game = new HostSession())
+        {
+            game.NewGame();
+            game.Do(Menu + "clickTeamInformation()");
+            Assert.Contains("staffCountText \"0\"", game.Do("show Canvas/UI_TeamInformation"));
+            game.Do(Info + "showMyStaffList()");
+            game.Do("wait 1");
+            Assert.Contains("not found", game.Do("show Canvas/UI_TeamInformation"));
+            Assert.Contains("staffListScrollView", game.Do("show " + Staff + "staffListPanel"));
+        }
+    }
+
+    [Fact]
     public void DismissalRefusesTheOnlyCoachAndTheOnlyPlayerOfAPosition()
     {
         using (HostSession game = HostSession.LoadStaffed())

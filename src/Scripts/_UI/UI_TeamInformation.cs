@@ -172,7 +172,10 @@ public class UI_TeamInformation : UI_Base
         GameObject staffPanel = uiController.showNode(UI_NODE.UI_Staff);
         staffPanel.GetComponent<UI_Staff>().showStaffList();
 
-        staffPanel.GetComponent<UI_Staff>().initData(clubController.staffList[0]);
+        if (clubController.staffList.Count > 0)
+        {
+            staffPanel.GetComponent<UI_Staff>().initData(clubController.staffList[0]);
+        }
         DestroyUI();
     }
 
