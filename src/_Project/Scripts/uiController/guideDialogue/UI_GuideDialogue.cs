@@ -254,10 +254,13 @@ public class UI_GuideDialogue : UI_Base
 				dialogueText = currentDialogueObject.transform.Find("Text/Text1").GetComponent<Text>();
 				dialogueChangeAnimator = currentDialogueObject.transform.Find("Text").GetComponent<Animator>();
 				currentDialogueObject.transform.Find("ImageName/Text").GetComponent<Text>().text = content2;
-				GameObject gameObject = createRole(attribute);
-				gameObject.transform.localScale = new Vector3(1.1f, 1.1f, 1.1f);
-				gameObject.transform.localPosition = new Vector3(0f, -154f, 0f);
-				gameObject.transform.SetParent(currentDialogueObject.transform.Find("NpcImage"), false);
+				if (attribute != null)
+				{
+					GameObject gameObject = createRole(attribute);
+					gameObject.transform.localScale = new Vector3(1.1f, 1.1f, 1.1f);
+					gameObject.transform.localPosition = new Vector3(0f, -154f, 0f);
+					gameObject.transform.SetParent(currentDialogueObject.transform.Find("NpcImage"), false);
+				}
 			}
 			currentDialogueNpcType = num;
 		}
