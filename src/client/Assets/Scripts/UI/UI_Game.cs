@@ -3,6 +3,7 @@ using UnityEngine.UI;
 using LitJson;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using DG.Tweening;
 using UnityEngine.EventSystems;
 
@@ -423,9 +424,9 @@ public class UI_Game : UI_Base {
     private void startAnimation1() {
         // 人气
         string[] limit = ConfigManage.otherNode["fans_supporter"].ToString().Split('-');
-        supportPeople1 = Mathf.RoundToInt(UnityEngine.Random.Range(float.Parse(limit[0]), float.Parse(limit[1])) * clubController.Fans * (1f + SkillManage.getSkillValue(30)));
+        supportPeople1 = Mathf.RoundToInt(UnityEngine.Random.Range(float.Parse(limit[0], CultureInfo.InvariantCulture), float.Parse(limit[1], CultureInfo.InvariantCulture)) * clubController.Fans * (1f + SkillManage.getSkillValue(30)));
         JSONNode team2Config = CompetitionManage.getTeamConfig(matchInfo.teamId);
-        supportPeople2 = Mathf.RoundToInt(UnityEngine.Random.Range(float.Parse(limit[0]), float.Parse(limit[1])) * (team2Config["team_fans"].AsInt + CompetitionManage.getTeamLoseFans(matchInfo.teamId)));
+        supportPeople2 = Mathf.RoundToInt(UnityEngine.Random.Range(float.Parse(limit[0], CultureInfo.InvariantCulture), float.Parse(limit[1], CultureInfo.InvariantCulture)) * (team2Config["team_fans"].AsInt + CompetitionManage.getTeamLoseFans(matchInfo.teamId)));
         int times = ConfigManage.otherNode["fans_max_multiple"].AsInt;
         if (supportPeople1 > supportPeople2 * times){
             supportPeople1 = supportPeople2 * times;
