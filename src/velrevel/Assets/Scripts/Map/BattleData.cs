@@ -377,7 +377,9 @@ public class BattleData : MonoBehaviour {
 	/// </summary>
 	public void startReviveTime(float time){
 		
-		heroImage.color = new Color32 (73,73,73, 255);
+		if (heroImage) {
+			heroImage.color = new Color32 (73,73,73, 255);
+		}
 
 		playerHead.setColor(new Color32 (73, 73, 73, 255));
 
@@ -410,7 +412,9 @@ public class BattleData : MonoBehaviour {
 	/// </summary>
 	public void endReviveTime(){
 
-		heroImage.color = new Color32 (255, 255, 255, 255);
+		if (heroImage) {
+			heroImage.color = new Color32 (255, 255, 255, 255);
+		}
 
 		playerHead.setColor(new Color32 (255, 255, 255, 255));
 
