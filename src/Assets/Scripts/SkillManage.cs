@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using LitJson;
 using UnityEngine;
+using System.Globalization;
 internal class Json_base_upgrade
 {
     public int room_id { get; set; }
@@ -147,7 +148,7 @@ public static class SkillManage
                 int k = 0;
                 foreach (string myStr in ids)
                 {
-                    float num = float.Parse(numbers[k]);
+                    float num = float.Parse(numbers[k], CultureInfo.InvariantCulture);
                     if (num == 0)
                     {
                         num = 999;
@@ -193,7 +194,7 @@ public static class SkillManage
                         }
                         else
                         {
-                            num = float.Parse(numbers[k]);
+                            num = float.Parse(numbers[k], CultureInfo.InvariantCulture);
                         }
                         if (num == 0)
                         {

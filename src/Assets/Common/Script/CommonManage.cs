@@ -8,6 +8,7 @@ using System.Text.RegularExpressions;
 using UnityEngine.UI;
 using DG.Tweening;
 using UnityEngine.SceneManagement;
+using System.Globalization;
 
 public static class CommonManage
 {
@@ -170,7 +171,7 @@ public static class CommonManage
 			string[] res = s.Split ( '-' );
 			if ( res.Length > 1 )
 			{
-				dic.Add ( int.Parse ( res [0] ), float.Parse ( res [1] ) );
+				dic.Add ( int.Parse ( res [0] ), float.Parse ( res [1], CultureInfo.InvariantCulture ) );
 			}
 		}
 		return dic;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 [System.Serializable]
 public class TacticSkill
@@ -84,7 +85,7 @@ public class TacticSkill
 			battleSkill.id = tacticID;
 			string[] arrayTemp = node["tactic_ability_s"].ToString().Split('_');
 			foreach(string pValue in arrayTemp){
-				battleSkill.pList.Add(float.Parse(pValue));
+				battleSkill.pList.Add(float.Parse(pValue, CultureInfo.InvariantCulture));
 			}
 			skillList.Add(battleSkill);
 		}

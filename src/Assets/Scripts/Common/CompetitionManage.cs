@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using LitJson;
+using System.Globalization;
 
 public static class CompetitionManage
 {
@@ -1091,8 +1092,8 @@ public static class CompetitionManage
 		{
 			JSONNode config = ConfigManage.Data["NPC_team_match"][i];
 			string[] ps = config["match_score"].ToString().Split(new char[] { '-' } );
-			float bottom = float.Parse(ps[0]);
-			float top = float.Parse(ps[1]);
+			float bottom = float.Parse(ps[0], CultureInfo.InvariantCulture);
+			float top = float.Parse(ps[1], CultureInfo.InvariantCulture);
             float winP = 0.5f;
 				if (scoreP >= bottom && scoreP <= top) {
 					winP = config["stronger_team_win"].AsFloat;

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using LitJson;
 using DG.Tweening;
+using System.Globalization;
 
 public static class HabitManage
 {
@@ -537,10 +538,10 @@ public static class HabitManage
 				string _return = string.Empty;
 
 				if(isPercent){
-					_return = Mathf.Abs(float.Parse(skillValue[i]))*100 + "%";
+					_return = Mathf.Abs(float.Parse(skillValue[i], CultureInfo.InvariantCulture))*100 + "%";
 				}
 				else{
-					_return = Mathf.Abs(float.Parse(skillValue[i]))+"";
+					_return = Mathf.Abs(float.Parse(skillValue[i], CultureInfo.InvariantCulture))+"";
 				}
 				str = str.Replace("{s"+(i+1)+"}",_return);
 			}

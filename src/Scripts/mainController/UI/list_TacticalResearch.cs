@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using LitJson;
 using DG.Tweening;
+using System.Globalization;
 
 public class list_TacticalResearch : UI_Base 
 {
@@ -133,11 +134,11 @@ public class list_TacticalResearch : UI_Base
         foreach(string str in replace_list)
         {
             int baseValue = 100;
-            if (float.Parse(str) > 1)
+            if (float.Parse(str, CultureInfo.InvariantCulture) > 1)
             {
                 baseValue = 1;
             }
-            float value = Mathf.Abs(float.Parse(str) * baseValue);
+            float value = Mathf.Abs(float.Parse(str, CultureInfo.InvariantCulture) * baseValue);
             result = result.Replace("{s" + num + "}",value.ToString());
             num ++;
         }

@@ -6,6 +6,7 @@ using DG.Tweening;
 using LitJson;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using System.Globalization;
 public class UI_MatchPlayerSettlement : UI_Base
 {
 
@@ -460,7 +461,7 @@ public class UI_MatchPlayerSettlement : UI_Base
                 foreach (string effect in effects)
                 {
                     string[] kv = effect.Split('-');
-                    eventValue.Add(int.Parse(kv[0]), float.Parse(kv[1]));
+                    eventValue.Add(int.Parse(kv[0]), float.Parse(kv[1], CultureInfo.InvariantCulture));
                 }
                 break;
             }

@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 
 public class business_activities_config{
 	public int  id;
@@ -72,15 +73,15 @@ public class business_activities : UI_Base {
 			foreach (string a in array) {
 				string[]  array1 = a.Split ('-');
 				if(array1[0] == "1"){
-					c.rewardReputation = float.Parse(array1[2]);
+					c.rewardReputation = float.Parse(array1[2], CultureInfo.InvariantCulture);
 					c.rewardReputationEffect = int.Parse(array1[1]);
 					c.rewardReputationSprite = ResManage.getRewardSprite(int.Parse(array1[0]));
 				}else if(array1[0] == "2"){
-					c.rewardProfessional = float.Parse(array1[2]);
+					c.rewardProfessional = float.Parse(array1[2], CultureInfo.InvariantCulture);
 					c.rewardProfessionalEffect = int.Parse(array1[1]);
 					c.rewardProfessionalSprite = ResManage.getRewardSprite(int.Parse(array1[0]));					
 				}else if(array1[0] == "3"){
-					c.rewardFans = float.Parse(array1[2]);
+					c.rewardFans = float.Parse(array1[2], CultureInfo.InvariantCulture);
 					c.rewardFansEffect = int.Parse(array1[1]);
 					c.rewardFansSpritet = ResManage.getRewardSprite(int.Parse(array1[0]));	
 				}
