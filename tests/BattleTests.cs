@@ -270,8 +270,6 @@ public class BattleTests
             Assert.Equal(won, page.Contains("UI_MatchMvp(Clone)"));
             game.Do("click " + Game + "/node_SettlementPlayer/clickNext()");
             game.Do("wait 3");
-            game.Do("click " + Guide);
-            game.Do("wait 1");
             // the habits the match brought (if any), then the club's rewards (with the guide's word on them): the match money of
             // a win (City League pays 150K a round) and the peripherals sold to the fans
             if (game.Do("show " + Game + "/node_SettlementHabit").Contains("listHabitPrefab(Clone)"))
