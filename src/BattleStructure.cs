@@ -373,7 +373,7 @@ public class BattleStructure : BattlePlayer
         {
             if (minionCount > 0)
             {
-                int minionDefenseCount = (int)Mathf.CeilToInt(minionCount * 1f / 5);
+                int minionDefenseCount = Mathf.CeilToInt(minionCount * 1f / 5);
                 attackRate += minionDefenseCount;
             }
         }

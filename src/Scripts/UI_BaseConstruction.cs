@@ -286,9 +286,9 @@ public class UI_BaseConstruction : UI_Base
         {
             currentIndex = detailLevelList.Length - 1;
         }
-        else if (currentIndex >= (int)roomMaxLevel - 1)
+        else if (currentIndex >= roomMaxLevel - 1)
         {
-            currentIndex = (int)roomMaxLevel - 2;
+            currentIndex = roomMaxLevel - 2;
         }
         onSelectLevel(detailLevelList[currentIndex].gameObject, null);
     }

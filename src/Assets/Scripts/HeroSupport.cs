@@ -194,9 +194,9 @@ public class HeroSupport
             }
         }
         battleGroupTeamDic[teamType.blue].aceEnemyTime =
-            (float) battleGroupTeamDic[teamType.red].allBlood / battleGroupTeamDic[teamType.blue].allAttack;
+            battleGroupTeamDic[teamType.red].allBlood / battleGroupTeamDic[teamType.blue].allAttack;
         battleGroupTeamDic[teamType.red].aceEnemyTime =
-            (float) battleGroupTeamDic[teamType.blue].allBlood / battleGroupTeamDic[teamType.red].allAttack;
+            battleGroupTeamDic[teamType.blue].allBlood / battleGroupTeamDic[teamType.red].allAttack;
 
         float currentValue = battleGroupTeamDic[teamType.blue].aceEnemyTime;
         float enemyValue = battleGroupTeamDic[teamType.red].aceEnemyTime;

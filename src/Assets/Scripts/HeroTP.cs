@@ -109,7 +109,7 @@ public class HeroTP
          upEquPoint = getUpEquipmentTimes() *2;
         float tempBlood = player.bloodInit - player.blood;
         float lossBloodPercent=tempBlood/player.bloodInit;
-        bloodPoint = ((int) Mathf.FloorToInt(lossBloodPercent / this.tpPointValue))*2;
+        bloodPoint = (Mathf.FloorToInt(lossBloodPercent / this.tpPointValue))*2;
         point = upEquPoint + bloodPoint;
         player.VVV_tpPoint = point;
         player.VVV_tpBloodPoint = bloodPoint;

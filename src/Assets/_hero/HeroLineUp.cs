@@ -281,7 +281,7 @@ public class HeroLineUpEffectNode : MonoBehaviour, IPointerEnterHandler, IPointe
                 tipsTransformParent = go.transform.parent;
             }
 
-            Transform go2 = (Transform)tipsTransformParent.Find("HeroLineUpTips");
+            Transform go2 = tipsTransformParent.Find("HeroLineUpTips");
 
 
             if (go2 == null)

@@ -352,7 +352,7 @@ public class UI_SpecialTraining : UI_Base {
         select_specialTraining.transform.localScale = Vector3.one;
 
         select_specialTraining.GetComponent<list_specialTraining>().canSelected=false;
-        select_specialTraining.GetComponent<list_specialTraining>().initWithData((int)clubController.lastSpecialTrainingId, this);
+        select_specialTraining.GetComponent<list_specialTraining>().initWithData(clubController.lastSpecialTrainingId, this);
         select_specialTraining.GetComponent<list_specialTraining>().checkRedPoint();
         updateArrowWithNew(select_specialTraining.transform);
         EventTriggerListener.Get(select_specialTraining).onClick = showSpecialTrainingList;

@@ -164,7 +164,7 @@ public class HeroDragon
             score2 += p.blood;
         }
 
-        float attack_time = (float)dragon.bloodInit / score1;
+        float attack_time = dragon.bloodInit / score1;
         float hit_time = score2 / dragon.battleAttribute.attackLevel;
         float value = bigDragonKillValue;
         if(dragon == BattleManage.singleton.smallDragon)

@@ -193,7 +193,7 @@ public class BattleData : MonoBehaviour {
 		AttackText.text = Mathf.RoundToInt(player.battleAttribute.attackLevel).ToString ();
 
 		DefenseText.text = player.defenseLevel.ToString ();
-		MoneyText.text = ((float)player.kdaData.money / 1000f).ToString ("0.0") + CommonManage.quantifier;
+		MoneyText.text = (player.kdaData.money / 1000f).ToString ("0.0") + CommonManage.quantifier;
 
 		levelText.text = player.level.ToString ();
 
@@ -225,7 +225,7 @@ public class BattleData : MonoBehaviour {
 			return;
 		}
 
-		float percent = (float)player.attribute.spirit / 100f;
+		float percent = player.attribute.spirit / 100f;
 
 		if (percent <= 0) {
 			if (!isSpiritCollapse) {
@@ -343,7 +343,7 @@ public class BattleData : MonoBehaviour {
 	/// 根据活力，计算爆发气场每秒变化的参数
 	/// </summary>
 	public void setBurstPointsByVitality(){
-		float vit = (float)player.attribute.vitality;
+		float vit = player.attribute.vitality;
 
 		if (vit == 0) {
 			perSecondAddBurst = 0;

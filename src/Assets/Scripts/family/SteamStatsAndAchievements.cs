@@ -174,7 +174,7 @@ internal class SteamStatsAndAchievements : MonoBehaviour
             foreach (int item in statsList)
             {
                 int value = AchievementManage.getAchievement(item).count;
-                SteamUserStats.SetStat("Stats_"+item.ToString(), (int)value);
+                SteamUserStats.SetStat("Stats_"+item.ToString(), value);
             }
             bool bSuccess = SteamUserStats.StoreStats();
             // If this failed, we never sent anything to the server, try

@@ -315,7 +315,7 @@ public class UI_BattleStatistics : UI_Base
         float timeMaxLength = 0;
 
         //time lenght（分钟）
-        int battleTimeLength = Mathf.FloorToInt( (int)(clubController.matchInfo.time / 60));
+        int battleTimeLength = Mathf.FloorToInt( clubController.matchInfo.time / 60);
 
         //y轴上的点的参考坐标
         List<float> moneyPos = new List<float>();

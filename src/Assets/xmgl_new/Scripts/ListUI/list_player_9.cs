@@ -38,7 +38,7 @@ public class list_player_9 : UI_Base
 		currentExp = trainResult.oldExp;
 		currentUpLevelExp = trainResult.oldUpExp;
 		addAllExp = trainResult.addExp;
-		perAddExp = (float)(addAllExp / (120f));
+		perAddExp = addAllExp / (120f);
 		expBarImage.fillAmount = (float)(trainResult.oldExp / trainResult.oldUpExp);
 		levelText.text = CommonManage.getLevelString(currentLevel);
 		addExpText.text = "+" + addAllExp;
@@ -55,7 +55,7 @@ public class list_player_9 : UI_Base
 		if (currentExp >= currentUpLevelExp) {
 			currentLevel++;
 			levelText.text = CommonManage.getLevelString(currentLevel);
-			currentUpLevelExp = (int)ConfigManage.Data["player_exp"][currentLevel - 1]["player_exp"].AsInt;
+			currentUpLevelExp = ConfigManage.Data["player_exp"][currentLevel - 1]["player_exp"].AsInt;
 			currentExp = 0;
 		}
 		expBarImage.fillAmount = currentExp / currentUpLevelExp;

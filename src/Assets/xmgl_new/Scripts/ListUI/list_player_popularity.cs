@@ -94,7 +94,7 @@ public class list_player_popularity : list_player
         currentExp = trainResult.oldExp;
         currentUpLevelExp = trainResult.oldUpExp;
         addAllExp = trainResult.addExp;
-        perAddExp = (float)(addAllExp / 60f);
+        perAddExp = addAllExp / 60f;
         expBarImage.fillAmount = (float)(trainResult.oldExp / trainResult.oldUpExp);
         levelText.text = CommonManage.getLevelString(currentLevel);
         addExpText.text = "+" + addAllExp + CommonManage.expLang;
@@ -113,7 +113,7 @@ public class list_player_popularity : list_player
         {
             currentLevel++;
             levelText.text = CommonManage.getLevelString(currentLevel);
-            currentUpLevelExp = (int)ConfigManage.Data["player_exp"][currentLevel - 1]["player_exp"].AsInt;
+            currentUpLevelExp = ConfigManage.Data["player_exp"][currentLevel - 1]["player_exp"].AsInt;
             currentExp = 0;
         }
         expBarImage.fillAmount = currentExp / currentUpLevelExp;
