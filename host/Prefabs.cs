@@ -20,10 +20,10 @@ namespace Host
             {
                 WirePrefabParts(prefab.GetComponent(script), 0);
             }
-            MethodInfo values = typeof(GameHost).GetMethod("Prefab_" + prefab.name, BindingFlags.NonPublic | BindingFlags.Static);
-            if (values != null)
+            MethodInfo setup = typeof(GameHost).GetMethod("Prefab_" + prefab.name, BindingFlags.NonPublic | BindingFlags.Static);
+            if (setup != null)
             {
-                values.Invoke(null, new object[] { prefab });
+                setup.Invoke(null, new object[] { prefab });
             }
             // A hero card's line-up simulator is the hero screen's, given by setSimulator: no prefab holds one of its own.
             foreach (HeroInfo info in prefab.GetComponentsInChildren<HeroInfo>(true))

@@ -902,8 +902,7 @@ public static class CompetitionManage
     /// <returns></returns>
 	public static int getLeagueMatchIdByLevel(int level)
 	{
-        int matchId = level;
-        return matchId;
+        return level;
 	}
 		
 	public static int getMatchWinCount(matchInformation match,int teamId)
