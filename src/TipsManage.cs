@@ -29,7 +29,7 @@ public static class TipsManage
 
     // 待触发比赛邀请列表
     public static List<int> tipsUnlockMatchList = new List<int>();
-    private static int isReadLeagueMatchId = 0;//是否触发了联赛邀请函，若触发则弹出联赛报名界面
+    private static int readLeagueMatchId = 0;//是否触发了联赛邀请函，若触发则弹出联赛报名界面
     public static List<int> tipsUnlockSponorList = new List<int>();
     public static List<int> tipsUnlockBUsinessActivitiesList = new List<int>();
 
@@ -674,7 +674,7 @@ public static class TipsManage
                 showNotice(42);
                 break;
             case unlockType.Match:
-                isReadLeagueMatchId = 0;
+                readLeagueMatchId = 0;
 
                 bool isHaveUnlockCup = false;
                 foreach (unlockLetter item in list)
@@ -743,17 +743,17 @@ public static class TipsManage
             // 联赛在邀请弹完后弹出报名界面
             if(CompetitionManage.getMatchConfig(matchId)["match_type"].AsInt == 1)
             {
-                isReadLeagueMatchId = matchId;
+                readLeagueMatchId = matchId;
             }
 
             tipsUnlockMatchList.RemoveAt(0);
         }
         else
         {
-            if (isReadLeagueMatchId > 0)
+            if (readLeagueMatchId > 0)
             {
                 GameObject uiMatchApplyObject = UIController.singleton.showNode(UI_NODE.UI_LeagueMatchApply);
-                uiMatchApplyObject.GetComponent<UI_LeagueMatchApply>().initWithData(isReadLeagueMatchId);
+                uiMatchApplyObject.GetComponent<UI_LeagueMatchApply>().initWithData(readLeagueMatchId);
             }
         }
     }

@@ -42,7 +42,7 @@ public class UI_Menu : UI_Base {
 
 
 
-	int isShow;
+	int shownPanel;
 
 	int menu1_opent_count = 4;
 	int menu2_opent_count = 1;
@@ -261,7 +261,7 @@ public class UI_Menu : UI_Base {
 
 	public void clickMenu(int num)
 	{
-		if(isShow == num)
+		if(shownPanel == num)
 		{
 			if(num == 1)
 			{
@@ -279,7 +279,7 @@ public class UI_Menu : UI_Base {
 				audioPlaySound(AudioSoundType.button4);
 			}
 
-			isShow = 0;
+			shownPanel = 0;
 		}
 		else
 		{
@@ -294,7 +294,7 @@ public class UI_Menu : UI_Base {
 				audioPlaySound(AudioSoundType.button3);
 
 				float offsetY = -470;
-				if(isShow == 2)
+				if(shownPanel == 2)
 				{
 					panel2.transform.DOLocalMoveY(panel2CloseY,0.5f).SetUpdate(true).OnComplete(animationComplete).SetEase (Ease.OutQuint);
 					audioPlaySound(AudioSoundType.button4);
@@ -346,7 +346,7 @@ public class UI_Menu : UI_Base {
 
 				audioPlaySound(AudioSoundType.button3);
 
-				if(isShow == 1)
+				if(shownPanel == 1)
 				{
 					panel1.transform.DOLocalMoveY(-670,0.5f).SetUpdate(true).OnComplete(animationComplete).SetEase (Ease.OutQuint);
 					audioPlaySound(AudioSoundType.button4);
@@ -413,38 +413,38 @@ public class UI_Menu : UI_Base {
 				}
 			}
 
-			isShow = num;
+			shownPanel = num;
 		}
 	}
 
 	//关闭所有面板
 	public void shrinkUp()
 	{
-		if(isShow == 1)
+		if(shownPanel == 1)
 		{
 				panel1.transform.DOLocalMoveY(-670,0.5f).SetUpdate(true).OnComplete(animationComplete).SetEase (Ease.OutQuint);
 		}
 
-		if(isShow == 2)
+		if(shownPanel == 2)
 		{
 			panel2.transform.DOLocalMoveY(panel2CloseY,0.5f).SetUpdate(true).OnComplete(animationComplete).SetEase (Ease.OutQuint);
 		}
-		isShow = 0;
+		shownPanel = 0;
 	}
 
 	public void menuHide()
 	{
-		if(isShow == 1)
+		if(shownPanel == 1)
 		{
 			panel1.transform.DOLocalMoveY(-670,0f).SetUpdate(true).OnComplete(animationComplete).SetEase (Ease.OutQuint);
 		}
 		
-		if(isShow == 2)
+		if(shownPanel == 2)
 		{
 			panel2.transform.DOLocalMoveY(panel2CloseY,0f).SetUpdate(true).OnComplete(animationComplete).SetEase (Ease.OutQuint);
 		}
 
-		isShow = 0;
+		shownPanel = 0;
 	}
 
 	public void animationComplete()
