@@ -74,17 +74,15 @@ public static class NightWorkManage {
 
 			string[] minStr = node ["min_recovery"].ToString().Split('-');
 			string[] maxStr = node ["max_recovery"].ToString().Split('-');
-			{
-				string item = minStr [0];
-				if (item [0].ToString () == "1") {
-					nwc.vitalityAdd = 1;
-					nwc.vitalityAdd_min = int.Parse (minStr [1]);
-					nwc.vitalityAdd_max = int.Parse (maxStr [1]);
-				} else {
-					nwc.spiritAdd = 1;
-					nwc.spiritAdd_min = int.Parse (minStr [1]);
-					nwc.spiritAdd_max = int.Parse (maxStr [1]);
-				}
+			string item = minStr [0];
+			if (item [0].ToString () == "1") {
+				nwc.vitalityAdd = 1;
+				nwc.vitalityAdd_min = int.Parse (minStr [1]);
+				nwc.vitalityAdd_max = int.Parse (maxStr [1]);
+			} else {
+				nwc.spiritAdd = 1;
+				nwc.spiritAdd_min = int.Parse (minStr [1]);
+				nwc.spiritAdd_max = int.Parse (maxStr [1]);
 			}
 
 			nwc.consumeStrength = 0;
