@@ -263,9 +263,6 @@ public class UI_TacticalResearch : UI_Base {
     }
 
     public void onStart(GameObject go, PointerEventData eventData) {
-        JSONNode data = TacticManage.getTacticNode(clubController.lastTacticId);
-        float work_time = (data["time_expend"].AsFloat + SkillManage.getSkillValue(139, clubController.getWillWorkStaff().roleInfo.attribute)) * ClubController.eachHourTime;
-
         if (!checkLeftTimeEnough()) {
             return;
         }
@@ -279,7 +276,7 @@ public class UI_TacticalResearch : UI_Base {
 
         RoleAnimation director = clubController.getWillWorkStaff();
         director.gotoWork(workType.TacticalResearch);
-        director.roleInfo.setWorkTypeAndTime(workType.TacticalResearch, clubController.lastTacticId, work_time);
+        director.roleInfo.setWorkTypeAndTime(workType.TacticalResearch, clubController.lastTacticId, consume_time);
         AimsManage.tryDoneAims(4, 1);
 
         DestroyUI();
