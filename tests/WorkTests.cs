@@ -129,6 +129,11 @@ public class WorkTests
             Assert.Contains("Text \"Falcons\"", result);
             Assert.Matches("Image_reward1_1\\s+Text \"\\+[1-9]", result);
             Assert.Matches("UI_BusinessActivities1[^%]*percentText \"33%\"", result);
+            // The activity chosen again from the list shows its card as it was: one effect image beside each reward.
+            string card = game.Do("show " + Business + "UI_BusinessActivities1/business_activities");
+            game.Do("click " + Business + "UI_BusinessActivities1/business_activities");
+            game.Do("click " + Business + "UI_BusinessActivities2/Scroll View/Viewport/Content/business_activities(Clone)/onClick()");
+            Assert.Equal(card, game.Do("show " + Business + "UI_BusinessActivities1/business_activities"));
         }
     }
 

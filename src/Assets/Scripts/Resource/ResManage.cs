@@ -357,7 +357,11 @@ public static class ResManage  {
    	}  
 
     public static void showAddEffectImage(Transform startPos, int num, Color32 color) {
-        GameObject effect = new GameObject();
+        Transform oldEffect = startPos.parent.Find(startPos.name + "AddEffect");
+        if (oldEffect != null) {
+            GameObject.Destroy(oldEffect.gameObject);
+        }
+        GameObject effect = new GameObject(startPos.name + "AddEffect");
 		Image item = effect.AddComponent<Image>();
         item.sprite = UIController.singleton.workEffectSprites[num - 1];
 		item.SetNativeSize();
