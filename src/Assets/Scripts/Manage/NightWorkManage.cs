@@ -90,6 +90,7 @@ public static class NightWorkManage {
 			nwc.unlockString = node ["leisure_unlock"];
 
 			nwc.consumeTime = node ["fund_time"].AsFloat * ClubController.eachHourTime;
+			nwc.upkeep = node ["maintenance_fund"].AsInt;
 
 			switch (nwc.id) {
 			case 1:
