@@ -357,11 +357,12 @@ public static class ResManage  {
    	}  
 
     public static void showAddEffectImage(Transform startPos, int num, Color32 color) {
-        Transform oldEffect = startPos.parent.Find(startPos.name + "AddEffect");
+        string effectName = startPos.name + "AddEffect";
+        Transform oldEffect = startPos.parent.Find(effectName);
         if (oldEffect != null) {
             GameObject.Destroy(oldEffect.gameObject);
         }
-        GameObject effect = new GameObject(startPos.name + "AddEffect");
+        GameObject effect = new GameObject(effectName);
 		Image item = effect.AddComponent<Image>();
         item.sprite = UIController.singleton.workEffectSprites[num - 1];
 		item.SetNativeSize();
